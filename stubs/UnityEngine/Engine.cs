@@ -45,6 +45,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<Action> frameSystems = new List<Action>();
 		static readonly List<Action> fixedSystems = new List<Action>();
+		static readonly List<Action> nextFrame = new List<Action>();
 		static string levelToLoad;
 		static float fixedTime;
 
@@ -52,6 +53,9 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance(FrameTime);
+			Action[] due = nextFrame.ToArray();
+			nextFrame.Clear();
+			foreach (Action action in due) action();
 			RunStarts();
 			fixedTime += Time.deltaTime;
 			while (fixedTime >= FrameTime - 1e-6f)
@@ -80,6 +84,9 @@ namespace UnityEngine
 			(fixedStep ? fixedSystems : frameSystems).Add(system);
 		}
 
+		/// <summary>Runs the action at the start of the next frame (plug-in answers arrive so).</summary>
+		internal static void NextFrame(Action action) { nextFrame.Add(action); }
+
 		/// <summary>Destroys every object and forgets all state: a fresh player.</summary>
 		public static void Reset()
 		{
@@ -88,6 +95,7 @@ namespace UnityEngine
 			scripts.Clear();
 			pendingStart.Clear();
 			pendingDestroy.Clear();
+			nextFrame.Clear();
 			Exceptions.Clear();
 			levelToLoad = null;
 			fixedTime = 0;
