@@ -78,7 +78,7 @@ public class Attack : BaseObject
                 case ObjectType.Tower:
                 case ObjectType.Border:
                     {
-                        (_target as BaseEnemy).Damage(_damage);
+                        (_target as BaseEnemy).Damage(_damage, true);
                         break;
                     }
             }

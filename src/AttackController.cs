@@ -125,7 +125,7 @@ public class AttackController : BaseObject
 			
 			// Clip name is built as gun + distance + "Shoot", e.g. "Bazooka" + "Close" + "Shoot";
 			// a missing clip for any gun and distance pair breaks the shot.
-			animationController.StartAnimation(curGunType + distance + "Shoot");
+			animationController.StartAnimation(curGunType + distance + "Shoot", 1);
 			
 	        isAnimPlaying = true;
 	        gunButtons[(int)gunType].enabled = false;
@@ -214,7 +214,7 @@ public class AttackController : BaseObject
     {
         // Must run before HideWeapon, which clears curGunType and would otherwise name a "Last"
         // clip.
-        animationController.StartAnimation(curGunType.ToString() + distance + "Hide");
+        animationController.StartAnimation(curGunType.ToString() + distance + "Hide", 1);
     }
 
     public void BindBowstring()

@@ -31,9 +31,9 @@ public class Bazooka : BaseGun
     {
  
         CreateEffect();
-        if (CameraController.runtime.Direction == CameraDirection.stgy1 || CameraController.runtime.Direction == CameraDirection.Center)
+        if (CameraController.runtime.Direction == CameraDirection.Left || CameraController.runtime.Direction == CameraDirection.Center)
         {
-            // Camera facing stgy1 or Center sends the rocket toward x = -100; every other
+            // Camera facing Left or Center sends the rocket toward x = -100; every other
             // direction sends it toward x = 100.
             CreateBullet(new Vector3(-100, 6, -10));
         }

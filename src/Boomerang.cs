@@ -23,11 +23,11 @@ public class Boomerang : BaseGun
         go.transform.position = transform.position;
         go.transform.rotation = transform.rotation;
         go.transform.localScale = transform.localScale;
-        // Facing stgy1 aims at the right wall and sets direction -1; any other facing aims at the
+        // Facing Right mobs aims at the right wall and sets direction -1; any other facing aims at the
         // left wall and sets direction 1.
-        float borderX = AttackController.runtime.curDirection == CameraDirection.stgy1 ? BorderChange.runtime.rightWall.position.x : BorderChange.runtime.leftWall.position.x;
+        float borderX = AttackController.runtime.curDirection == MobDirection.Right ? BorderChange.runtime.rightWall.position.x : BorderChange.runtime.leftWall.position.x;
         go.GetComponent<BoomerangBullet>().targetForward = new Vector3(borderX, 4, transform.position.z);
-        go.GetComponent<BoomerangBullet>().direction = AttackController.runtime.curDirection == CameraDirection.stgy1 ? -1 : 1;
+        go.GetComponent<BoomerangBullet>().direction = AttackController.runtime.curDirection == MobDirection.Right ? -1 : 1;
         // The held weapon destroys itself on each throw, so one instance throws only once.
         Destroy(gameObject);
     }

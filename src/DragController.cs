@@ -348,7 +348,7 @@ public class DragController : MonoBehaviour
 				// dropCount 3 and modifier 2 it is 1 + 2*2 = 5.
 				if(enemy.transform.position.y <= 1 && Mathf.Abs(curDelta[id].x) > Mathf.Abs(curDelta[id].y))
 				{
-				    enemy.Damage(1 + (enemy.dropCount - 1) * enemy.dropModifier);
+				    enemy.Damage(1 + (enemy.dropCount - 1) * enemy.dropModifier, MobDeath.None);
 				}
 			}
 			// A horizontal drop always resets the enemy's drop streak.

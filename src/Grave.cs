@@ -45,7 +45,7 @@ public class Grave : MonoBehaviour
 		}
 		else if(isSW) SpawnController.runtime.AddStar(transform.position + new Vector3(0, 10, 0), true);
 
-		SpawnController.runtime.MobDeath();
+		SpawnController.runtime.MobDeath(false);
 		Destroy(transform.parent.gameObject);
 		SpawnController.runtime.DecreaseQuantity();
 	}

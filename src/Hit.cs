@@ -13,7 +13,7 @@ public class Hit: BaseObject
             if (ctrl == null)
                 return;
             //Монстры, которых не нужно бить кубиком
-            if (ctrl.GetAnimationState() == ZombieAnimations.Kick || (ctrl.GetAnimationState() == ZombieAnimations.Idle && !ctrl.isJumping))
+            if (ctrl.GetAnimationState() == ZombieAnimations.Kick || (ctrl.GetAnimationState() == ZombieAnimations.None && !ctrl.isJumping))
                 return;
 
             // Mobs using discrete collision detection react only to the floor collider named
@@ -66,7 +66,7 @@ public class Hit: BaseObject
             //Устранение последствий падения
             if (s > 70f && ctrl.isTakeDamageFromFalling)
             {
-                if (!ctrl.isJumping || (ctrl.GetAnimationState() != ZombieAnimations.Idle && ctrl.GetAnimationState() != ZombieAnimations.None))
+                if (!ctrl.isJumping || (ctrl.GetAnimationState() != ZombieAnimations.None && ctrl.GetAnimationState() != ZombieAnimations.None))
                 {
                     SoundController.SoundPlay("shmyak");
                     // Damage grows with drops: with dropCount 3 and dropModifier 2 it deals 1 +
@@ -111,7 +111,7 @@ public class Hit: BaseObject
             if ((name == "Left") || (name == "Right") || (name == "Collider"))
             {
                 //При вылете кубика из триггерной зоны включить полет
-                if (ctrl.GetAnimationState() != ZombieAnimations.Idle &&
+                if (ctrl.GetAnimationState() != ZombieAnimations.None &&
                     ctrl.GetAnimationState() != ZombieAnimations.Up)
                 {
                     ctrl.ChoseAnimation(ZombieAnimations.Fly);
@@ -139,7 +139,7 @@ public class Hit: BaseObject
             if (ctrl == null)
                 return;
 
-            if (ctrl._curType == ZombieAnimations.Idle)
+            if (ctrl._curType == ZombieAnimations.None)
                 ctrl.ChoseAnimation(ZombieAnimations.Kick);
 
             if (ctrl._curType == ZombieAnimations.Fly || ctrl._curType == ZombieAnimations.Hold || ctrl._curType == ZombieAnimations.Drag)

@@ -83,7 +83,7 @@ public class WinEffects : BaseObject {
         // First-time and clear rewards are granted only when the level beaten is the newest open
         // level.
         if (GlobalDataKeeper.currentLevel == GlobalDataKeeper.openLevel) {
-            textLines[1].FindChild("Count").GetComponent<TextCounter>().count = GlobalDataKeeper.complexity == Complexity.Normal ? starForNormal : starForHard;
+            textLines[1].FindChild("Count").GetComponent<TextCounter>().count = GlobalDataKeeper.complexity == ComplexityLevel.Normal ? starForNormal : starForHard;
             textLines[1].FindChild("Count").GetComponent<TextCounter>().Restart();
             isShow[1] = true;
 

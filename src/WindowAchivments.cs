@@ -93,7 +93,7 @@ public class WindowAchivments : WindowMenu {
 
                 break;
             case "Shop_btn":
-                controller.OpenMenu(WindowType.Popup);
+                controller.OpenMenu(WindowType.Popup, 0, true);
                 break;
             case "GameCenter_btn":
                 break;
@@ -122,10 +122,10 @@ public class WindowAchivments : WindowMenu {
         // Children are destroyed in reverse with DestroyImmediate so the count is correct before
         // refilling.
         for (int i = childCount - 1; i >= 0; i--) {
-            DestroyImmediate(scroll.GetChild(i).gameObject);
+            UnityEngine.Object.DestroyImmediate(scroll.GetChild(i).gameObject);
         }
         for (int i = 0; i < AchivmentsController.runtime.AchStatus.Count; i++) {
-            GameObject curAch = Instantiate(ach) as GameObject;
+            GameObject curAch = UnityEngine.Object.Instantiate(ach) as GameObject;
             curAch.transform.parent = scroll;
             curAch.transform.localScale = new Vector3(1, 1, 1);
             // Items are placed 130 units apart going down.

@@ -200,7 +200,7 @@ public class WindowComplexity : WindowMenu
         int i = 0;
         foreach (var upgrade in UpgradeController.GunItem)
         {
-            GameObject curWeap = Instantiate(curButton) as GameObject;
+            GameObject curWeap = UnityEngine.Object.Instantiate(curButton) as GameObject;
             curWeap.transform.parent = dragPanel;
             curWeap.name = upgrade.nameUp;
             curWeap.transform.localScale = new Vector3(1, 1, 1);

@@ -51,7 +51,7 @@ public class WindowEditorGame : WindowGame
             if (_prefabNames[i] == "Levels/WaveController ")
                 _prefabNames[i] = "Levels/WaveController";
 
-            _prefabObjects[i] = Instantiate(Resources.Load("Prefabs/Items/" + _prefabNames[i])) as GameObject;
+            _prefabObjects[i] = Object.Instantiate(Resources.Load("Prefabs/Items/" + _prefabNames[i])) as GameObject;
             _prefabObjects[i].name = _prefabNames[i];
 
             //	Раздаем данные	

@@ -27,7 +27,7 @@ public class WindowGame : WindowMenu
 		base.Open();
 		runtime = this;
 		_prefabObjects = new GameObject[_prefabNames.Length];
-		LevelInfo levelInfoTemp = (Instantiate(Resources.Load("Prefabs/Items/Levels/LevelInfo/LevelInfo " + GlobalDataKeeper.currentLevel.ToString())) as GameObject).GetComponent<LevelInfo>();
+		LevelInfo levelInfoTemp = (Object.Instantiate(Resources.Load("Prefabs/Items/Levels/LevelInfo/LevelInfo " + GlobalDataKeeper.currentLevel.ToString())) as GameObject).GetComponent<LevelInfo>();
 		for (int i = 0; i < _prefabNames.Length; i++)
 		{
 			bool isChecked = false;
@@ -45,7 +45,7 @@ public class WindowGame : WindowMenu
 			{
 				tempObject = Resources.Load("Prefabs/Items/Levels/WaveController");
 			}
-			_prefabObjects[i] = Instantiate(tempObject) as GameObject;
+			_prefabObjects[i] = Object.Instantiate(tempObject) as GameObject;
 			_prefabObjects[i].name = _prefabNames[i];
 			if (isChecked)
 			{
@@ -119,7 +119,7 @@ public class WindowGame : WindowMenu
 		{
 			BasePet.runtime.Play();
 		}
-		if(GlobalDataKeeper.TutorialProgress == Tutorial.TutorialProgress.GameInfo)
+		if(GlobalDataKeeper.TutorialProgress == Tutorial.TutorialProgress.TowerDamage)
 		{
 			// The game is paused with a zero time scale while the tutorial info window is showing.
 			Time.timeScale = 0;
@@ -341,7 +341,7 @@ public class WindowGame : WindowMenu
 			{
 				_prefabObjects[i].GetComponent<SpawnController>().Restart();
 			}
-			Destroy(_prefabObjects[i]);
+			Object.Destroy(_prefabObjects[i]);
 		}
 	}
 

@@ -27,7 +27,7 @@ public class WindowLevel : WindowScroll
                 // afterwards, and the reference is kept in the level list.
                 GameObject temp = new GameObject("temp");
                 GlobalDataKeeper.levels.Add(temp.AddComponent<SpawnController>());
-                Destroy(temp);
+                Object.Destroy(temp);
                 Add("ItemLevel");
                 break;
             case "Back_btn":
@@ -43,7 +43,7 @@ public class WindowLevel : WindowScroll
                 int index = int.Parse(button.transform.parent.name) - 1;
                 GlobalDataKeeper.levels.RemoveAt(index);
                 ReSorted(index);
-                Destroy(button.transform.parent.gameObject);
+                Object.Destroy(button.transform.parent.gameObject);
                 itemIndex--;
                 break;
             case "Save_btn":

@@ -80,7 +80,7 @@ public class WindowPack : WindowScroll
 
                 GlobalDataKeeper.levels[WindowWave.number].waves[number].packs.RemoveAt(index);
                 ReSorted(index);
-                Destroy(button.transform.parent.gameObject);
+                Object.Destroy(button.transform.parent.gameObject);
                 itemIndex--;
                 break;
         }

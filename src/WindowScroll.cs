@@ -19,7 +19,7 @@ public class WindowScroll : WindowMenu
     /// </summary>
     protected void Add(string name, bool isButtoned = false)
     {
-        GameObject obj = Instantiate(Resources.Load("Prefabs/Menu/" + name)) as GameObject;
+        GameObject obj = Object.Instantiate(Resources.Load("Prefabs/Menu/" + name)) as GameObject;
         obj.transform.parent = _grid.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale = Vector3.one;

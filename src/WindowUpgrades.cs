@@ -186,7 +186,7 @@ public class WindowUpgrades : WindowMenu {
 		// Rows are created from the last item down and placed 130 units apart, so item i ends up
 		// at y = -130 * i regardless of creation order.
 		for (int i = UpgradeController.GunItem.Count - 1; i >= 0; i--) {
-			GameObject temp = (GameObject)Instantiate(prefabObj); 
+			GameObject temp = (GameObject)UnityEngine.Object.Instantiate(prefabObj); 
 			temp.transform.parent = gunsItems;
 			temp.transform.localScale = new Vector3(1, 1, 1);
 			temp.transform.localPosition = new Vector3(0, -130 * i, -200);

@@ -62,7 +62,7 @@ public class WindowWave : WindowScroll
                 int index = int.Parse(button.transform.parent.name) - 1;
                 GlobalDataKeeper.levels[number].waves.RemoveAt(index);
                 ReSorted(index);
-                Destroy(button.transform.parent.gameObject);
+                Object.Destroy(button.transform.parent.gameObject);
                 itemIndex--;
                 break;
         }

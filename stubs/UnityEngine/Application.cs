@@ -156,7 +156,7 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
+		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{

@@ -84,6 +84,12 @@ namespace UnityEngine
 		}
 
 
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+
 		public void SendMessage(string methodName, object value = null) { m_gameObject.SendMessage(methodName, value); }
 	}
 

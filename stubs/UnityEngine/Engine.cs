@@ -2,6 +2,7 @@
 // order, destruction at the end of the frame, and level loading. The host drives it one frame at a time.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
@@ -43,8 +44,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
 		static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-		static readonly List<Action> frameSystems = new List<Action>();
-		static readonly List<Action> fixedSystems = new List<Action>();
 		static readonly List<Action> nextFrame = new List<Action>();
 		static string levelToLoad;
 		static float fixedTime;
@@ -62,10 +61,13 @@ namespace UnityEngine
 			{
 				fixedTime -= FrameTime;
 				CallAll("FixedUpdate");
-				foreach (Action system in fixedSystems.ToArray()) system();
+				Physics.Step();
 			}
 			CallAll("Update");
-			foreach (Action system in frameSystems.ToArray()) system();
+			foreach (Animation animation in Active<Animation>())
+			{
+				if (animation.enabled && !animation.m_destroyed) animation.Advance(Time.deltaTime);
+			}
 			CallAll("LateUpdate");
 			EndOfFrame();
 			Input.EndFrame();
@@ -78,10 +80,33 @@ namespace UnityEngine
 			for (int i = 0; i < frames && !QuitRequested; i++) Frame();
 		}
 
-		/// <summary>Adds work the engine does each frame after Update (animation, physics...).</summary>
-		internal static void AddSystem(Action system, bool fixedStep)
+		/// <summary>The folder of the prefab files; found above the program's folder unless set.</summary>
+		public static string ResourcesPath
 		{
-			(fixedStep ? fixedSystems : frameSystems).Add(system);
+			get
+			{
+				if (resourcesPath != null) return resourcesPath;
+				for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+				{
+					if (Directory.Exists(Path.Combine(dir.FullName, "Resources")) && Directory.Exists(Path.Combine(dir.FullName, "src")))
+						return resourcesPath = Path.Combine(dir.FullName, "Resources");
+				}
+				return resourcesPath = "Resources";
+			}
+			set { resourcesPath = value; }
+		}
+
+		static string resourcesPath;
+
+		/// <summary>The components of this type on the scene's active objects, depth first.</summary>
+		internal static List<T> Active<T>() where T : Component
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject root in roots.ToArray())
+			{
+				found.AddRange(root.transform.GetComponentsInChildren<T>(false));
+			}
+			return found;
 		}
 
 		/// <summary>Runs the action at the start of the next frame (plug-in answers arrive so).</summary>
@@ -102,6 +127,8 @@ namespace UnityEngine
 			QuitRequested = false;
 			Time.Reset();
 			Input.Reset();
+			Physics.Reset();
+			Resources.Reset();
 			Application.loadedLevelName = "";
 		}
 

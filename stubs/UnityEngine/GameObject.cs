@@ -36,6 +36,7 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
+		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 
@@ -97,6 +98,12 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return transform.GetComponentsInChildren<T>(includeInactive); }
 
+
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		/// <summary>
 		/// Calls the method on every script of this object, as Unity does; inactive objects get

@@ -11,6 +11,8 @@ namespace UnityEngine
 	{
 		[NonSerialized] string m_name;
 		[NonSerialized] internal bool m_destroyed;
+		[NonSerialized] internal readonly int m_id = ++lastId;
+		static int lastId;
 
 		public virtual string name
 		{
