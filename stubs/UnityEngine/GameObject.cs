@@ -67,6 +67,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			InitSerialized(c);
 			Attach(c);
 			Engine.ComponentAdded(c);
 			return c;

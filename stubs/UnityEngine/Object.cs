@@ -89,6 +89,19 @@ namespace UnityEngine
 
 		// ---- cloning -------------------------------------------------------------------------
 
+		/// <summary>A copy of the hierarchy, not yet in the scene; map tells each original's copy.</summary>
+		internal static GameObject Copy(GameObject source, Dictionary<Object, Object> map = null)
+		{
+			map = map ?? new Dictionary<Object, Object>(ReferenceComparer.Instance);
+			GameObject copy = CopyHierarchy(source, null, map);
+			foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map))
+			{
+				if (pair.Key is Component && !(pair.Key is Transform))
+					CopyFields((Component)pair.Key, (Component)pair.Value, map);
+			}
+			return copy;
+		}
+
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -97,12 +110,7 @@ namespace UnityEngine
 			if (source == null) throw new ArgumentException("Only game objects and components can be instantiated: " + original);
 
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
-			GameObject copy = CopyHierarchy(source, null, map);
-			foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map))
-			{
-				if (pair.Key is Component && !(pair.Key is Transform))
-					CopyFields((Component)pair.Key, (Component)pair.Value, map);
-			}
+			GameObject copy = Copy(source, map);
 			copy.name = source.name + "(Clone)";
 			copy.transform.localPosition = position ?? source.transform.position;
 			copy.transform.localRotation = rotation ?? source.transform.rotation;
@@ -148,6 +156,23 @@ namespace UnityEngine
 			foreach (FieldInfo field in SerializedFields(from.GetType()))
 			{
 				field.SetValue(to, CopyValue(field.GetValue(from), map));
+			}
+		}
+
+		/// <summary>
+		/// Unity never leaves a script's serialized array, list or serializable class null: a new
+		/// script starts with empty ones.
+		/// </summary>
+		internal static void InitSerialized(object target)
+		{
+			if (target is Component && !(target is MonoBehaviour)) return;
+			foreach (FieldInfo field in SerializedFields(target.GetType()))
+			{
+				if (field.GetValue(target) != null) continue;
+				Type t = field.FieldType;
+				if (t.IsArray) field.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType) field.SetValue(target, Activator.CreateInstance(t));
+				else if (IsSerializableClass(t) && !t.IsDefined(typeof(NonSerializedAttribute), false)) field.SetValue(target, Activator.CreateInstance(t, true));
 			}
 		}
 

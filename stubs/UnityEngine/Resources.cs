@@ -4,6 +4,8 @@
 // <GameObject name="N" tag="T" layer="0" active="true" localPosition="x y z" localRotation="x y z" localScale="x y z">
 //   <TypeName field="value"/>            a component; attributes set its fields or properties
 //   <GameObject name="Child"> ...        a child object
+// A GameObject element with prefab="@path" starts as a copy of that resource, then takes its own
+// attributes, components and children.
 // Values: numbers, bools, strings, enums by name, vectors and colours as numbers with spaces;
 // "#a/b" the object at path a/b in this prefab ("#" the root), "@path" another resource, "$name" a
 // blank placeholder asset of the field's type; lists as items separated by ';', or, for lists of
@@ -39,7 +41,7 @@ namespace UnityEngine
 			if (!File.Exists(file)) return null;
 			List<Action> links = new List<Action>();
 			XElement root = XDocument.Load(file).Root;
-			prefab = Build(root, null, links, path);
+			prefab = Build(root, null, null, links, path);
 			prefabs[path] = prefab;
 			foreach (Action link in links) link();
 			return prefab;
@@ -53,26 +55,35 @@ namespace UnityEngine
 			placeholders.Clear();
 		}
 
-		static GameObject Build(XElement element, Transform parent, List<Action> links, string path)
+		static GameObject Build(XElement element, Transform parent, Transform root, List<Action> links, string path)
 		{
-			GameObject go = new GameObject((string)element.Attribute("name") ?? Path.GetFileName(path), false);
-			go.tag = (string)element.Attribute("tag") ?? "Untagged";
-			go.layer = element.Attribute("layer") == null ? 0 : LayerNumber((string)element.Attribute("layer"));
-			go.m_activeSelf = element.Attribute("active") == null || (bool)element.Attribute("active");
+			GameObject go;
+			if (element.Attribute("prefab") != null)
+			{
+				GameObject source = Reference(typeof(GameObject), (string)element.Attribute("prefab"), null, path) as GameObject;
+				go = Object.Copy(source);
+				go.name = (string)element.Attribute("name") ?? source.name;
+			}
+			else go = new GameObject((string)element.Attribute("name") ?? Path.GetFileName(path), false);
+			if (element.Attribute("tag") != null) go.tag = (string)element.Attribute("tag");
+			if (element.Attribute("layer") != null) go.layer = LayerNumber((string)element.Attribute("layer"));
+			if (element.Attribute("active") != null) go.m_activeSelf = (bool)element.Attribute("active");
 			Transform t = go.transform;
 			if (element.Attribute("localPosition") != null) t.m_localPosition = (Vector3)Parse(typeof(Vector3), (string)element.Attribute("localPosition"));
 			if (element.Attribute("localRotation") != null) t.m_localRotation = Quaternion.Euler((Vector3)Parse(typeof(Vector3), (string)element.Attribute("localRotation")));
 			if (element.Attribute("localScale") != null) t.m_localScale = (Vector3)Parse(typeof(Vector3), (string)element.Attribute("localScale"));
 			if (parent != null) t.AttachTo(parent);
+			root = root ?? t;
 			foreach (XElement child in element.Elements())
 			{
-				if (child.Name.LocalName == "GameObject") continue;
+				if (child.Name.LocalName == "GameObject" || child.Name.LocalName == "prefab") continue;
 				Type type = ComponentType(child.Name.LocalName, path);
 				Component c = type == typeof(Transform) ? t : (Component)Activator.CreateInstance(type, true);
 				if (c != t) go.Attach(c);
-				Fill(c, child, t, links, path);
+				Object.InitSerialized(c);
+				Fill(c, child, root, links, path);
 			}
-			foreach (XElement child in element.Elements("GameObject")) Build(child, t, links, path);
+			foreach (XElement child in element.Elements("GameObject")) Build(child, t, root, links, path);
 			return go;
 		}
 
@@ -87,12 +98,37 @@ namespace UnityEngine
 			Type type;
 			if (!types.TryGetValue(name, out type))
 			{
-				type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-					.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
+				type = FindComponentType(name);
+				if (type == null)
+				{
+					// The game's scripts load lazily; bring in the program's own assemblies and look again.
+					foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+					{
+						try { Assembly.LoadFrom(dll); }
+						catch (BadImageFormatException) { }
+					}
+					type = FindComponentType(name);
+				}
 				types[name] = type;
 			}
 			if (type == null) throw new InvalidDataException(path + ": no component type " + name);
 			return type;
+		}
+
+		static Type FindComponentType(string name)
+		{
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (assembly.IsDynamic) continue;
+				Type[] found;
+				try { found = assembly.GetTypes(); }
+				catch (ReflectionTypeLoadException e) { found = e.Types.Where(t => t != null).ToArray(); }
+				foreach (Type t in found)
+				{
+					if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>Sets the fields (or properties) named by the element's attributes and child elements.</summary>
