@@ -145,3 +145,17 @@ public class UISpriteAnimation : MonoBehaviour
 		if (sprite != null) sprite.spriteName = namePrefix + (mIndex + 1);
 	}
 }
+
+/// <summary>
+/// Plays a clip on the target animation when clicked; the clip's events then do the work.
+/// </summary>
+public class UIButtonPlayAnimation : MonoBehaviour
+{
+	public Animation target;
+	public string clipName;
+
+	void OnClick()
+	{
+		if (enabled && target != null) target.Play(clipName);
+	}
+}

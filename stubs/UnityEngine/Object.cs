@@ -188,7 +188,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
 					if (script && !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
 					if (script && !IsSerializable(f.FieldType)) continue;
 					fields.Add(f);
