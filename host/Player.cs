@@ -159,6 +159,7 @@ public class Player
 		{
 			foreach (BaseEnemy mob in Object.FindObjectsOfType(typeof(BaseEnemy)))
 			{
+				if (!mob.enabled) continue;
 				Life life = mob.GetComponent<Life>();
 				text.AppendLine(string.Format(CultureInfo.InvariantCulture, "mob {0} at ({1:F0}, {2:F0}) hp {3:0.#} {4}",
 					mob.name, mob.transform.position.x, mob.transform.position.y, life != null ? life.hitPoint : 0, mob.GetAnimationState()));

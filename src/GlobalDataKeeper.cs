@@ -29,7 +29,7 @@ public class GlobalDataKeeper
 	// Stars paid once for posting to Facebook or Twitter, and the super-weapon buttons in a level.
 	public static int fbCots = 10;
 	public static int twCots = 10;
-	public static int swCount = 5;
+	public static int swCount = 2;
 
 	public static bool isFacebooked;
 	public static bool isTwitted;

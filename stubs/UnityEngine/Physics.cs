@@ -156,8 +156,8 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		/// <summary>The layers of this game; 8 and 9 are mobs off and on screen.</summary>
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Mob", "Touchable", "Doll", "Princess" };
+		/// <summary>The layers of this game; 8 and 9 are mobs off and on screen, 12 the walls.</summary>
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Mob", "Touchable", "Doll", "Princess", "Border" };
 
 		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
 	}
@@ -165,6 +165,21 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+		/// <summary>
+		/// The layer pairs that never touch, as in the game's collision settings: mobs pass through
+		/// each other, and a mob off screen passes through the walls to come in.
+		/// </summary>
+		static readonly int[,] ignored = { { 8, 8 }, { 8, 9 }, { 9, 9 }, { 8, 12 } };
+
+		static bool Ignored(int a, int b)
+		{
+			for (int i = 0; i < ignored.GetLength(0); i++)
+			{
+				if ((ignored[i, 0] == a && ignored[i, 1] == b) || (ignored[i, 0] == b && ignored[i, 1] == a)) return true;
+			}
+			return false;
+		}
 
 		static readonly Dictionary<long, bool> touching = new Dictionary<long, bool>();
 		static readonly Dictionary<long, KeyValuePair<Collider, Collider>> pairs = new Dictionary<long, KeyValuePair<Collider, Collider>>();
@@ -193,6 +208,7 @@ namespace UnityEngine
 					Rigidbody ra = bodies[i], rb = bodies[j];
 					if (ra == null && rb == null) continue;
 					if (ra != null && ra == rb) continue;
+					if (Ignored(a.gameObject.layer, b.gameObject.layer)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !Dynamic(ra) && !Dynamic(rb)) continue;
 					Bounds ba = boxes[i], bb = boxes[j];

@@ -5,7 +5,7 @@
 //   <TypeName field="value"/>            a component; attributes set its fields or properties
 //   <GameObject name="Child"> ...        a child object
 // A GameObject element with prefab="@path" starts as a copy of that resource, then takes its own
-// attributes, components and children.
+// attributes, components (setting the fields of one it already has) and children.
 // Values: numbers, bools, strings, enums by name, vectors and colours as numbers with spaces;
 // "#a/b" the object at path a/b in this prefab ("#" the root), "@path" another resource, "$name" a
 // blank placeholder asset of the field's type; lists as items separated by ';', or, for lists of
@@ -58,7 +58,8 @@ namespace UnityEngine
 		static GameObject Build(XElement element, Transform parent, Transform root, List<Action> links, string path)
 		{
 			GameObject go;
-			if (element.Attribute("prefab") != null)
+			bool copied = element.Attribute("prefab") != null;
+			if (copied)
 			{
 				GameObject source = Reference(typeof(GameObject), (string)element.Attribute("prefab"), null, path) as GameObject;
 				go = Object.Copy(source);
@@ -78,9 +79,14 @@ namespace UnityEngine
 			{
 				if (child.Name.LocalName == "GameObject" || child.Name.LocalName == "prefab") continue;
 				Type type = ComponentType(child.Name.LocalName, path);
-				Component c = type == typeof(Transform) ? t : (Component)Activator.CreateInstance(type, true);
-				if (c != t) go.Attach(c);
-				Object.InitSerialized(c);
+				// On a copy, a component the copy already has takes the element's fields.
+				Component c = type == typeof(Transform) ? t : copied ? go.GetComponent(type) : null;
+				if (c == null)
+				{
+					c = (Component)Activator.CreateInstance(type, true);
+					go.Attach(c);
+					Object.InitSerialized(c);
+				}
 				Fill(c, child, root, links, path);
 			}
 			foreach (XElement child in element.Elements("GameObject")) Build(child, t, root, links, path);

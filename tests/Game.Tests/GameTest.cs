@@ -39,6 +39,38 @@ public abstract class GameTest : IDisposable
 		return player;
 	}
 
+	/// <summary>
+	/// A player past the tutorials who has seen every mob goes from the level map into the level.
+	/// </summary>
+	protected static Player PlayLevel(int level, string pet = "None")
+	{
+		GlobalDataKeeper.isFirstTimeLaunched = false;
+		GlobalDataKeeper.isWeaponButtonsHide = false;
+		GlobalDataKeeper.isSuperWeaponButtonsHide = false;
+		GlobalDataKeeper.openLevel = Math.Max(level, GlobalDataKeeper.openLevel);
+		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.Ended;
+		GlobalDataKeeper.levelPet = pet;
+		GlobalDataKeeper.newMob.AddRange(Enum.GetNames(typeof(Mob)));
+		GlobalDataKeeper.Save();
+		Player player = StartGame();
+		player.Click("Company_btn");
+		player.Click(level.ToString());
+		Engine.Run(0.2f);
+		Assert.Equal("game", Application.loadedLevelName);
+		return player;
+	}
+
+	/// <summary>Brings a mob in through the wave controller, already walking on the screen at x.</summary>
+	protected static BaseEnemy Spawn(string mob, float x, MobDirection direction)
+	{
+		SpawnController.runtime.Add(mob, GameObject.Find(direction.ToString()).transform, 2, direction);
+		BaseEnemy enemy = SpawnController.runtime.mobs[SpawnController.runtime.mobs.Count - 1];
+		Vector3 position = enemy.transform.position;
+		position.x = x;
+		enemy.transform.position = position;
+		return enemy;
+	}
+
 	protected static string Text(string path)
 	{
 		return GameObject.Find(path).GetComponent<UILabel>().text;
