@@ -13,7 +13,8 @@ public class WindowLoss : WindowMenu
 		// here.
 		SpawnController.runtime.gameObject.SetActive(false);
 	    SoundController.SoundPlay("loose", false);
-	    BasePet.runtime.Pause();
+	    if (BasePet.runtime != null)
+	        BasePet.runtime.Pause();
 	}
 
 

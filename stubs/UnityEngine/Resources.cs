@@ -5,7 +5,8 @@
 //   <TypeName field="value"/>            a component; attributes set its fields or properties
 //   <GameObject name="Child"> ...        a child object
 // A GameObject element with prefab="@path" starts as a copy of that resource, then takes its own
-// attributes, components (setting the fields of one it already has) and children.
+// attributes, components (setting the fields of one it already has) and children (editing a child of
+// the same name).
 // Values: numbers, bools, strings, enums by name, vectors and colours as numbers with spaces;
 // "#a/b" the object at path a/b in this prefab ("#" the root), "@path" another resource, "$name" a
 // blank placeholder asset of the field's type; lists as items separated by ';', or, for lists of
@@ -55,11 +56,12 @@ namespace UnityEngine
 			placeholders.Clear();
 		}
 
-		static GameObject Build(XElement element, Transform parent, Transform root, List<Action> links, string path)
+		static GameObject Build(XElement element, Transform parent, Transform root, List<Action> links, string path, GameObject existing = null)
 		{
-			GameObject go;
-			bool copied = element.Attribute("prefab") != null;
-			if (copied)
+			GameObject go = existing;
+			bool copied = existing != null || element.Attribute("prefab") != null;
+			if (existing != null) { }
+			else if (copied)
 			{
 				GameObject source = Reference(typeof(GameObject), (string)element.Attribute("prefab"), null, path) as GameObject;
 				go = Object.Copy(source);
@@ -73,7 +75,7 @@ namespace UnityEngine
 			if (element.Attribute("localPosition") != null) t.m_localPosition = (Vector3)Parse(typeof(Vector3), (string)element.Attribute("localPosition"));
 			if (element.Attribute("localRotation") != null) t.m_localRotation = Quaternion.Euler((Vector3)Parse(typeof(Vector3), (string)element.Attribute("localRotation")));
 			if (element.Attribute("localScale") != null) t.m_localScale = (Vector3)Parse(typeof(Vector3), (string)element.Attribute("localScale"));
-			if (parent != null) t.AttachTo(parent);
+			if (parent != null && existing == null) t.AttachTo(parent);
 			root = root ?? t;
 			foreach (XElement child in element.Elements())
 			{
@@ -89,7 +91,12 @@ namespace UnityEngine
 				}
 				Fill(c, child, root, links, path);
 			}
-			foreach (XElement child in element.Elements("GameObject")) Build(child, t, root, links, path);
+			foreach (XElement child in element.Elements("GameObject"))
+			{
+				// On a copy, a child element named like a child the copy has edits that child.
+				Transform same = copied ? t.Find((string)child.Attribute("name") ?? "") : null;
+				Build(child, t, root, links, path, same != null ? same.gameObject : null);
+			}
 			return go;
 		}
 

@@ -9,7 +9,7 @@ public class EngineTests : GameTest
 	public void AThrownMobLandingHardOnTheFloorTakesFallDamageAndGetsUp()
 	{
 		PlayLevel(2);
-		SpawnController.runtime.isSpawn = false;
+		QuietLevel();
 		BaseEnemy mob = Spawn("Zombie", 60, MobDirection.Left);
 		Engine.Run(1.6f);
 		Assert.Equal(ZombieAnimations.Walk, mob.GetAnimationState());
@@ -33,7 +33,7 @@ public class EngineTests : GameTest
 	public void TheAttackTriggerListsAMobThatWalksIntoIt()
 	{
 		PlayLevel(2);
-		SpawnController.runtime.isSpawn = false;
+		QuietLevel();
 		BaseEnemy mob = Spawn("Zombie", 110, MobDirection.Left);
 		Engine.Run(0.5f);
 		Assert.False(AttackController.runtime.targetList.ContainsKey(MobDirection.Left) && AttackController.runtime.targetList[MobDirection.Left].Contains(mob.gameObject));
@@ -46,7 +46,7 @@ public class EngineTests : GameTest
 	public void ThePrincessShootClipsEventsDriveTheAttackController()
 	{
 		PlayLevel(2);
-		SpawnController.runtime.isSpawn = false;
+		QuietLevel();
 		BaseEnemy mob = Spawn("Armored2", 40, MobDirection.Left);
 		Engine.Run(0.5f);
 

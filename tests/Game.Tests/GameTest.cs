@@ -60,6 +60,14 @@ public abstract class GameTest : IDisposable
 		return player;
 	}
 
+	/// <summary>Lets the first wave start (the tower faces it), then clears its mobs and stops spawning.</summary>
+	protected static void QuietLevel()
+	{
+		Engine.Run(1.5f);
+		SpawnController.runtime.isSpawn = false;
+		foreach (BaseEnemy mob in SpawnController.runtime.mobs.ToArray()) mob.Damage(1000, MobDeath.None);
+	}
+
 	/// <summary>Brings a mob in through the wave controller, already walking on the screen at x.</summary>
 	protected static BaseEnemy Spawn(string mob, float x, MobDirection direction)
 	{
