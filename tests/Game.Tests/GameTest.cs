@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Engine.Reset();
+		UnityEngine.Random.seed = 7;
 		dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Engine.DataPath = dataPath;
 		// The game keeps state in statics across scenes; a test starts from a fresh run.

@@ -40,8 +40,8 @@ public class LevelTests : GameTest
 		Life tower = GameObject.Find("Tower").GetComponent<Life>();
 		UISlider bar = GameObject.Find("TowerHP/HPBar").GetComponent<UISlider>();
 
-		BaseEnemy kicker = Spawn("Zombie", 30, MobDirection.Left);
-		Engine.Run(4f);
+		BaseEnemy kicker = Spawn("Zombie", 50, MobDirection.Left);
+		Engine.Run(6f);
 		Assert.Equal(ZombieAnimations.Kick, kicker.GetAnimationState());
 		Assert.True(tower.hitPoint < 100);
 		Assert.Equal(tower.hitPoint / 100f, bar.sliderValue, 3);
