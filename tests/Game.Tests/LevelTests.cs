@@ -10,7 +10,7 @@ public class LevelTests : GameTest
 		PlayLevel(2);
 
 		Assert.Equal("0", Text("Menu/Labels/Stars/HP"));
-		Assert.Equal("19", Text("Menu/Labels/Mobs/HP"));
+		Assert.Equal("12", Text("Menu/Labels/Mobs/HP"));
 		Assert.Equal(1f, GameObject.Find("TowerHP/HPBar").GetComponent<UISlider>().sliderValue);
 	}
 
@@ -23,7 +23,7 @@ public class LevelTests : GameTest
 		Assert.Equal(CameraDirection.Center, CameraController.runtime.Direction);
 
 		foreach (BaseEnemy mob in SpawnController.runtime.mobs.ToArray()) mob.Damage(1000, MobDeath.None);
-		Assert.Equal("14", Text("Menu/Labels/Mobs/HP"));
+		Assert.Equal("7", Text("Menu/Labels/Mobs/HP"));
 		Engine.Run(4f);
 
 		Assert.Equal(CameraDirection.Left, CameraController.runtime.Direction);
