@@ -168,9 +168,9 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The layer pairs that never touch, as in the game's collision settings: mobs pass through
-		/// each other, and a mob off screen passes through the walls to come in.
+		/// each other and the bodies (10), and a mob off screen passes through the walls to come in.
 		/// </summary>
-		static readonly int[,] ignored = { { 8, 8 }, { 8, 9 }, { 9, 9 }, { 8, 12 } };
+		static readonly int[,] ignored = { { 8, 8 }, { 8, 9 }, { 9, 9 }, { 8, 10 }, { 9, 10 }, { 8, 12 } };
 
 		static bool Ignored(int a, int b)
 		{
@@ -281,6 +281,19 @@ namespace UnityEngine
 			if (Dynamic(rb) && a.Live && b.Live) Stop(rb, b.bounds.center - a.bounds.center, Axis(b, a));
 		}
 
+		const float friction = 0.6f;
+
+		/// <summary>A body resting on a surface slows on it, as with Unity's default friction.</summary>
+		static void Rub(Rigidbody body, Vector3 away, int axis)
+		{
+			if (axis != 1 || away.y <= 0) return;
+			Vector3 v = body.velocity;
+			float along = Mathf.Sqrt(v.x * v.x + v.z * v.z);
+			if (along < 1e-4f) return;
+			float slowed = Math.Max(0, along - friction * Math.Abs(gravity.y) * Engine.FrameTime);
+			body.velocity = new Vector3(v.x * slowed / along, v.y, v.z * slowed / along);
+		}
+
 		/// <summary>The axis of least overlap between two boxes: 0, 1 or 2.</summary>
 		static int Axis(Collider moving, Collider other)
 		{
@@ -310,6 +323,7 @@ namespace UnityEngine
 		/// <summary>Takes away the part of the velocity that still points into the surface.</summary>
 		static void Stop(Rigidbody body, Vector3 away, int axis)
 		{
+			Rub(body, away, axis);
 			Vector3 v = body.velocity;
 			if (axis == 0 && v.x * away.x < 0) v.x = 0;
 			if (axis == 1 && v.y * away.y < 0) v.y = 0;
@@ -350,8 +364,12 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
+		/// <summary>Where the ray enters the box; as in Unity, a box holding the ray's origin is not hit.</summary>
 		static bool Enter(Bounds box, Vector3 origin, Vector3 direction, out float enter)
 		{
+			enter = 0;
+			Vector3 lo0 = box.min, hi0 = box.max;
+			if (origin.x >= lo0.x && origin.x <= hi0.x && origin.y >= lo0.y && origin.y <= hi0.y && origin.z >= lo0.z && origin.z <= hi0.z) return false;
 			float tmin = 0, tmax = float.PositiveInfinity;
 			float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z };
 			float[] lo = { box.min.x, box.min.y, box.min.z }, hi = { box.max.x, box.max.y, box.max.z };

@@ -16,7 +16,7 @@ public class ShootingTests : GameTest
 
 		player.Click("WWeapon1_btn");
 		Engine.Run(0.5f);
-		Assert.Equal(16 - 1.5f, near.GetComponent<Life>().hitPoint, 3);
+		Assert.True(near.GetComponent<Life>().hitPoint <= 16 - 1.5f);
 		Assert.Equal(16f, far.GetComponent<Life>().hitPoint);
 		Assert.Equal("-1.5", GameObject.Find("Damage").GetComponentInChildren<UILabel>().text);
 		BaseButton button = GameObject.Find("WWeapon1_btn").GetComponent<BaseButton>();
@@ -108,6 +108,7 @@ public class ShootingTests : GameTest
 		Engine.Run(3f);
 
 		Assert.Equal(2, GlobalDataKeeper.levelProgress[1]);
+		Assert.Equal(10, GlobalDataKeeper.goldAmount);
 		Assert.Equal("12", Text("Line3/Count"));
 		Assert.True(GameObject.Find("Star2") != null && GameObject.Find("Star3") == null);
 

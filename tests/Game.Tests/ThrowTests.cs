@@ -1,0 +1,147 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Dragging and throwing mobs, the special mobs, and the main menu's walking mobs.</summary>
+public class ThrowTests : GameTest
+{
+	static Vector3 OnScreen(BaseEnemy mob)
+	{
+		return Camera.main.WorldToScreenPoint(mob.transform.position + new Vector3(0, 7, 0));
+	}
+
+	[Fact]
+	public void ADraggedMobIsLiftedThrownBouncesOffTheWallAndLandsHurt()
+	{
+		Player player = PlayLevel(2);
+		QuietLevel();
+		Spawn("Armored2", 100, MobDirection.Left);
+		BaseEnemy mob = Spawn("Zombie", -40, MobDirection.Right);
+		Engine.Run(1.6f);
+		Vector3 at = OnScreen(mob);
+
+		Engine.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
+		Engine.Frame();
+		Assert.True(mob.isDraging && mob.rigidbody.isKinematic);
+		Assert.Equal(ZombieAnimations.Drag, mob.GetAnimationState());
+		Engine.SetTouches(new Touch { position = at, phase = TouchPhase.Stationary });
+		Engine.Frame();
+		Assert.Equal(ZombieAnimations.Hold, mob.GetAnimationState());
+
+		player.Drag(at.x, at.y, at.x - 150, at.y + 200);
+		Assert.True(LevelDataKeeper.isThrowed);
+		Assert.Equal(1, mob.dropCount);
+		Assert.Equal(ZombieAnimations.Fly, mob.GetAnimationState());
+		Assert.True(mob.rigidbody.velocity.y > 0);
+		float hp = mob.GetComponent<Life>().hitPoint;
+
+		bool bounced = false;
+		for (int i = 0; i < 90 && mob.rigidbody.velocity.y != 0; i++)
+		{
+			Engine.Frame();
+			bounced |= mob.rigidbody.velocity.x > 0;
+		}
+		Assert.True(bounced, "the mob bounced off the right wall");
+		Assert.True(mob.transform.position.x > BorderChange.runtime.rightWall.position.x);
+		Assert.True(mob.GetComponent<Life>().hitPoint < hp);
+		Assert.Equal(0, mob.dropCount);
+	}
+
+	[Fact]
+	public void ThrowingOneMobFiveTimesInTheAirCountsTheDrops()
+	{
+		Player player = PlayLevel(2);
+		QuietLevel();
+		Spawn("Armored2", 100, MobDirection.Left);
+		BaseEnemy mob = Spawn("Zombie", -20, MobDirection.Right);
+		Engine.Run(1.6f);
+
+		for (int i = 0; i < 5; i++)
+		{
+			Vector3 at = OnScreen(mob);
+			player.Drag(at.x, at.y, at.x + (i % 2 == 0 ? -200 : 180), at.y + 60);
+		}
+
+		Assert.Equal(5, mob.dropCount);
+		Assert.True(AchivmentsController.runtime.achByName["Drop_one_5"].achComplete);
+		Assert.Equal(1, DragController.runtime.juggleCount);
+	}
+
+	[Fact]
+	public void FlyersKeepAboveTheGroundDiggersDigAndSurfaceJumpersJumpAndLand()
+	{
+		PlayLevel(2);
+		QuietLevel();
+		BaseEnemy flyer = Spawn("Fast2", 70, MobDirection.Left);
+		BaseEnemy digger = Spawn("Armored", -75, MobDirection.Right);
+		BaseEnemy jumper = Spawn("Fatty2", 115, MobDirection.Left);
+		float highest = -100, landed = 100;
+		for (int i = 0; i < 120; i++)
+		{
+			Engine.Frame();
+			highest = System.Math.Max(highest, jumper.transform.position.y);
+			if (highest > 0) landed = System.Math.Min(landed, jumper.transform.position.y);
+		}
+
+		Assert.Equal(10f, flyer.transform.position.y, 1);
+		Assert.True(digger.transform.position.y < -10);
+		Assert.NotNull(GameObject.Find("Ditch(Clone)"));
+		Assert.True(highest > 0, "the jumper jumped");
+		Assert.InRange(landed, -7.5f, -6f);
+		Assert.True(jumper.transform.position.x < 75);
+
+		Engine.Run(12f);
+		Assert.False(digger.isDiggering);
+		Assert.InRange(digger.transform.position.y, -8f, -6f);
+		Assert.True(digger.collider.enabled);
+	}
+
+	[Fact]
+	public void AVampiresGraveDiesToThreeTapsOrRaisesTheVampireWhoseRoarBlindsTheDragon()
+	{
+		GlobalDataKeeper.newStuff.Add("Fire");
+		GlobalDataKeeper.openLevel = 3;
+		Player player = PlayLevel(3, "Fire");
+		QuietLevel();
+		Spawn("Armored2", 100, MobDirection.Left);
+		BaseEnemy vampire = Spawn("Vampire", -30, MobDirection.Right);
+		Engine.Run(0.5f);
+		vampire.Damage(100, true, true, false);
+		Engine.Run(2.5f);
+		Grave grave = GameObject.Find("rip").GetComponent<Grave>();
+		Vector3 at = Camera.main.WorldToScreenPoint(grave.transform.position);
+		int quantity = SpawnController.runtime.quantityActive;
+		for (int i = 0; i < 3; i++) player.Touch(at.x, at.y);
+		Assert.True(grave == null);
+		Assert.Equal(quantity - 1, SpawnController.runtime.quantityActive);
+
+		BasePet pet = BasePet.runtime;
+		vampire = Spawn("Vampire", -70, MobDirection.Right);
+		Engine.Run(2.5f);
+		vampire.Damage(100, true, true, false);
+		Engine.Run(2.2f);
+		grave = GameObject.Find("rip").GetComponent<Grave>();
+		Engine.Run(4.5f);
+		pet.transform.position = new Vector3(grave.transform.position.x, pet.transform.position.y, pet.transform.position.z);
+		Engine.Run(0.6f);
+		Assert.True(vampire.gameObject.activeSelf && !vampire.isDeath);
+		Assert.False(pet.collider.enabled);
+		Assert.True(pet.blindEffect.gameObject.activeSelf);
+		Assert.NotNull(GameObject.Find("VampireDebuff(Clone)"));
+	}
+
+	[Fact]
+	public void TheMainMenusMobsWalkAcrossAndSendUpHearts()
+	{
+		StartGame();
+		Engine.Run(3f);
+		Transform mobs = GameObject.Find("MenuMobs").transform;
+		Assert.True(mobs.childCount > 0);
+		Transform first = mobs.GetChild(0);
+		float x = first.localPosition.x;
+		Engine.Run(1f);
+		Assert.True(first.localPosition.x < x);
+
+		Engine.Run(20f);
+		Assert.NotNull(GameObject.Find("Heart(Clone)"));
+	}
+}
