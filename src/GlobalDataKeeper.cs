@@ -23,7 +23,7 @@ public class GlobalDataKeeper
 	public static int goldAmount;
 	public static int kills;
 	// Throw force and the flags below come from the level editor's file, not from the save.
-	public static int force = 10;
+	public static int force = 30;
 	public static float tempPos;
 
 	// Stars paid once for posting to Facebook or Twitter, and the super-weapon buttons in a level.

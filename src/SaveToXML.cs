@@ -10,8 +10,8 @@ using System.Xml.Serialization;
 /// </summary>
 public class SaveToXML
 {
-	public static int force = 10;
-	public static float gravitation = -100f;
+	public static int force = 30;
+	public static float gravitation = -300f;
 
 	public static string fileNameXML
 	{

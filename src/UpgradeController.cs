@@ -88,7 +88,7 @@ public class UpgradeController : MonoBehaviour {
 	/// Dummy is left out of every group list and out of UpgradeStatusBase, so it is configured in
 	/// Start but no shop grouping shown here exposes it.
 	/// </summary>
-	public static List<BaseUpgrade> SWItem = new List<BaseUpgrade>{Cobble, Slow, Mine, Wall, Repair, Lightning, Freeze, Airstrike};
+	public static List<BaseUpgrade> SWItem = new List<BaseUpgrade>{Cobble, Mine, Lightning, Airstrike, Slow, Freeze, Wall, Repair};
 
 	public static List<BaseUpgrade> DragonItem = new List<BaseUpgrade>{Fire, Ice, Poison};
 

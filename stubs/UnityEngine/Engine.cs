@@ -320,6 +320,11 @@ namespace UnityEngine
 				c.gameObject.m_components.Remove(c);
 				return;
 			}
+			if (obj is Transform)
+			{
+				Debug.LogError("Destroying the transform component is not permitted.");
+				return;
+			}
 			obj.m_destroyed = true;
 		}
 

@@ -12,6 +12,9 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly string dataPath;
+	// The editor's staged physics are statics too; each test starts from the game's own values.
+	static readonly int editorForce = SaveToXML.force;
+	static readonly float editorGravity = SaveToXML.gravitation;
 
 	protected GameTest()
 	{
@@ -28,6 +31,8 @@ public abstract class GameTest : IDisposable
 			}
 		}
 		MenuController.isLaunch = true;
+		SaveToXML.force = editorForce;
+		SaveToXML.gravitation = editorGravity;
 		GlobalDataKeeper.isEditorMode = false;
 		GlobalDataKeeper.Load();
 	}
@@ -61,12 +66,16 @@ public abstract class GameTest : IDisposable
 		return player;
 	}
 
-	/// <summary>Lets the first wave start (the tower faces it), then clears its mobs and stops spawning.</summary>
+	/// <summary>
+	/// Lets the first wave start (the tower faces it), then clears its mobs and stops spawning; one
+	/// slow mob far off keeps the level from ending.
+	/// </summary>
 	protected static void QuietLevel()
 	{
 		Engine.Run(1.5f);
 		SpawnController.runtime.isSpawn = false;
 		foreach (BaseEnemy mob in SpawnController.runtime.mobs.ToArray()) mob.Damage(1000, MobDeath.None);
+		Spawn("Armored2", 400, MobDirection.Left);
 	}
 
 	/// <summary>Brings a mob in through the wave controller, already walking on the screen at x.</summary>

@@ -58,7 +58,7 @@ public class ThrowTests : GameTest
 		for (int i = 0; i < 5; i++)
 		{
 			Vector3 at = OnScreen(mob);
-			player.Drag(at.x, at.y, at.x + (i % 2 == 0 ? -200 : 180), at.y + 60);
+			player.Drag(at.x, at.y, at.x + (i % 2 == 0 ? -180 : 180), at.y + 40);
 		}
 
 		Assert.Equal(5, mob.dropCount);
