@@ -90,7 +90,7 @@ public class UpgradeController : MonoBehaviour {
 	/// </summary>
 	public static List<BaseUpgrade> SWItem = new List<BaseUpgrade>{Cobble, Mine, Lightning, Airstrike, Slow, Freeze, Wall, Repair};
 
-	public static List<BaseUpgrade> DragonItem = new List<BaseUpgrade>{Fire, Ice, Poison};
+	public static List<BaseUpgrade> DragonItem = new List<BaseUpgrade>{Fire, Poison, Ice};
 
 	// Use this for initialization
 	void Start () {
