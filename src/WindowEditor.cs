@@ -19,6 +19,7 @@ public class WindowEditorMain : WindowMenu
                 break;
             case "Back_btn":
                 controller.OpenEditorWindow(EditorMenuWindow.Off);
+                GlobalDataKeeper.isEditorMode = false;
                 controller.InitMainMenuWindows();
                 break;
         }

@@ -257,13 +257,24 @@ namespace UnityEngine
 				pendingStart.Clear();
 				foreach (MonoBehaviour script in batch)
 				{
-					if (script.m_live && !script.m_started && !script.m_destroyed)
+					if (script.m_live && !script.m_started && !script.m_destroyed && !DestroyedThisFrame(script.transform))
 					{
 						script.m_started = true;
 						Call(script, "Start", null);
 					}
 				}
 			}
+		}
+
+		/// <summary>An object destroyed in the frame it was made never starts.</summary>
+		static bool DestroyedThisFrame(Transform transform)
+		{
+			for (; transform != null; transform = transform.parent)
+			{
+				Transform t = transform;
+				if (pendingDestroy.Exists(p => p.Value <= Time.time + 1e-4f && (ReferenceEquals(p.Key, t) || ReferenceEquals(p.Key, t.gameObject)))) return true;
+			}
+			return false;
 		}
 
 		static void CallAll(string method)
