@@ -23,8 +23,8 @@ public class Boomerang : BaseGun
         go.transform.position = transform.position;
         go.transform.rotation = transform.rotation;
         go.transform.localScale = transform.localScale;
-        // Facing Right mobs aims at the right wall and sets direction -1; any other facing aims at the
-        // left wall and sets direction 1.
+        // Aiming at mobs walking Right aims at the right wall and sets direction -1; mobs walking
+        // Left are aimed at the left wall with direction 1.
         float borderX = AttackController.runtime.curDirection == MobDirection.Right ? BorderChange.runtime.rightWall.position.x : BorderChange.runtime.leftWall.position.x;
         go.GetComponent<BoomerangBullet>().targetForward = new Vector3(borderX, 4, transform.position.z);
         go.GetComponent<BoomerangBullet>().direction = AttackController.runtime.curDirection == MobDirection.Right ? -1 : 1;

@@ -22,7 +22,8 @@ public class GlobalDataKeeper
 	public static int openLevel = 1;
 	public static int goldAmount;
 	public static int kills;
-	// Throw force and the flags below come from the level editor's file, not from the save.
+	// Throw force comes from the level editor's file, not from the save; tempPos is the editor's
+	// scroll height.
 	public static int force = 30;
 	public static float tempPos;
 

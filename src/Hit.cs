@@ -66,7 +66,7 @@ public class Hit: BaseObject
             //Устранение последствий падения
             if (s > 70f && ctrl.isTakeDamageFromFalling)
             {
-                if (!ctrl.isJumping || (ctrl.GetAnimationState() != ZombieAnimations.None && ctrl.GetAnimationState() != ZombieAnimations.None))
+                if (!ctrl.isJumping || ctrl.GetAnimationState() != ZombieAnimations.None)
                 {
                     SoundController.SoundPlay("shmyak");
                     // Damage grows with drops: with dropCount 3 and dropModifier 2 it deals 1 +

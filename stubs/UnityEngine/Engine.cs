@@ -266,7 +266,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>An object destroyed in the frame it was made never starts.</summary>
+		/// <summary>An object whose destruction is due this frame never starts.</summary>
 		static bool DestroyedThisFrame(Transform transform)
 		{
 			for (; transform != null; transform = transform.parent)
