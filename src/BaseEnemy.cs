@@ -393,8 +393,8 @@ public class BaseEnemy : BaseObject
 	}
 
 	/// <summary>
-	/// deathType None removes the enemy with only a star drop; other types spawn the matching part
-	/// prefabs.
+	/// deathType None removes the enemy with only a star drop and lowers the spawn quantity; other
+	/// types spawn the matching part prefabs.
 	/// </summary>
 	void Death (MobDeath deathType)
 	{
@@ -412,6 +412,8 @@ public class BaseEnemy : BaseObject
 			}
 			SpawnController.runtime.MobDeath(false);
 			Remove();
+			// No corpse is left to lower the spawn quantity, so it is lowered here, as Explode does.
+			SpawnController.runtime.DecreaseQuantity();
 		} else {
 			_isDeath = true;
 			
@@ -858,8 +860,9 @@ public class BaseEnemy : BaseObject
 			return _motion.isCanMove;
 		}
 		set {
-			// Movement can only be enabled while no animation is active; disabling always works.
-			if(value && GetAnimationState() == ZombieAnimations.None) {
+			// Movement can only be enabled while walking or with no animation active; disabling
+			// always works.
+			if(value && (GetAnimationState() == ZombieAnimations.None || GetAnimationState() == ZombieAnimations.Walk)) {
 				_motion.isCanMove = value;
 			} 
 			else if(!value) {

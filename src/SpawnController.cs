@@ -364,8 +364,7 @@ public class SpawnController : MonoBehaviour
         Transform start = GameObject.Find( waves[ _waveIndex ].packs[ _packIndex ].direction.ToString() ).transform; // точка спавна
 
         List<int> positions = new List<int>();
-        // A pack can use five lateral slots, and each slot is taken only once. A pack with more
-        // than 5 mobs empties the list, and Random.Range(0, 0) then indexes an empty list.
+        // A pack can use five lateral slots, and each slot is taken once before any is reused.
         for ( int i = 0; i < 5; i++ )
         {
             positions.Add( i );
@@ -375,6 +374,7 @@ public class SpawnController : MonoBehaviour
         {
             if ( isSpawnMob )
             {
+                if ( positions.Count == 0 ) for ( int j = 0; j < 5; j++ ) positions.Add( j );
                 int rnd = positions[ UnityEngine.Random.Range( 0, positions.Count ) ];
 
 

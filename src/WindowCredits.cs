@@ -63,6 +63,7 @@ public class WindowCredits : WindowMenu
     {
         switch (btnName)
         {
+            case "Back_btn":
             case "BackCr_btn":
                 anim.Play("OptionsClose");
                 controller.ClosePopup(false);

@@ -26,12 +26,11 @@ public class WindowMain : WindowMenu
 		WindowLevelSelect.isNeedScrollToLast = true;
 		SoundController.MusicPlay(SoundController.musicName.menuTheme);
 
-		// After a Facebook post has paid its reward, the button's label and picture are hidden.
-		// Otherwise the label shows a reward amount.
+		// After a Facebook post has paid its reward, the button is hidden. Otherwise the label shows
+		// a reward amount.
 		if (GlobalDataKeeper.isFacebooked)
 		{
-			MainMenuContainer.runtime.fbBtn.transform.Find("Label").gameObject.SetActive(false);
-			MainMenuContainer.runtime.fbBtn.transform.Find("Picture").gameObject.SetActive(false);			
+			MainMenuContainer.runtime.fbBtn.SetActive(false);
 		}
 		else
 		{

@@ -340,9 +340,8 @@ public class WindowUpgrades : WindowMenu {
 			GlobalDataKeeper.goldAmount -= int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text);
 			LevelSelectContains.runtime.starCount.text = (GlobalDataKeeper.goldAmount).ToString();
 			ItemUpgrade[] guns = btn.transform.parent.transform.parent.transform.GetComponentsInChildren<ItemUpgrade>();
-			// After an unlock the sibling rows are redrawn with the gun list, even when the row
-			// belongs to the weapon grid.
-			foreach (ItemUpgrade gun in guns) FillLable(gun.gameObject, UpgradeController.GunItem);
+			// After an unlock the sibling rows are redrawn with their own grid's list.
+			foreach (ItemUpgrade gun in guns) FillLable(gun.gameObject, btn.transform.parent.parent.parent.name == "WeaponItems" ? UpgradeController.SWItem : UpgradeController.GunItem);
 			return;
 		}
 

@@ -67,6 +67,12 @@ public class UIPopupList : MonoBehaviour
 		}
 	}
 
+	/// <summary>On its first frame the list reports its selection once more, to the handler set by then.</summary>
+	void Start()
+	{
+		if (mSelectedItem != null && onSelectionChange != null) onSelectionChange(mSelectedItem);
+	}
+
 	void OnClick()
 	{
 		if (!enabled || items.Count == 0) return;

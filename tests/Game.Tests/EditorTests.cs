@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -101,6 +103,24 @@ public class EditorTests : GameTest
 	}
 
 	[Fact]
+	public void ANewPackRowKeepsTheTypeAndSideItShowsInTheSavedFile()
+	{
+		Player player = EditPack(OpenEditor());
+		player.Click("001/MobsList");
+		player.Click("Add_btn");
+		Assert.Equal("Zombie2", Text("002/MobsList/Label"));
+		Assert.Equal("Right", Text("002/Direction/Label"));
+		player.Click("Back_btn");
+		player.Click("Back_btn");
+		player.Click("Save_btn");
+
+		XElement[] packs = XDocument.Load(Path.Combine(Application.persistentDataPath, SaveToXML.fileNameXML)).Descendants("Packs").ToArray();
+		Assert.Equal(2, packs.Length);
+		Assert.All(packs, pack => Assert.Equal(((int)Mob.Zombie2).ToString(), pack.Element("PackType").Value));
+		Assert.All(packs, pack => Assert.Equal(((int)MobDirection.Right).ToString(), pack.Element("PackDirection").Value));
+	}
+
+	[Fact]
 	public void PhysicsTurnThrowForceAndGravityUpAndDown()
 	{
 		Player player = OpenEditor();
@@ -146,7 +166,7 @@ public class EditorTests : GameTest
 	}
 
 	/// <summary>
-	/// The editor's saved level 1 holds two waves (each scene reads the levels file); the mobs have
+	/// The editor's saved level 1 holds two waves, the first a pack of ten (each scene reads the levels file); the mobs have
 	/// been seen and the tutorials are done.
 	/// </summary>
 	static Player TwoWaveLevel()
@@ -157,8 +177,7 @@ public class EditorTests : GameTest
 		GlobalDataKeeper.Save();
 		Player player = EditPack(OpenEditor());
 		player.Click("001/Edit_btn");
-		player.Click("AmountPlus_btn");
-		player.Click("AmountPlus_btn");
+		player.Click("AmountPlus10_btn");
 		player.Click("Back_btn");
 		player.Click("Back_btn");
 		player.Click("Add_btn");
@@ -184,7 +203,7 @@ public class EditorTests : GameTest
 
 		Assert.Equal("game", Application.loadedLevelName);
 		Assert.Same(GlobalDataKeeper.levels[0].waves, SpawnController.runtime.waves);
-		Assert.Equal(2, SpawnController.runtime.mobs.Count);
+		Assert.Equal(10, SpawnController.runtime.mobs.Count);
 		Assert.All(SpawnController.runtime.mobs, mob => Assert.StartsWith("Zombie", mob.name));
 
 		player.Click("Menu_btn");

@@ -142,6 +142,21 @@ public class LevelMapTests : GameTest
 	}
 
 	[Fact]
+	public void UnlockingASuperWeaponKeepsEachRowsOwnWeaponAndPrice()
+	{
+		Player player = OpenMap(100);
+		player.Click("BuyUpgrades_btn");
+		player.Click("Weapon_btn");
+
+		player.Click("Mine/Buy_btn");
+		Assert.Equal("Wall", Text("WeaponItems/Grid/Wall/Name"));
+		Assert.Equal("35", Text("Mine/price"));
+		player.Click("Mine/Buy_btn");
+		Assert.Equal(1, UpgradeController.UpgradeStatus["Mine"]);
+		Assert.Equal(65, GlobalDataKeeper.goldAmount);
+	}
+
+	[Fact]
 	public void DragonsAreUnlockedUpgradedAndChosen()
 	{
 		Player player = OpenMap(600);

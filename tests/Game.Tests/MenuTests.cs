@@ -49,6 +49,11 @@ public class MenuTests : GameTest
 		Assert.NotNull(GameObject.Find("Credits"));
 		player.Click("BackCr_btn");
 		Assert.Null(GameObject.Find("Credits"));
+		player.Click("Options_btn");
+		player.Click("Credits_btn");
+		Assert.NotNull(GameObject.Find("Credits"));
+		player.Key("Escape");
+		Assert.Null(GameObject.Find("Credits"));
 	}
 
 	[Fact]
@@ -110,7 +115,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void SharingPaysItsStarsOnceAndHidesTheButtons()
+	public void SharingPaysItsStarsOnceAndHidesTheButtonsForGood()
 	{
 		Player player = StartGame();
 
@@ -121,6 +126,14 @@ public class MenuTests : GameTest
 
 		Assert.Equal(GlobalDataKeeper.fbCots * 2, GlobalDataKeeper.goldAmount);
 		Assert.True(GlobalDataKeeper.isFacebooked && GlobalDataKeeper.isTwitted);
+		Assert.Null(GameObject.Find("Facebook_btn"));
+		Assert.Null(GameObject.Find("Twitter_btn"));
+
+		Application.Quit();
+		Engine.Reset();
+		Engine.DataPath = dataPath;
+		MenuController.isLaunch = true;
+		StartGame();
 		Assert.Null(GameObject.Find("Facebook_btn"));
 		Assert.Null(GameObject.Find("Twitter_btn"));
 	}

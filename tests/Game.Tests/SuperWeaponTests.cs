@@ -102,7 +102,7 @@ public class SuperWeaponTests : GameTest
 	}
 
 	[Fact]
-	public void FreezeStopsEveryMobUntilItMeltsOrAHitBreaksIt()
+	public void FreezeStopsEveryMobUntilAHitBreaksItOrItMeltsAndKills()
 	{
 		PlayLevel(21);
 		QuietLevel();
@@ -119,13 +119,15 @@ public class SuperWeaponTests : GameTest
 		b.Damage(1, true);
 		Assert.False(b.isFreezed);
 		Assert.Equal(16f, Hp(b));
-		Engine.Run(5f);
-		Assert.False(a.isFreezed);
-		Assert.True(a.transform.position.x > x);
+		int quantity = SpawnController.runtime.quantityActive;
+		for (int i = 0; i < 200 && !a.isDeath; i++) Engine.Frame();
+		// The three mobs the freeze held (b's breaks but still melts) leave the count as they die.
+		Assert.True(a.isDeath);
+		Assert.Equal(quantity - 3, SpawnController.runtime.quantityActive);
 	}
 
 	[Fact]
-	public void TheWallPushesMobsBackAndFallsAtZeroHitPoints()
+	public void TheWallPushesMobsBackAndFallsAtZeroHitPointsAndTheMobsWalkOn()
 	{
 		PlayLevel(6);
 		QuietLevel();
@@ -146,6 +148,9 @@ public class SuperWeaponTests : GameTest
 		stone.Damage(40f);
 		Engine.Frame();
 		Assert.Null(GameObject.Find("Wall"));
+		float x = mob.transform.position.x;
+		Engine.Run(1f);
+		Assert.True(Mathf.Abs(mob.transform.position.x) < Mathf.Abs(x) - 2);
 	}
 
 	[Fact]
