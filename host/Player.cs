@@ -74,7 +74,7 @@ public class Player
 
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
-	/// <summary>NGUI's part: the active object of that name (or path) gets OnClick, then a frame runs.</summary>
+	/// <summary>A tap on the active object of that name (or path), where a finger could reach it.</summary>
 	public void Click(string name)
 	{
 		GameObject target = GameObject.Find(name);
@@ -83,8 +83,15 @@ public class Player
 			output.WriteLine("no active object named " + name);
 			return;
 		}
-		target.SendMessage("OnClick");
-		Engine.Frame();
+		foreach (UICamera ui in Object.FindObjectsOfType(typeof(UICamera)))
+		{
+			if (target.collider == null || !target.collider.enabled) break;
+			Vector3 at = ui.camera.WorldToScreenPoint(target.collider.bounds.center);
+			if (ui.Hovered(at) != target) continue;
+			Touch(at.x, at.y);
+			return;
+		}
+		output.WriteLine(name + " can't be reached by a tap here");
 	}
 
 	public void Key(string name)
@@ -183,6 +190,11 @@ public class Player
 	{
 		if (!t.gameObject.activeInHierarchy) return;
 		List<string> parts = new List<string>();
+		if (!UIPanel.IsVisible(t, t.position))
+		{
+			foreach (Transform child in t) Widgets(child, indent, path + t.name + "/", text);
+			return;
+		}
 		UILabel label = t.GetComponent<UILabel>();
 		if (label != null && label.text.Length > 0) parts.Add("\"" + label.text + "\"");
 		UISprite sprite = t.GetComponent<UISprite>();

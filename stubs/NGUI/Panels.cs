@@ -18,6 +18,19 @@ public class UIPanel : MonoBehaviour
 
 	/// <summary>Rebuilds the panel's draw calls; nothing is drawn here, so there is nothing to rebuild.</summary>
 	public void Refresh() { }
+
+	/// <summary>Whether a world point on t shows inside the clip area of every panel above t (no clip area: all shows).</summary>
+	public static bool IsVisible(Transform t, Vector3 worldPos)
+	{
+		for (; t != null; t = t.parent)
+		{
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (panel == null || panel.clipRange.z <= 0 || panel.clipRange.w <= 0) continue;
+			Vector3 local = t.InverseTransformPoint(worldPos);
+			if (Mathf.Abs(local.x - panel.clipRange.x) > panel.clipRange.z / 2 || Mathf.Abs(local.y - panel.clipRange.y) > panel.clipRange.w / 2) return false;
+		}
+		return true;
+	}
 }
 
 public class UIGrid : MonoBehaviour

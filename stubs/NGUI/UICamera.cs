@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UICamera: turns the first touch into OnPress, OnDrag and OnClick messages for the
-// UI object whose collider is under the finger, and makes one unit of the UI one screen pixel.
+// UI object whose collider is under the finger (the nearest one that shows inside its clipped panels),
+// and makes one unit of the UI one screen pixel.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -44,9 +45,15 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	GameObject Hovered(Vector2 position)
+	/// <summary>The object a finger at this screen point reaches, or null.</summary>
+	public GameObject Hovered(Vector2 position)
 	{
+		if (position.x < 0 || position.y < 0 || position.x >= Screen.width || position.y >= Screen.height) return null;
 		RaycastHit[] hits = Physics.RaycastAll(camera.ScreenPointToRay(position), float.PositiveInfinity, eventReceiverMask);
-		return hits.Length > 0 ? hits[0].collider.gameObject : null;
+		foreach (RaycastHit hit in hits)
+		{
+			if (UIPanel.IsVisible(hit.collider.transform, hit.point)) return hit.collider.gameObject;
+		}
+		return null;
 	}
 }

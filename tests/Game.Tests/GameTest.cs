@@ -60,10 +60,23 @@ public abstract class GameTest : IDisposable
 		GlobalDataKeeper.Save();
 		Player player = StartGame();
 		player.Click("Company_btn");
+		if (level > 12) BuyFullVersion(player);
 		player.Click(level.ToString());
 		Engine.Run(0.2f);
 		Assert.Equal("game", Application.loadedLevelName);
 		return player;
+	}
+
+	/// <summary>
+	/// On the level map, pages past the free levels, buys the full version and the store completes the
+	/// purchase; the map then shows the page of the last open level.
+	/// </summary>
+	protected static void BuyFullVersion(Player player)
+	{
+		player.Drag(800, 400, 300, 400);
+		player.Click("Buy_btn");
+		GoogleIAB.TestCompletePurchase("unlock");
+		Engine.Run(1f);
 	}
 
 	/// <summary>

@@ -4,11 +4,11 @@ using Xunit;
 public class LevelMapTests : GameTest
 {
 	/// <summary>A returning player with some progress, on the level map.</summary>
-	Player OpenMap(int gold = 0)
+	Player OpenMap(int gold = 0, int openLevel = 3)
 	{
 		GlobalDataKeeper.isFirstTimeLaunched = false;
 		GlobalDataKeeper.isWeaponSelectionHide = false;
-		GlobalDataKeeper.openLevel = 3;
+		GlobalDataKeeper.openLevel = openLevel;
 		GlobalDataKeeper.levelProgress[0] = 3;
 		GlobalDataKeeper.levelProgress[1] = 1;
 		GlobalDataKeeper.goldAmount = gold;
@@ -48,11 +48,11 @@ public class LevelMapTests : GameTest
 	[Fact]
 	public void DraggingTurnsThePageWhenTheFullVersionIsBought()
 	{
-		GlobalDataKeeper.isFullBought = true;
-		OpenMap();
+		Player player = OpenMap();
+		BuyFullVersion(player);
 		UIDraggablePanel panel = GameObject.Find("DragBox").GetComponent<UIDraggablePanel>();
 
-		new Player(System.IO.TextWriter.Null).Drag(800, 400, 300, 400);
+		player.Drag(800, 400, 300, 400);
 		Engine.Run(1f);
 
 		Assert.Equal(1, panel.index);
@@ -64,7 +64,14 @@ public class LevelMapTests : GameTest
 	[Fact]
 	public void FullVersionGateStaysShutUnlessTheStoreCompletesThePurchase()
 	{
-		Player player = OpenMap();
+		Player player = OpenMap(0, 40);
+		player.Click("20");
+		Assert.Null(GameObject.Find("Complexity"));
+		player.Click("3");
+		Assert.NotNull(GameObject.Find("Complexity"));
+		player.Click("Complexity/Root/Back_btn");
+		Engine.Run(1f);
+
 		player.Drag(800, 400, 300, 400);
 		Assert.NotNull(GameObject.Find("BuyFull"));
 
@@ -99,7 +106,7 @@ public class LevelMapTests : GameTest
 		Assert.Equal(new[] { "Grenade", "Revolver" }, GlobalDataKeeper.levelWeapons);
 
 		player.Click("Start_btn");
-		Assert.Equal("between", Application.loadedLevelName);
+		Assert.Equal("game", Application.loadedLevelName);
 		GlobalDataKeeper.Load();
 		Assert.Equal(3, GlobalDataKeeper.currentLevel);
 		Assert.Equal(ComplexityLevel.Hard, GlobalDataKeeper.complexity);
@@ -111,6 +118,7 @@ public class LevelMapTests : GameTest
 	{
 		Player player = OpenMap(350);
 		player.Click("BuyUpgrades_btn");
+		Engine.Run(1f);
 
 		player.Click("Uzi/Buy_btn");
 		Assert.Contains("Uzi", GlobalDataKeeper.newStuff);
@@ -146,6 +154,7 @@ public class LevelMapTests : GameTest
 	{
 		Player player = OpenMap(100);
 		player.Click("BuyUpgrades_btn");
+		Engine.Run(1f);
 		player.Click("Weapon_btn");
 
 		player.Click("Mine/Buy_btn");
@@ -161,6 +170,7 @@ public class LevelMapTests : GameTest
 	{
 		Player player = OpenMap(600);
 		player.Click("Pet_btn");
+		Engine.Run(1f);
 
 		player.Click("Ice/Buy_btn");
 		Assert.Contains("Ice", GlobalDataKeeper.newStuff);
@@ -183,6 +193,7 @@ public class LevelMapTests : GameTest
 		AchivmentsController.runtime.RiseAchievmentProgress(AchivmentsController.AchievmentNames.Kill_10);
 		AchivmentsController.runtime.achByName["Kill_100"].currentCount = 40;
 		player.Click("Achivments_btn");
+		Engine.Run(1f);
 
 		Assert.Equal("40/100", Text("Kill_100/Status"));
 		Assert.Equal(0.4f, GameObject.Find("Kill_100/Progress").GetComponent<UISlider>().sliderValue, 3);

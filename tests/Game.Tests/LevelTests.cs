@@ -94,6 +94,8 @@ public class LevelTests : GameTest
 		Player player = PlayLevel(2);
 		player.Click("Menu_btn");
 		Assert.Equal(0f, Time.timeScale);
+		// The pause panel slides down onto the screen before its buttons can be tapped.
+		Engine.Run(0.5f);
 		player.Click("Music_Chbox");
 		Assert.False(GlobalDataKeeper.music);
 		Assert.Equal("Off", Text("CheckMusic"));
@@ -106,12 +108,14 @@ public class LevelTests : GameTest
 
 		player.Key("Escape");
 		Assert.NotNull(GameObject.Find("Pause"));
+		Engine.Run(0.5f);
 		player.Click("Restart_btn");
 		Assert.Null(GameObject.Find("Pause"));
 		Assert.NotNull(GameObject.Find("Game"));
 
 		player.Click("Menu_btn");
 		GlobalDataKeeper.kills = 5;
+		Engine.Run(0.5f);
 		player.Click("LevelSelect_btn");
 		Engine.Run(0.2f);
 		Assert.Equal("menu", Application.loadedLevelName);

@@ -116,12 +116,17 @@ public class ShootingTests : GameTest
 		Assert.Equal(3, GlobalDataKeeper.openLevel);
 		Assert.Equal("New Item", Text("NewStuff/TweenObject/LabelWinName"));
 		Assert.Equal("Revolver", GameObject.Find("NewStuff/TweenObject/Picture").GetComponent<UISprite>().spriteName);
+		// Each item's popup grows in before its button can be tapped.
+		Engine.Run(0.5f);
 		player.Click("btn_ok");
 		Assert.Equal("Grenade", GameObject.Find("NewStuff/TweenObject/Picture").GetComponent<UISprite>().spriteName);
+		Engine.Run(0.5f);
 		player.Click("btn_ok");
+		Engine.Run(0.5f);
 		player.Click("btn_ok");
 		Assert.Equal("New dragon", Text("NewStuff/TweenObject/LabelWinName"));
 		Assert.Equal("Fire", GlobalDataKeeper.levelPet);
+		Engine.Run(0.5f);
 		player.Click("LevelSelect_btn");
 		Engine.Run(0.2f);
 

@@ -30,7 +30,8 @@ public class SuperWeaponTests : GameTest
 		Assert.Equal("Cobble", button.pictureSprite.spriteName);
 
 		BaseEnemy[] group = { Spawn("Armored2", -50, MobDirection.Right), Spawn("Armored2", -52, MobDirection.Right), Spawn("Armored2", -54, MobDirection.Right) };
-		BaseEnemy lone = Spawn("Armored2", 60, MobDirection.Left);
+		// Away from the group, and not under the super weapon button, where a tap would grab it.
+		BaseEnemy lone = Spawn("Armored2", 30, MobDirection.Left);
 		Engine.Run(0.5f);
 		player.Click("WeaponBtn_1");
 		Assert.False(button.enabled);
