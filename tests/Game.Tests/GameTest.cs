@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Engine.Reset();
+		Engine.SetScreen(1024, 768);
 		UnityEngine.Random.seed = 7;
 		dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Engine.DataPath = dataPath;

@@ -160,6 +160,39 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void OnATwiceAsLargeScreenTheLayoutsTapsWorkAtTwiceTheirPlaces()
+	{
+		Engine.SetScreen(2048, 1536);
+		GlobalDataKeeper.isFirstTimeLaunched = false;
+		GlobalDataKeeper.openLevel = 2;
+		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.Ended;
+		GlobalDataKeeper.newMob.AddRange(System.Enum.GetNames(typeof(Mob)));
+		GlobalDataKeeper.Save();
+		Player player = StartGame();
+
+		player.Touch(1024, 708);
+		Assert.NotNull(GameObject.Find("Options"));
+		player.Key("Escape");
+		Engine.Run(0.5f);
+		player.Touch(1024, 928);
+		Engine.Run(1f);
+		player.Drag(1600, 800, 600, 800);
+		Assert.NotNull(GameObject.Find("BuyFull"));
+		player.Touch(1324, 468);
+		Engine.Run(1f);
+		player.Touch(844, 1068);
+		Engine.Run(3f);
+		Assert.Equal("game", Application.loadedLevelName);
+
+		BaseEnemy mob = SpawnController.runtime.mobs[0];
+		Engine.Run(4.5f);
+		Vector3 at = Camera.main.WorldToScreenPoint(mob.transform.position + new Vector3(0, 7, 0));
+		player.Drag(at.x, at.y, at.x - 300, at.y + 400);
+		Assert.True(LevelDataKeeper.isThrowed);
+		Assert.Equal(ZombieAnimations.Fly, mob.GetAnimationState());
+	}
+
+	[Fact]
 	public void ClearSaveButtonGivesANewPlayer()
 	{
 		GlobalDataKeeper.goldAmount = 300;
