@@ -8,7 +8,7 @@ public class DragonBullet : BaseObject
 {
 	public Vector3 startPos;
 	public Vector3 endPos;
-	public float speed = 120f;
+	const float speed = 120f;
 	public BaseExplosion explosion;
 
 	private bool isExploded;

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class GlobalDataKeeper
 {
-	public const int levelCount = 36;
+	const int levelCount = 36;
 
 	/// <summary>
 	/// Which build this is: the paid build uses its own keys and store products.

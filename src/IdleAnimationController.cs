@@ -9,8 +9,8 @@ public class IdleAnimationController : BaseObject
 	public static IdleAnimationController runtime;
 
 	public GameObject[] stuff;
-	public string idleClip = "Idle_Hair";
-	public float idleDelay = 8f;
+	const string idleClip = "Idle_Hair";
+	const float idleDelay = 8f;
 
 	private float idleTime;
 	private bool isIdle;

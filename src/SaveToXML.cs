@@ -30,14 +30,11 @@ public class SaveToXML
 	}
 
 	/// <summary>
-	/// Starts the editor from the saved file when fromFile is set, and stages the current physics.
+	/// Starts the editor from the saved file and stages the current physics.
 	/// </summary>
 	public static void init(bool fromFile)
 	{
-		if (fromFile)
-		{
-			LoadXML(fileNameXML);
-		}
+		LoadXML(fileNameXML);
 		force = GlobalDataKeeper.force;
 		gravitation = Physics.gravity.y;
 	}

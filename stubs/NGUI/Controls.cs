@@ -1,4 +1,5 @@
-// Stand-in for NGUI's controls: UICheckbox, UISlider, UIPopupList, UILocalize and UISpriteAnimation.
+// Stand-in for NGUI's controls: UICheckbox, UISlider, UIPopupList, UILocalize, UISpriteAnimation and
+// UIButtonPlayAnimation.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
-// Stand-in for NGUI's panels: UIPanel (clipping and alpha), UIGrid (lays out its children), SpringPanel
-// (glides a panel to a spot), UIDraggablePanel with this game's paging, and UIDragPanelContents, which
-// passes presses and drags on a child to its draggable panel.
+// Stand-in for NGUI's panels: UIPanel (clipping and alpha), UIGrid (stacks its children in a column),
+// SpringPanel (glides a panel to a spot), UIDraggablePanel with this game's paging, and
+// UIDragPanelContents, which passes presses and drags on a child to its draggable panel.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -35,11 +35,6 @@ public class UIPanel : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
-	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool sorted;
 	public bool repositionNow;
@@ -51,7 +46,7 @@ public class UIGrid : MonoBehaviour
 		Reposition();
 	}
 
-	/// <summary>Places the active children cell by cell, in name order when sorted.</summary>
+	/// <summary>Places the active children one under another, in name order when sorted.</summary>
 	public void Reposition()
 	{
 		List<Transform> children = new List<Transform>();
@@ -60,18 +55,10 @@ public class UIGrid : MonoBehaviour
 			if (child.gameObject.activeSelf) children.Add(child);
 		}
 		if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		int x = 0, y = 0;
+		int row = 0;
 		foreach (Transform child in children)
 		{
-			float depth = child.localPosition.z;
-			child.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, depth)
-				: new Vector3(cellWidth * y, -cellHeight * x, depth);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			child.localPosition = new Vector3(0, -cellHeight * row++, child.localPosition.z);
 		}
 	}
 }

@@ -112,7 +112,6 @@ namespace UnityEngine
 				switch (parts[0])
 				{
 					case "i": values[key] = int.Parse(value, System.Globalization.CultureInfo.InvariantCulture); break;
-					case "f": values[key] = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); break;
 					default: values[key] = value; break;
 				}
 			}
@@ -123,9 +122,8 @@ namespace UnityEngine
 			StringBuilder text = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Values)
 			{
-				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string value = pair.Value is float ? ((float)pair.Value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) : pair.Value.ToString();
-				text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
+				string type = pair.Value is int ? "i" : "s";
+				text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value.ToString())).Append('\n');
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(FilePath, text.ToString());
@@ -155,19 +153,12 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			object value;
 			return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			object value;
-			return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "")

@@ -33,10 +33,5 @@ namespace UnityEngine
 		}
 
 		public void Stop() { m_startedAt = -1f; }
-
-		public void PlayOneShot(AudioClip oneShot)
-		{
-			if (oneShot != null) Debug.Log("Audio: " + oneShot.name);
-		}
 	}
 }

@@ -133,7 +133,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Rigidbody rigidbody { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
 		public Transform transform { get { return gameObject.transform; } }
 	}
@@ -268,14 +267,13 @@ namespace UnityEngine
 		static void Collide(Collider a, Collider b, string message)
 		{
 			Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-			Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
 			if (message != "OnCollisionExit")
 			{
 				if (Dynamic(ra)) Separate(a, b);
 				else if (Dynamic(rb)) Separate(b, a);
 			}
-			Send(a, message, new Collision { collider = b, rigidbody = rb, relativeVelocity = va - vb });
-			if (a.Live && b.Live) Send(b, message, new Collision { collider = a, rigidbody = ra, relativeVelocity = vb - va });
+			Send(a, message, new Collision { collider = b, rigidbody = rb });
+			if (a.Live && b.Live) Send(b, message, new Collision { collider = a, rigidbody = ra });
 			if (message == "OnCollisionExit") return;
 			if (Dynamic(ra) && a.Live && b.Live) Stop(ra, a.bounds.center - b.bounds.center, Axis(a, b));
 			if (Dynamic(rb) && a.Live && b.Live) Stop(rb, b.bounds.center - a.bounds.center, Axis(b, a));

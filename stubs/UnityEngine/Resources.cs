@@ -60,14 +60,13 @@ namespace UnityEngine
 		{
 			GameObject go = existing;
 			bool copied = existing != null || element.Attribute("prefab") != null;
-			if (existing != null) { }
-			else if (copied)
+			if (existing == null && copied)
 			{
 				GameObject source = Reference(typeof(GameObject), (string)element.Attribute("prefab"), null, path) as GameObject;
 				go = Object.Copy(source);
 				go.name = (string)element.Attribute("name") ?? source.name;
 			}
-			else go = new GameObject((string)element.Attribute("name") ?? Path.GetFileName(path), false);
+			else if (existing == null) go = new GameObject((string)element.Attribute("name") ?? Path.GetFileName(path), false);
 			if (element.Attribute("tag") != null) go.tag = (string)element.Attribute("tag");
 			if (element.Attribute("layer") != null) go.layer = LayerNumber((string)element.Attribute("layer"));
 			if (element.Attribute("active") != null) go.m_activeSelf = (bool)element.Attribute("active");

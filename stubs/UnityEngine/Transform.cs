@@ -41,7 +41,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 point)
@@ -96,7 +95,6 @@ namespace UnityEngine
 			m_parent = null;
 		}
 
-		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 
 		public int childCount { get { return m_children.Count; } }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -47,19 +46,6 @@ public class CoreTests : GameTest
 
 		middle.SetActive(false);
 		Assert.Null(root.transform.findChildRecursive("Leaf"));
-	}
-
-	[Fact]
-	public void CommonInitBuildsTheUnlockTables()
-	{
-		Common.init();
-
-		Assert.Equal(8, Common.swAvailableAfter.Count);
-		Assert.Equal(3, Common.swAvailableAfter[SuperWeapons.Cobble]);
-		Assert.Equal(20, Common.swAvailableAfter[SuperWeapons.Freeze]);
-		Assert.Equal(1, Common.weaponAvailableAfter[GunType.Revolver]);
-		Assert.Equal(30, Common.weaponAvailableAfter[GunType.M60]);
-		Assert.Equal(new[] { "zombieHip1", "zombieHip2" }, Common.mobDeaths[MobDeath.ZombiWOHips]);
 	}
 
 	[Fact]

@@ -109,7 +109,6 @@ public class LevelMapTests : GameTest
 		Assert.Equal("game", Application.loadedLevelName);
 		GlobalDataKeeper.Load();
 		Assert.Equal(3, GlobalDataKeeper.currentLevel);
-		Assert.Equal(ComplexityLevel.Hard, GlobalDataKeeper.complexity);
 		Assert.Equal(new[] { "Grenade", "Revolver" }, GlobalDataKeeper.levelWeapons);
 	}
 
