@@ -83,9 +83,10 @@ public class Player
 			output.WriteLine("no active object named " + name);
 			return;
 		}
+		// Hovered meets only enabled colliders, so an object with its collider off is never reached.
 		foreach (UICamera ui in Object.FindObjectsOfType(typeof(UICamera)))
 		{
-			if (target.collider == null || !target.collider.enabled) break;
+			if (target.collider == null) break;
 			Vector3 at = ui.camera.WorldToScreenPoint(target.collider.bounds.center);
 			if (ui.Hovered(at) != target) continue;
 			Touch(at.x, at.y);

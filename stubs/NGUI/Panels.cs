@@ -19,7 +19,10 @@ public class UIPanel : MonoBehaviour
 	/// <summary>Rebuilds the panel's draw calls; nothing is drawn here, so there is nothing to rebuild.</summary>
 	public void Refresh() { }
 
-	/// <summary>Whether a world point on t shows inside the clip area of every panel above t (no clip area: all shows).</summary>
+	/// <summary>
+	/// Whether a world point on t shows inside the clip area of every panel above t; a panel with no
+	/// clip area shows everything.
+	/// </summary>
 	public static bool IsVisible(Transform t, Vector3 worldPos)
 	{
 		for (; t != null; t = t.parent)

@@ -166,8 +166,8 @@ public class EditorTests : GameTest
 	}
 
 	/// <summary>
-	/// The editor's saved level 1 holds two waves, the first a pack of ten (each scene reads the levels file); the mobs have
-	/// been seen and the tutorials are done.
+	/// The editor's saved level 1 holds two waves, the first a pack of ten (each scene reads the
+	/// levels file); the mobs have been seen and the tutorials are done.
 	/// </summary>
 	static Player TwoWaveLevel()
 	{

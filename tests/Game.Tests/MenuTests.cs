@@ -170,6 +170,8 @@ public class MenuTests : GameTest
 		GlobalDataKeeper.Save();
 		Player player = StartGame();
 
+		// Each point is the 1024x768 layout's point doubled: Options, Campaign, the map's page turn,
+		// BuyFull's Back, level 2.
 		player.Touch(1024, 708);
 		Assert.NotNull(GameObject.Find("Options"));
 		player.Key("Escape");
