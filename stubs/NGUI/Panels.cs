@@ -1,6 +1,6 @@
 // Stand-in for NGUI's panels: UIPanel (clipping and alpha), UIGrid (stacks its children in a column),
-// SpringPanel (glides a panel to a spot), UIDraggablePanel with this game's paging, and
-// UIDragPanelContents, which passes presses and drags on a child to its draggable panel.
+// SpringPanel (glides a panel to a spot), UIDraggablePanel with this game's paging or kept within
+// its rows, and UIDragPanelContents, which passes presses and drags on a child to its draggable panel.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -100,13 +100,16 @@ public class SpringPanel : MonoBehaviour
 }
 
 /// <summary>
-/// A horizontally dragged panel that rests on pages of pageWidth: dragging past a third of a page
-/// and letting go turns to the next or previous page.
+/// A panel that follows the finger along the axes of scale. With pages (the level map) it rests on
+/// pages of pageWidth: dragging past a third of a page and letting go turns to the next or previous
+/// page. Without, it springs back on release so its colliders fill the view: the first can't rest
+/// past the view's top (or left), nor the last short of its bottom (or right).
 /// </summary>
 public class UIDraggablePanel : MonoBehaviour
 {
 	public delegate void OnDragFinished();
 
+	public Vector3 scale = Vector3.one;
 	public float pageWidth = 1024f;
 	public int pageCount = 1;
 	/// <summary>The page to spring to, counted from 1.</summary>
@@ -128,18 +131,40 @@ public class UIDraggablePanel : MonoBehaviour
 		}
 		float dragged = pressed ? transform.localPosition.x - startX : 0f;
 		pressed = false;
-		int page = index;
-		if (dragged < -pageWidth / 3) page++;
-		else if (dragged > pageWidth / 3) page--;
-		currentIndex = Mathf.Clamp(page, 0, pageCount - 1) + 1;
-		SpringToCurrentIndex();
+		if (pageCount > 1)
+		{
+			int page = index;
+			if (dragged < -pageWidth / 3) page++;
+			else if (dragged > pageWidth / 3) page--;
+			currentIndex = Mathf.Clamp(page, 0, pageCount - 1) + 1;
+			SpringToCurrentIndex();
+		}
+		else RestrictWithinColliders();
 		if (onDragFinished != null) onDragFinished();
 	}
 
 	public void Drag(Vector2 delta)
 	{
 		if (!pressed) Press(true);
-		MoveTo(transform, transform.localPosition + new Vector3(delta.x, 0, 0));
+		// Pixels become the parent's units, so the contents stay under the finger on any screen.
+		Vector3 parent = transform.parent != null ? transform.parent.lossyScale : Vector3.one;
+		MoveTo(transform, transform.localPosition + Vector3.Scale(new Vector3(delta.x / parent.x, delta.y / parent.y, 0), scale));
+	}
+
+	void RestrictWithinColliders()
+	{
+		Vector4 clip = GetComponent<UIPanel>().clipRange;
+		Vector3 min = Vector3.one * float.MaxValue, max = -min;
+		foreach (Collider row in GetComponentsInChildren<Collider>())
+		{
+			min = Vector3.Min(min, transform.InverseTransformPoint(row.bounds.min));
+			max = Vector3.Max(max, transform.InverseTransformPoint(row.bounds.max));
+		}
+		if (min.x > max.x) return;
+		Vector3 offset = new Vector3(
+			scale.x == 0 ? 0 : System.Math.Min(clip.x - clip.z / 2 - min.x, System.Math.Max(0, clip.x + clip.z / 2 - max.x)),
+			scale.y == 0 ? 0 : System.Math.Max(clip.y + clip.w / 2 - max.y, System.Math.Min(0, clip.y - clip.w / 2 - min.y)), 0);
+		SpringPanel.Begin(gameObject, transform.localPosition + offset, 13f);
 	}
 
 	public void SpringToCurrentIndex()
@@ -160,15 +185,23 @@ public class UIDraggablePanel : MonoBehaviour
 
 public class UIDragPanelContents : MonoBehaviour
 {
+	/// <summary>The panel to drag; when unset, the nearest one above this object.</summary>
 	public UIDraggablePanel draggablePanel;
 
 	void OnPress(bool pressed)
 	{
-		if (enabled && draggablePanel != null) draggablePanel.Press(pressed);
+		if (Passes()) draggablePanel.Press(pressed);
 	}
 
 	void OnDrag(Vector2 delta)
 	{
-		if (enabled && draggablePanel != null) draggablePanel.Drag(delta);
+		if (Passes()) draggablePanel.Drag(delta);
+	}
+
+	// The game may add several of these to one row; only the first passes the finger on.
+	bool Passes()
+	{
+		for (Transform t = transform.parent; draggablePanel == null && t != null; t = t.parent) draggablePanel = t.GetComponent<UIDraggablePanel>();
+		return enabled && draggablePanel != null && GetComponent<UIDragPanelContents>() == this;
 	}
 }

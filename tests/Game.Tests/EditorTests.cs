@@ -121,6 +121,21 @@ public class EditorTests : GameTest
 	}
 
 	[Fact]
+	public void ADraggedListBringsItsTenthRowIntoReach()
+	{
+		Player player = OpenEditor();
+		player.Click("Waves_btn");
+		for (int i = 0; i < 10; i++) player.Click("Add_btn");
+		player.Click("010/Edit_btn");
+		Assert.NotNull(GameObject.Find("LevelWindow"));
+
+		player.Drag(572, 150, 572, 550);
+		Engine.Run(1f);
+		player.Click("010/Edit_btn");
+		Assert.Equal("10", Text("WaveWindow/Number/Value"));
+	}
+
+	[Fact]
 	public void PhysicsTurnThrowForceAndGravityUpAndDown()
 	{
 		Player player = OpenEditor();

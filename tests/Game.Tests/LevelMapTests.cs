@@ -113,6 +113,20 @@ public class LevelMapTests : GameTest
 	}
 
 	[Fact]
+	public void TheWeaponStripIsDraggedToItsLastGuns()
+	{
+		Player player = OpenMap(0, 40);
+		GlobalDataKeeper.newStuff.Add("M60");
+		player.Click("3");
+		player.Click("M60");
+		Assert.DoesNotContain("M60", GlobalDataKeeper.levelWeapons);
+
+		player.Drag(767, 304, 167, 304);
+		player.Click("M60");
+		Assert.Contains("M60", GlobalDataKeeper.levelWeapons);
+	}
+
+	[Fact]
 	public void UpgradesCostStarsStopAtMaxAndSendShortPlayersToTheShop()
 	{
 		Player player = OpenMap(350);
@@ -162,6 +176,36 @@ public class LevelMapTests : GameTest
 		player.Click("Mine/Buy_btn");
 		Assert.Equal(1, UpgradeController.UpgradeStatus["Mine"]);
 		Assert.Equal(65, GlobalDataKeeper.goldAmount);
+	}
+
+	[Fact]
+	public void DraggingAListBringsItsLaterRowsIntoReachAndStopsAtItsFirstAndLastRows()
+	{
+		Player player = OpenMap(2000);
+		player.Click("BuyUpgrades_btn");
+		Engine.Run(1f);
+		player.Click("M60/Buy_btn");
+		Assert.DoesNotContain("M60", GlobalDataKeeper.newStuff);
+
+		player.Drag(842, 200, 842, 400);
+		Assert.DoesNotContain("Bazooka", GlobalDataKeeper.newStuff);
+		player.Drag(512, 180, 512, 480);
+		player.Click("M60/Buy_btn");
+		Assert.Contains("M60", GlobalDataKeeper.newStuff);
+		// The unlock redrew the rows, which gives each a second UIDragPanelContents; a row still moves once.
+		player.Drag(512, 330, 512, 200);
+		player.Click("Uzi/Buy_btn");
+		Assert.DoesNotContain("Uzi", GlobalDataKeeper.newStuff);
+
+		player.Drag(512, 120, 512, 760);
+		Engine.Run(1f);
+		player.Click("Bazooka4/Buy_btn");
+		Assert.Contains("Bazooka4", GlobalDataKeeper.newStuff);
+
+		for (int i = 0; i < 3; i++) player.Drag(512, 600, 512, 100);
+		Engine.Run(1f);
+		player.Click("Revolver/Buy_btn");
+		Assert.Equal(1, UpgradeController.UpgradeStatus["Revolver"]);
 	}
 
 	[Fact]
