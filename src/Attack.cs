@@ -67,7 +67,8 @@ public class Attack : BaseObject
                                 bullet.GetComponent<BaseBullet>().damage = _damage;
                                 break;
                             case AttackType.Explode:
-                                ((_target as BaseTower)).Damage(_damage);
+                                // A target that isn't a tower sits under the tower, as above.
+                                (_target as BaseTower ?? _target.transform.parent.GetComponent<BaseTower>()).Damage(_damage);
                                 // The exploding mob damages its target and then removes itself
                                 // through Explode.
                                 gameObject.GetComponent<BaseEnemy>().Explode();

@@ -751,6 +751,7 @@ public class BaseEnemy : BaseObject
 			for(int i = 0; i < armDeaths.Length; i++) {
 				// The pooled branch expects each part name to already have a cached instance.
 				armTemp[i] = SpawnController.runtime._cache[armDeaths[i]][0];
+				SpawnController.runtime._cache[armDeaths[i]].RemoveAt(0);
 				armTemp[i].transform.position = position;
 				armTemp[i].transform.rotation = rotation;
 				armTemp[i].SetActive(true);
@@ -983,7 +984,7 @@ public class BaseEnemy : BaseObject
 
 				// Kicking enemies cannot be decoyed; the flag is reset to false.
 				if(_curType == ZombieAnimations.Kick) {
-					isDummied = false;
+					_isDummied = false;
 					return;
 				}
 				// An enemy already past the dummy turns around by reversing speed; unsetting turns

@@ -210,7 +210,7 @@ public class BasePet : BaseObject
 		{
 			if(!isAttacking)
 			{
-				transform.position += normalizedMoveVector * moveSpeed * Time.deltaTime;
+				transform.position += normalizedMoveVector * curSpeed * Time.deltaTime;
 				// Arrival means being within a squared distance of 2, which is about 1.41 units.
 				if((transform.position - curentPositionPoints[curPoint]).sqrMagnitude <= 2)
 				{

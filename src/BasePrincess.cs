@@ -63,8 +63,7 @@ public class BasePrincess : BaseObject
 		// moves.
 		if(!this.hasArrived && (int) _direction < directionCoords.Length)
 		{
-			// Arrival tolerance is 0.1 local units; with a large speed × deltaTime, the character
-			// may step past this band and turn around.
+			// Arrival tolerance is 0.1 local units; the last step stops on the target.
 			if(Mathf.Abs(directionCoords[(int) _direction] - transform.localPosition.x) < 0.1)
 			{
 				hasArrived = true;
@@ -74,9 +73,8 @@ public class BasePrincess : BaseObject
 			else
 			{
 				Vector3 vector = transform.localPosition;
-				// The value divided by its own absolute value gives the sign, ±1, of the remaining
-				// distance, so the move is always speed × deltaTime toward the target.
-				vector.x += speed * ((directionCoords[(int) _direction] - transform.localPosition.x) / Mathf.Abs(directionCoords[(int) _direction] - transform.localPosition.x)) * Time.deltaTime;
+				// The move is speed × deltaTime toward the target, and no further than the target.
+				vector.x += Mathf.Clamp(directionCoords[(int) _direction] - transform.localPosition.x, -speed * Time.deltaTime, speed * Time.deltaTime);
 				transform.localPosition = vector;
 			}
 		}

@@ -61,8 +61,10 @@ public class BaseTower : BaseObject
 		if (name == "Tower") {
 			_life.SetDamage (damage);
 			int i = Random.Range(1, 4); 
-			SoundController.SoundPlay("Kick");
-			deltaTimeKickSound = Random.Range(10.0f, 20.0f);
+			if (deltaTimeKickSound <= 0) {
+				SoundController.SoundPlay("Kick");
+				deltaTimeKickSound = Random.Range(10.0f, 20.0f);
+			}
 				}
 		
 		if (transform.parent != null && transform.parent.name == "Wall") {

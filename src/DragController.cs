@@ -103,7 +103,10 @@ public class DragController : MonoBehaviour
 				}
 		        var Enemy = _target[id].GetComponent<BaseEnemy>();
 		        if(Enemy == null || Enemy.isDraging)
+		        {
+		            _target[id] = null;
 		            continue;
+		        }
                 if (Enemy.isDeath)
                 {
                     _target[id] = null;
@@ -221,7 +224,7 @@ public class DragController : MonoBehaviour
 			{
 				curDelta[e.id].z = 0;
 				isHorizontal[e.id] = true;
-				handleEnded(e.id, true);
+				handleEnded(e.id, false);
 				return;
 			}
 		}

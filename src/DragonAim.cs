@@ -23,9 +23,9 @@ public class DragonAim : BaseObject
 	{
 		count = sights.Count;
 		// Sight i starts at 1 − (i+1)·deltaAlpha, so the sights fade in steps of 0.03. When one
-		// reaches full alpha, it wraps back to minAlpha, which makes the fade appear to travel
-		// along the sights.
-		minAlpha = 1 - (count - 1) * deltaAlpha;
+		// reaches full alpha, it wraps back to minAlpha, one step below the last sight, which
+		// makes the fade appear to travel along the sights.
+		minAlpha = 1 - count * deltaAlpha;
 		for(int i = 0; i < count; i++)
 		{
 			sights[i].alpha = 1 - (i + 1) * deltaAlpha;

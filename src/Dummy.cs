@@ -98,9 +98,9 @@ public class Dummy : BaseSW
                 {
                     enemy.isDummied = true;
                     Transform temp = (Instantiate(effect) as Transform);
-                    temp.position = enemy.transform.position + new Vector3(0, 5, 0);
-                    temp.GetChild(0).GetComponent<TweenPosition>().from = temp.position;
-                    temp.GetChild(0).GetComponent<TweenPosition>().to = temp.position + new Vector3(0, 5, 0);
+                    temp.position = enemy.transform.position + new Vector3(0, 7, 0);
+                    temp.GetChild(0).GetComponent<TweenPosition>().from = new Vector3(0, 7, 0);
+                    temp.GetChild(0).GetComponent<TweenPosition>().to = new Vector3(0, 12, 0);
                     effects.Add(temp);
                     enemies.Add(enemy);
                     SpawnController.runtime.effects.Add(temp.gameObject);

@@ -58,7 +58,7 @@ public static class Extensions
 						return null;
 				}
 				Transform currentTransform = transform;
-				while (currentTransform.parent != null) {
+				while (currentTransform != null) {
 			if (currentTransform == parentTransform) {
 				return currentTransform;
 			}

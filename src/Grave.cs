@@ -26,11 +26,11 @@ public class Grave : MonoBehaviour
 	{
 		SoundController.SoundPlay("mogilka");
 		tapNumber--;
-		isClicked = true;
 		
 		// Tap feedback: the grave grows 10% and shrinks back after framesToReturnScale frames. A
-		// repeat tap before then stacks another 10%, and only one shrink follows.
-		transform.localScale *= 1.1f;
+		// repeat tap before then only restarts the count.
+		if(!isClicked) transform.localScale *= 1.1f;
+		isClicked = true;
 		curFramesToReturnScale = framesToReturnScale;
 		
 		// A check for exactly 0 means the grave is killed only once, on the final tap.

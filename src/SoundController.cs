@@ -146,10 +146,10 @@ public class SoundController : BaseObject {
 		if(curMusicName != string.Empty && mustStopPrev) MusicStop(curMusicName);
 		if(mustStopPrev) curMusicName = mName.ToLower();
 		// With mustStopPrev false the clip plays once at half volume over the current track, and
-		// curMusicName is left unchanged.
-		if(mustStopPrev == false && musicDict.ContainsKey(mName.ToLower())) {
-			musicDict[mName.ToLower()][0].loop = false;
-			musicDict[mName.ToLower()][0].volume = 0.5f;
+		// curMusicName is left unchanged; as the main track it loops at full volume.
+		if(musicDict.ContainsKey(mName.ToLower())) {
+			musicDict[mName.ToLower()][0].loop = mustStopPrev;
+			musicDict[mName.ToLower()][0].volume = mustStopPrev ? 1.0f : 0.5f;
 		} 
 
 		if(!musicDict.ContainsKey(mName.ToLower())) return;

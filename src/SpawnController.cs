@@ -831,6 +831,7 @@ public class SpawnController : MonoBehaviour
 
         // Restart always rewinds to wave 0 and needs the first wave to have at least one pack.
         _waveIndex = _packIndex = 0;
+        curMobNum = 0;
 
         isSpawn = false;
 

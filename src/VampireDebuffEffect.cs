@@ -19,8 +19,8 @@ public class VampireDebuffEffect : BaseObject
 	{
 		circles.Add(baseCircle);
 
-		// The roar aims at a point 10 units above the pet, offset 7 units toward the side the
-		// effect faces.
+		// The roar aims at a point 10 units above the pet, 7 units back on the vampire's side, so
+		// the rings stop short of the pet.
 		endPoint = BasePet.runtime.transform.position + new Vector3((dir == MobDirection.Left ? 7 : -7), 10f, 0);
 		direction = endPoint - baseCircle.position;
 		direction.Normalize();

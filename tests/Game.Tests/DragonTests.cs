@@ -32,6 +32,10 @@ public class DragonTests : GameTest
 
 		CameraController.runtime.Direction = CameraDirection.Left;
 		Assert.Equal(PetPointStorage.runtime.leftPositionPoints, pet.curentPositionPoints);
+		// It flies to the new side at four times its speed.
+		Vector3 at = pet.transform.position;
+		Engine.Frame();
+		Assert.Equal(4 * pet.moveSpeed * Time.deltaTime, (pet.transform.position - at).magnitude, 2);
 	}
 
 	[Fact]

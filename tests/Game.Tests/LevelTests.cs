@@ -58,6 +58,14 @@ public class LevelTests : GameTest
 		Assert.False(kamikaze.gameObject.activeSelf);
 		Assert.True(tower.hitPoint <= before - 10);
 
+		// A kamikaze kicking one of the tower's colliders hurts the tower too.
+		before = tower.hitPoint;
+		kamikaze = Spawn("Fatty", 40, MobDirection.Left);
+		kamikaze.Kick(tower.GetComponentInChildren<Hit>().transform);
+		Engine.Frame();
+		Assert.False(kamikaze.gameObject.activeSelf);
+		Assert.Equal(before - 10, tower.hitPoint);
+
 		tower.SetDamage(tower.hitPoint);
 		Engine.Frame();
 		Assert.NotNull(GameObject.Find("Loss"));

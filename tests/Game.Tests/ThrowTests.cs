@@ -27,7 +27,26 @@ public class ThrowTests : GameTest
 		Engine.Frame();
 		Assert.Equal(ZombieAnimations.Hold, mob.GetAnimationState());
 
-		player.Drag(at.x, at.y, at.x - 150, at.y + 200);
+		// A second finger on the held mob takes nothing: its move and release leave the mob held.
+		Touch held = new Touch { position = at, phase = TouchPhase.Stationary };
+		Engine.SetTouches(held, new Touch { fingerId = 1, position = at, phase = TouchPhase.Began });
+		Engine.Frame();
+		Engine.SetTouches(held, new Touch { fingerId = 1, position = at + new Vector3(100, 0, 0), deltaPosition = new Vector2(100, 0), phase = TouchPhase.Moved });
+		Engine.Frame();
+		Engine.SetTouches(held, new Touch { fingerId = 1, position = at + new Vector3(100, 0, 0), phase = TouchPhase.Ended });
+		Engine.Frame();
+		Assert.True(mob.isDraging);
+		Assert.Equal(at.x, OnScreen(mob).x, 0);
+
+		// The holding finger goes on to throw it.
+		for (int i = 1; i <= 10; i++)
+		{
+			Engine.SetTouches(new Touch { position = at + new Vector3(-15 * i, 20 * i, 0), deltaPosition = new Vector2(-15, 20), phase = TouchPhase.Moved });
+			Engine.Frame();
+		}
+		Engine.SetTouches(new Touch { position = at + new Vector3(-150, 200, 0), phase = TouchPhase.Ended });
+		Engine.Frame();
+		Engine.Frame();
 		Assert.True(LevelDataKeeper.isThrowed);
 		Assert.Equal(1, mob.dropCount);
 		Assert.Equal(ZombieAnimations.Fly, mob.GetAnimationState());
@@ -44,6 +63,22 @@ public class ThrowTests : GameTest
 		Assert.True(mob.transform.position.x > BorderChange.runtime.rightWall.position.x);
 		Assert.True(mob.GetComponent<Life>().hitPoint < hp);
 		Assert.Equal(0, mob.dropCount);
+	}
+
+	[Fact]
+	public void AMobDraggedIntoTheTowerIsDroppedWithoutAFling()
+	{
+		Player player = PlayLevel(2);
+		QuietLevel();
+		Spawn("Armored2", 100, MobDirection.Left);
+		BaseEnemy mob = Spawn("Zombie", -40, MobDirection.Right);
+		Engine.Run(1.6f);
+		Vector3 at = OnScreen(mob);
+
+		player.Drag(at.x, at.y, Camera.main.WorldToScreenPoint(Vector3.zero).x, at.y + 30);
+		Assert.False(mob.isDraging);
+		Assert.True(mob.transform.position.x < -14);
+		Assert.Equal(0f, mob.rigidbody.velocity.x, 1);
 	}
 
 	[Fact]
