@@ -261,6 +261,8 @@ public class AttackController : BaseObject
 	{
 		if(other.name.Contains("Death"))
 			return;
+		if(other.name.ToLower() == "towertrigger")
+			other = other.transform.parent.collider;
 		// The direction key must already exist, which holds for anything previously added in
 		// TriggerEnter.
 		if(other.GetComponent<BaseEnemy>() != null)

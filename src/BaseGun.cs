@@ -102,11 +102,12 @@ public class BaseGun : BaseObject
 				{
 					var curMob = AttackController.runtime.targetList[val][i];
 					// Removing from the list being walked shifts the later items down one place,
-					// so index i now points to the next mob; the check below catches the case
-					// where that ran past the end.
+					// so index i is looked at again, now holding the next mob.
 					AttackController.runtime.targetList[val].Remove(curMob);
 					if(val == MobDirection.Left) AttackController.runtime.targetList[MobDirection.Right].Add(curMob);
 					if(val == MobDirection.Right) AttackController.runtime.targetList[MobDirection.Left].Add(curMob);
+					i--;
+					continue;
 				}
 
 				if(i == AttackController.runtime.targetList[val].Count) return false;

@@ -58,12 +58,13 @@ public class BowstringGun : BaseGun
 
     public override void Shot(BaseEnemy enemy)
     {
-        // This bullet gets a homing target but no damage value, unlike the free shot below.
+        // This bullet gets a homing target and, like the free shot below, the gun's damage.
         GameObject go = Instantiate(bullet) as GameObject;
         go.transform.position = curBullet.position;
         go.transform.rotation = curBullet.rotation;
         go.transform.localScale = curBullet.localScale;
         go.GetComponent<BaseBullet>().target = enemy.transform;
+        go.GetComponent<BaseBullet>().damage = damage;
         Destroy(curBullet.gameObject);
     }
 

@@ -95,6 +95,7 @@ public class SuperWeaponController : MonoBehaviour {
                 {
                     return true;
                 }
+                isLaunched = false;
                 return false;
             //В случае кокаина:
             case SuperWeapons.Slow:
@@ -146,8 +147,8 @@ public class SuperWeaponController : MonoBehaviour {
                 swXMin = mineXMin;
                 //Расчет мин за уровень прокачки
                 int minesCount = 1;
-                // Level 1 gives 2 mines and level 3 gives 3; levels 0 and 2 keep 1.
-                if (UpgradeController.UpgradeStatus[SuperWeapons.Mine.ToString()] == 1)
+                // Levels 1 and 2 give 2 mines and level 3 gives 3; level 0 keeps 1.
+                if (UpgradeController.UpgradeStatus[SuperWeapons.Mine.ToString()] >= 1)
                     minesCount = 2;
                 if (UpgradeController.UpgradeStatus[SuperWeapons.Mine.ToString()] == 3)
                     minesCount = 3;

@@ -46,7 +46,7 @@ public class SuperWeaponTests : GameTest
 	{
 		PlayLevel(14);
 		QuietLevel();
-		UpgradeController.UpgradeStatus["Mine"] = 1;
+		UpgradeController.UpgradeStatus["Mine"] = 2;
 		Launcher().LaunchSW(SuperWeapons.Mine);
 		Mine[] mines = (Mine[])Object.FindObjectsOfType(typeof(Mine));
 		Assert.Equal(2, mines.Length);
