@@ -378,7 +378,7 @@ public class MenuController : MonoBehaviour {
 				Debug.Log(t);
 			}
 			
-			_currentObject = windowPrefabs[i];
+			_currentObject = windowPrefabsCurrent[i];
 			_currentObject.gameObject.SetActive(true);
 			_current = _windows[i];
 			_current.Open();
@@ -388,7 +388,7 @@ public class MenuController : MonoBehaviour {
 			foreach(Transform t in windowPrefabsCurrent) {
 				Debug.Log(t);
 			}
-			_popupObject = windowPrefabs[i];
+			_popupObject = windowPrefabsCurrent[i];
 			_popupObject.gameObject.SetActive(true);
 			// Legacy popups sit at z -100 to render in front of the main window.
 			_popupObject.localPosition = new Vector3(_popupObject.localPosition.x,_popupObject.localPosition.y,-100f);
@@ -545,12 +545,14 @@ public class MenuController : MonoBehaviour {
 				_currentObjectTween = _curInfoWindowTrans;
 			}else {
 				_curInfoWindowTrans.gameObject.SetActive(false);
+				// Info windows from OpenInfo are created per opening, so closing one destroys its
+				// object; the active set's windows, popups and main windows are only deactivated
+				// and reused, and a tweened one is hidden by DestroyWindow.
+				if(System.Array.IndexOf(curWindowsTrans, _curInfoWindowTrans) < 0) Destroy(_curInfoWindowTrans.gameObject);
 			}
-			// Info windows are created per opening, so closing one destroys its object; popups and
-			// main windows are only deactivated and reused.
-			Destroy(_curInfoWindowTrans.gameObject);
 			_curInfoWindowTrans = null;
 			_curInfoWindow.Close();
+			_curInfoWindow = null;
 		}
 	}
 	
@@ -563,8 +565,8 @@ public class MenuController : MonoBehaviour {
 			}
 			_curPopupWindowTrans = null;
 			_curPopupWindow.Close();
-			// The popup reference is cleared so the back key no longer targets a closed popup; the
-			// main and info references stay set after closing.
+			// The popup reference is cleared so the back key no longer targets a closed popup, as
+			// the info reference is; the main reference stays set after closing.
 			_curPopupWindow = null;
 		}
 	}

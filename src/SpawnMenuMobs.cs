@@ -28,8 +28,8 @@ public class SpawnMenuMobs : BaseObject {
     void Start() {
         isPackStarted = true;
         // Random.Range with ints excludes the upper bound, so adding 1 allows a full pack of
-        // maxCountInPack; minCountInPack is not used here.
-        countInPack = UnityEngine.Random.Range(1, maxCountInPack+ 1);
+        // maxCountInPack.
+        countInPack = UnityEngine.Random.Range(minCountInPack, maxCountInPack+ 1);
         timeBeforeMobInPack = UnityEngine.Random.Range(minTimeBeforeMobInPack, maxTimeBeforeMobInPack);
     }
 
@@ -85,7 +85,7 @@ public class SpawnMenuMobs : BaseObject {
             }
             else {
                 isPackStarted = true;
-                countInPack = UnityEngine.Random.Range(1, maxCountInPack+ 1);
+                countInPack = UnityEngine.Random.Range(minCountInPack, maxCountInPack+ 1);
                 curTimeBeforePack = 0f;
             }
         }

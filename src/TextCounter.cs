@@ -19,9 +19,8 @@ public class TextCounter : MonoBehaviour {
 
     public void Restart() {
         _timeDelay = timeDelay;
-        // This is integer division, so a count below 30 gives 0 and is raised to 1; count 45 gives
-        // a step of 1, so it takes 45 frames.
-        deltaCount = count / 30;
+        // The step is a thirtieth of count, so any count takes 30 frames.
+        deltaCount = count / 30f;
         if (deltaCount == 0 && count != 0) {
             deltaCount = 1;
         }

@@ -95,7 +95,7 @@ public class WinEffects : BaseObject {
             else {
                 isShow[2] = false;
             }
-            GlobalDataKeeper.goldAmount += textLines[2].FindChild("Count").GetComponent<TextCounter>().count + starForClear;
+            GlobalDataKeeper.goldAmount += textLines[1].FindChild("Count").GetComponent<TextCounter>().count + (isShow[2] ? starForClear : 0);
         }
         else {
             isShow[1] = false;

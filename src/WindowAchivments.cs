@@ -179,8 +179,9 @@ public class WindowAchivments : WindowMenu {
             item.back.spriteName = "bck_upgr_gray";
         }
 
-        // This runs on every fill, so a reused item gets another UIDragPanelContents each time.
-        var dragContents = item.collectBtn.gameObject.AddComponent<UIDragPanelContents>();
+        // A reused item keeps the UIDragPanelContents its first fill gave it.
+        var dragContents = item.collectBtn.gameObject.GetComponent<UIDragPanelContents>();
+        if (dragContents == null) dragContents = item.collectBtn.gameObject.AddComponent<UIDragPanelContents>();
         dragContents.draggablePanel = item.transform.parent.parent.GetComponent<UIDraggablePanel>();
 
         if (ach.achComplete) {

@@ -143,11 +143,11 @@ public class WindowGame : WindowMenu
 	{
 		// There are always exactly two weapon slots, read from GameContainer and from levelWeapons
 		// in step with each other.
+		weaponButtons.Clear();
 		for (int i = 0; i < 2; i++)
 		{
 			BaseButton button = GameContainer.runtime.weaponBtn[i].GetComponent<BaseButton>();
-			// weaponButtons is static and is only ever added to, so it gains two entries every
-			// time the game window opens.
+			// weaponButtons holds this window's two buttons.
 			weaponButtons.Add(button);
 			UIFilledSprite fillSprite = button.transform.Find("filledSprite").GetComponent<UIFilledSprite>();
 			fillSprite.fillAmount = 1;
@@ -282,8 +282,8 @@ public class WindowGame : WindowMenu
 					DragController.runtime.TargetNull(true);
 					controller.OpenMenu(WindowType.Popup, 1,false);
 					break;
-				// Buttons 1–2 take their super-weapon name from the sprite, and buttons 3–5 take
-				// it from the label text; a button is disabled only when LaunchSW reports success.
+				// Each button takes its super-weapon name from the sprite a pickup gave it; a button
+				// is disabled only when LaunchSW reports success.
 				case "WeaponBtn_1":
 					if (swController.LaunchSW(
 						(SuperWeapons) Enum.Parse(typeof (SuperWeapons), swButtons[0].pictureSprite.spriteName)))
@@ -300,21 +300,21 @@ public class WindowGame : WindowMenu
 					break;
 				case "WeaponBtn_3":
 					if (swController.LaunchSW(
-						(SuperWeapons) Enum.Parse(typeof (SuperWeapons), swButtons[2].pictureLabel.text)))
+						(SuperWeapons) Enum.Parse(typeof (SuperWeapons), swButtons[2].pictureSprite.spriteName)))
 					{
 						DisableButton(2);
 					}
 					break;
 				case "WeaponBtn_4":
 					if (swController.LaunchSW(
-						(SuperWeapons) Enum.Parse(typeof (SuperWeapons), swButtons[3].pictureLabel.text)))
+						(SuperWeapons) Enum.Parse(typeof (SuperWeapons), swButtons[3].pictureSprite.spriteName)))
 					{
 						DisableButton(3);
 					}
 					break;
 				case "WeaponBtn_5":
 					if (swController.LaunchSW(
-						(SuperWeapons) Enum.Parse(typeof (SuperWeapons), swButtons[4].pictureLabel.text)))
+						(SuperWeapons) Enum.Parse(typeof (SuperWeapons), swButtons[4].pictureSprite.spriteName)))
 					{
 						DisableButton(4);
 					}

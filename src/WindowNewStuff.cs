@@ -177,7 +177,7 @@ public class WindowNewStuff : WindowMenu
             GlobalDataKeeper.tempStuff.RemoveAt(0);
 			// With the last item shown, the OK button takes the name stored in
 			// LevelDataKeeper.btnClicked. Its click then runs that button's case, such as
-			// "Next_btn" or "LevelSelect_btn".
+			// "Next_btn", "Restart_btn" or "LevelSelect_btn".
 			btn.name = LevelDataKeeper.btnClicked;
 
         }
@@ -229,6 +229,13 @@ public class WindowNewStuff : WindowMenu
                 Between.levelNameToLoad = "menu";
                 Application.LoadLevel("between");
                 break;
+
+			case "Restart_btn": //When player replays the level just won
+				GlobalDataKeeper.Save();
+				WindowComplexity.isFromGame = true;
+				controller.CloseInfo(false);
+				controller.OpenMenu(WindowType.Popup, 2, false);
+				break;
 
 			// Reopens this window to show the next queued item.
 			case "btn_ok":

@@ -236,9 +236,8 @@ public class WindowUpgrades : WindowMenu {
 		up.nameUpgrade.GetComponent<UILocalize>().Localize();
 
 		up.picture.transform.localScale = new Vector3(105, 105, 1);
-		// Adds another UIDragPanelContents on every redraw, so one row gathers several copies over
-		// time.
-		curUp.AddComponent<UIDragPanelContents>();
+		// The row gets its UIDragPanelContents on the first draw and keeps it on every redraw.
+		if (curUp.GetComponent<UIDragPanelContents>() == null) curUp.AddComponent<UIDragPanelContents>();
 		curUp.GetComponent<UIDragPanelContents>().draggablePanel = curUp.transform.parent.parent.GetComponent<UIDraggablePanel>();
 
 		if (!GlobalDataKeeper.newStuff.Contains(temp.nameUp)) {

@@ -33,8 +33,8 @@ public class WindowUpgradesDragons : WindowMenu
 			tweens = controller.currentObject.FindChild("Tween2").GetComponentsInChildren<TweenScale>();
 		}
 		
-		// The slide-in runs only when the panel sits at or below its rest position, so reopening
-		// while it is already shown does not restart the animation.
+		// The slide-in runs when the panel sits at or below its rest position, as in the other
+		// menus; a panel still above it is left where it is.
 		if (tweenPos.transform.localPosition.y <= 0f)
 		{
 			controller.currentObject.gameObject.SetActive(true);
@@ -183,9 +183,8 @@ public class WindowUpgradesDragons : WindowMenu
 		item.nameUpgrade.GetComponent<UILocalize>().key = item.nameUpgrade.text;
 		item.nameUpgrade.GetComponent<UILocalize>().Localize();
 		item.picture.transform.localScale = new Vector3(133, 133, 1);
-		// AddComponent runs on every refresh, so each call puts one more UIDragPanelContents on
-		// the row.
-		curUp.AddComponent<UIDragPanelContents>();
+		// The row gets its UIDragPanelContents on the first refresh and keeps it after.
+		if (curUp.GetComponent<UIDragPanelContents>() == null) curUp.AddComponent<UIDragPanelContents>();
 		curUp.GetComponent<UIDragPanelContents>().draggablePanel = curUp.transform.parent.parent.GetComponent<UIDraggablePanel>();
 		
 		// Dragons absent from newStuff are shown as locked, in grayscale, with the unlock price

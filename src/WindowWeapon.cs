@@ -19,6 +19,7 @@ public class WindowWeapon : WindowMenu
 		window = GameObject.Find("WeaponMenu");
 		camera = ((CameraController) UnityEngine.Object.FindObjectOfType(typeof(CameraController))).GetComponent<Camera>();
 		window.transform.localPosition = Vector3.zero;
+		InitWeaponButtons();
 	}
 	
 	// PRIVATE METHODS

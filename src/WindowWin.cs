@@ -208,11 +208,9 @@ public class WindowWin : WindowMenu
                         if (item.availableLevel <= GlobalDataKeeper.currentLevel + 1)
                         {
                             GlobalDataKeeper.newPet.Add(item.nameUp);
-                            // In this branch the achievement is counted for every available
-                            // dragon, even one already owned.
-                            AchivmentsController.runtime.RiseAchievmentProgress(AchivmentsController.AchievmentNames.Mother_dragons);
                             if (!GlobalDataKeeper.newStuff.Contains(item.nameUp))
                             {
+                                AchivmentsController.runtime.RiseAchievmentProgress(AchivmentsController.AchievmentNames.Mother_dragons);
                                 if (GlobalDataKeeper.levelPet == "None")
                                     GlobalDataKeeper.levelPet = item.nameUp;
 
@@ -226,7 +224,7 @@ public class WindowWin : WindowMenu
                     }
 						if (GlobalDataKeeper.tempStuff.Count > 0)
 						{
-							LevelDataKeeper.btnClicked = "LevelSelect_btn";
+							LevelDataKeeper.btnClicked = "Restart_btn";
 							WindowPause.DeleteGameObjects();
 							controller.ClosePopup(false);
 							controller.OpenInfo(InfoWindows.NewStuff, false);

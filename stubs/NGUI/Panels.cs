@@ -198,10 +198,9 @@ public class UIDragPanelContents : MonoBehaviour
 		if (Passes()) draggablePanel.Drag(delta);
 	}
 
-	// The game may add several of these to one row; only the first passes the finger on.
 	bool Passes()
 	{
 		for (Transform t = transform.parent; draggablePanel == null && t != null; t = t.parent) draggablePanel = t.GetComponent<UIDraggablePanel>();
-		return enabled && draggablePanel != null && GetComponent<UIDragPanelContents>() == this;
+		return enabled && draggablePanel != null;
 	}
 }

@@ -91,6 +91,20 @@ public class LevelMapTests : GameTest
 	}
 
 	[Fact]
+	public void AfterTheWeaponTutorialIsClosedEscapeClosesTheDifficultyWindow()
+	{
+		Player player = OpenMap();
+		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.WeaponSelection;
+		player.Click("3");
+		Engine.Run(1f);
+		player.Click("Close_btn");
+		Assert.Equal(Tutorial.TutorialProgress.SuperweaponUsing, GlobalDataKeeper.tutorialProgress);
+		player.Key("Escape");
+		Engine.Run(1f);
+		Assert.Null(GameObject.Find("Complexity"));
+	}
+
+	[Fact]
 	public void PickingALevelChoosesDifficultyAndWeaponsThenStarts()
 	{
 		Player player = OpenMap();

@@ -103,12 +103,14 @@ public class ShootingTests : GameTest
 	public void WinningGivesStarsAndGoldThenShowsTheNewStuffAndGoesToTheMap()
 	{
 		Player player = PlayLevel(2);
+		GlobalDataKeeper.complexity = ComplexityLevel.Hard;
 		GameObject.Find("Tower").GetComponent<Life>().SetDamage(30);
 		WinLevel();
 		Engine.Run(3f);
 
 		Assert.Equal(2, GlobalDataKeeper.levelProgress[1]);
-		Assert.Equal(10, GlobalDataKeeper.goldAmount);
+		// The hard first win's 15 stars; the tower was hurt, so no clear bonus.
+		Assert.Equal(15, GlobalDataKeeper.goldAmount);
 		Assert.Equal("12", Text("Line3/Count"));
 		Assert.True(GameObject.Find("Star2") != null && GameObject.Find("Star3") == null);
 
@@ -135,6 +137,28 @@ public class ShootingTests : GameTest
 		Assert.Equal(3, GlobalDataKeeper.openLevel);
 		Assert.Contains("Cobble", GlobalDataKeeper.newStuff);
 		Assert.Equal(12, GlobalDataKeeper.kills);
+	}
+
+	[Fact]
+	public void RestartAfterTheNewItemsAreShownReplaysTheLevel()
+	{
+		Player player = PlayLevel(2);
+		WinLevel();
+		Engine.Run(3f);
+		player.Click("Restart_btn");
+		for (int i = 0; i < 5 && GameObject.Find("NewStuff/TweenObject/btn_ok") != null; i++)
+		{
+			Engine.Run(0.5f);
+			player.Click("btn_ok");
+		}
+		Engine.Run(0.5f);
+		player.Click("NewStuff/TweenObject/Restart_btn");
+		Assert.Equal("2", Text("Complexity/Root/GameObject/Puk/LevelNumber"));
+		player.Click("Start_btn");
+		Engine.Run(0.3f);
+		Assert.Equal("game", Application.loadedLevelName);
+		Assert.Equal(2, GlobalDataKeeper.currentLevel);
+		Assert.Equal(3, GlobalDataKeeper.openLevel);
 	}
 
 	[Fact]

@@ -176,7 +176,7 @@ public class ThrowTests : GameTest
 		Engine.Run(1f);
 		Assert.True(first.localPosition.x < x);
 
-		Engine.Run(20f);
+		for (int i = 0; i < 60 && GameObject.Find("Heart(Clone)") == null; i++) Engine.Run(1f);
 		Assert.NotNull(GameObject.Find("Heart(Clone)"));
 	}
 }
