@@ -9,14 +9,22 @@ public class ThrowTests : GameTest
 		return Camera.main.WorldToScreenPoint(mob.transform.position + new Vector3(0, 7, 0));
 	}
 
+	/// <summary>Level 2 with only a zombie walking right from x, and an armored mob far off that keeps the level going.</summary>
+	static BaseEnemy WalkingZombie(float x, out Player player)
+	{
+		player = PlayLevel(2);
+		QuietLevel();
+		Spawn("Armored2", 100, MobDirection.Left);
+		BaseEnemy mob = Spawn("Zombie", x, MobDirection.Right);
+		Engine.Run(1.6f);
+		return mob;
+	}
+
 	[Fact]
 	public void ADraggedMobIsLiftedThrownBouncesOffTheWallAndLandsHurt()
 	{
-		Player player = PlayLevel(2);
-		QuietLevel();
-		Spawn("Armored2", 100, MobDirection.Left);
-		BaseEnemy mob = Spawn("Zombie", -40, MobDirection.Right);
-		Engine.Run(1.6f);
+		Player player;
+		BaseEnemy mob = WalkingZombie(-40, out player);
 		Vector3 at = OnScreen(mob);
 
 		Engine.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
@@ -68,11 +76,8 @@ public class ThrowTests : GameTest
 	[Fact]
 	public void AMobDraggedIntoTheTowerIsDroppedWithoutAFling()
 	{
-		Player player = PlayLevel(2);
-		QuietLevel();
-		Spawn("Armored2", 100, MobDirection.Left);
-		BaseEnemy mob = Spawn("Zombie", -40, MobDirection.Right);
-		Engine.Run(1.6f);
+		Player player;
+		BaseEnemy mob = WalkingZombie(-40, out player);
 		Vector3 at = OnScreen(mob);
 
 		player.Drag(at.x, at.y, Camera.main.WorldToScreenPoint(Vector3.zero).x, at.y + 30);
@@ -84,11 +89,8 @@ public class ThrowTests : GameTest
 	[Fact]
 	public void ThrowingOneMobFiveTimesInTheAirCountsTheDrops()
 	{
-		Player player = PlayLevel(2);
-		QuietLevel();
-		Spawn("Armored2", 100, MobDirection.Left);
-		BaseEnemy mob = Spawn("Zombie", -20, MobDirection.Right);
-		Engine.Run(1.6f);
+		Player player;
+		BaseEnemy mob = WalkingZombie(-20, out player);
 
 		for (int i = 0; i < 5; i++)
 		{
