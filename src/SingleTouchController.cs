@@ -157,23 +157,23 @@ public class SingleTouchController : MonoBehaviour
             (princess == null ? 0 : princess.Length)];
 		int index = 0;
 		if(doll!=null)
-			foreach(ITouchableObject go in doll)
+			foreach(ITouchableObject touchable in doll)
 		{
-			result[index++] = go;
+			result[index++] = touchable;
 		}
 		if(princess!=null)
-			foreach(ITouchableObject go in princess)
+			foreach(ITouchableObject touchable in princess)
 		{
-			result[index++] = go;
+			result[index++] = touchable;
 		}
 		return result;
 	}
 
 	/// <summary>
-	/// layer1 of -1 means a single layer. The ray reaches 200 units. Returns null on no hit;
+	/// secondLayer of -1 means a single layer. The ray reaches 200 units. Returns null on no hit;
 	/// entries can be null if a hit has no ITouchableObject.
 	/// </summary>
-	static ITouchableObject[] getObjectUnderTouchByLayer(Vector2 touchPos, int layer, int layer1 = -1)
+	static ITouchableObject[] getObjectUnderTouchByLayer(Vector2 touchPos, int layer, int secondLayer = -1)
 	{
 		ITouchableObject[] result = null;
 		
@@ -181,10 +181,10 @@ public class SingleTouchController : MonoBehaviour
 		
 		RaycastHit[] hits;
 		
-		if(layer1 == -1)
+		if(secondLayer == -1)
 			hits = Physics.RaycastAll(ray, 200, 1 << layer);
 		else
-			hits = Physics.RaycastAll(ray, 200, 1 << layer | 1 << layer1);
+			hits = Physics.RaycastAll(ray, 200, 1 << layer | 1 << secondLayer);
 		
 		if(hits.Length==0)
 			return null;
