@@ -105,12 +105,12 @@ public class Attack : BaseObject
             if (_target == null)
                 _target = value.GetComponentInChildren<BaseObject>();
 
-            var v = _target.transform.position;
+            var targetPosition = _target.transform.position;
             // Flattening y keeps the body turned only around the vertical axis.
-            v.y = transform.position.y;
+            targetPosition.y = transform.position.y;
 
             gameObject.GetComponent<BaseEnemy>().body.rotation = Quaternion.Lerp(transform.rotation,
-                    Quaternion.LookRotation(v - transform.position),100f);
+                    Quaternion.LookRotation(targetPosition - transform.position),100f);
                 
 
         }

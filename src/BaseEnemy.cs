@@ -340,7 +340,7 @@ public class BaseEnemy : BaseObject
 		_isDeath = false;
 		_motion.speed = speed;
 		_motion.isCanMove = true;
-		_life.hitPoint = hitPoint * ((int)GlobalDataKeeper.complexity == 0 ? 1 : 2);
+		_life.hitPoint = hitPoint * (GlobalDataKeeper.complexity == ComplexityLevel.Normal ? 1 : 2);
 		_life.isLife = true;
 		_attack.damage = damage;
 		_attack.delay = attackDelay;
@@ -654,7 +654,7 @@ public class BaseEnemy : BaseObject
 		if(isSuicide) {
 			return;
 		}
-		GameObject newTemp;
+		GameObject corpse;
 		int rnd = Random.Range (0, 2);
 		string curDeath = MobDeath.ZombieDeath2.ToString ();
 		Vector3 position = transform.position;
@@ -667,29 +667,29 @@ public class BaseEnemy : BaseObject
 		// Reuses a pooled corpse keyed by mob name and death name, otherwise loads the prefab from
 		// Resources.
 		if(!SpawnController.runtime._cache.ContainsKey(name + "_" + curDeath) || SpawnController.runtime._cache [name + "_" + curDeath].Count == 0) {
-			newTemp = Instantiate (Resources.Load ("Prefabs/Mobs/Death/" + name + "_" + curDeath)) as GameObject;
-			newTemp.transform.position = position;
-			newTemp.transform.rotation = rotation;
-			newTemp.transform.localScale *= 1.2f;
-			newTemp.rigidbody.velocity = rigidbody.velocity;
-			newTemp.name = name + "_" + curDeath;
+			corpse = Instantiate (Resources.Load ("Prefabs/Mobs/Death/" + name + "_" + curDeath)) as GameObject;
+			corpse.transform.position = position;
+			corpse.transform.rotation = rotation;
+			corpse.transform.localScale *= 1.2f;
+			corpse.rigidbody.velocity = rigidbody.velocity;
+			corpse.name = name + "_" + curDeath;
 			if(name.Contains("Vampire")) {
-				newTemp.GetComponentInChildren<Grave>().isGold = isGold;
-				newTemp.GetComponentInChildren<Grave>().isSW = isSW;
+				corpse.GetComponentInChildren<Grave>().isGold = isGold;
+				corpse.GetComponentInChildren<Grave>().isSW = isSW;
 				// A vampire grave starts inactive and carries the drop flags.
-				newTemp.GetComponentInChildren<Grave>().gameObject.SetActive(false);
+				corpse.GetComponentInChildren<Grave>().gameObject.SetActive(false);
 			}
 		} else {
-			newTemp = SpawnController.runtime._cache[name + "_" + curDeath][0];
+			corpse = SpawnController.runtime._cache[name + "_" + curDeath][0];
 			SpawnController.runtime._cache[name + "_" + curDeath].RemoveAt(0);
-			newTemp.transform.position = transform.position;
-			newTemp.transform.rotation = rotation;
-			newTemp.rigidbody.velocity = rigidbody.velocity;
-			newTemp.SetActive(true);
+			corpse.transform.position = transform.position;
+			corpse.transform.rotation = rotation;
+			corpse.rigidbody.velocity = rigidbody.velocity;
+			corpse.SetActive(true);
 			if(name.Contains("Vampire")) {
-				newTemp.GetComponentInChildren<Grave>().isGold = isGold;
-				newTemp.GetComponentInChildren<Grave>().isSW = isSW;
-				newTemp.GetComponentInChildren<Grave>().gameObject.SetActive(false);
+				corpse.GetComponentInChildren<Grave>().isGold = isGold;
+				corpse.GetComponentInChildren<Grave>().isSW = isSW;
+				corpse.GetComponentInChildren<Grave>().gameObject.SetActive(false);
 			}
 		}
 	}
@@ -714,12 +714,12 @@ public class BaseEnemy : BaseObject
 	{
 		// Dead enemies are taken out of the attack target list for their side first.
 		AttackController.runtime.targetList[direction].Remove(gameObject);
-		GameObject newTemp;
-		GameObject[] armTemp;
+		GameObject corpse;
+		GameObject[] parts;
 		int rnd = Random.Range (0, 2);
 		Debug.Log(deathType.ToString());
-		string[] armDeaths = Common.mobDeaths [deathType];
-		armTemp = new GameObject[armDeaths.Length];
+		string[] partNames = Common.mobDeaths [deathType];
+		parts = new GameObject[partNames.Length];
 		Vector3 position = transform.position;
 		Quaternion rotation = body.rotation;
 		if(isSuicide == false) {
@@ -727,35 +727,35 @@ public class BaseEnemy : BaseObject
 		}
 
 		if(!SpawnController.runtime._cache.ContainsKey(deathType.ToString()) || SpawnController.runtime._cache [deathType.ToString()].Count == 0) {
-			newTemp = Instantiate (Resources.Load ("Prefabs/Mobs/Death/Parts/" + deathType.ToString())) as GameObject;
-			newTemp.transform.position = position;
-			newTemp.transform.rotation = rotation;
-			newTemp.rigidbody.velocity = rigidbody.velocity;
-			newTemp.name = deathType.ToString();
-			for(int i = 0; i < armDeaths.Length; i++) {
-				armTemp[i] = Instantiate (Resources.Load ("Prefabs/Mobs/Death/Parts/" + armDeaths[i])) as GameObject;
-				armTemp[i].transform.position = position;
-				armTemp[i].transform.rotation = rotation;
-				armTemp[i].name = armDeaths[i];
+			corpse = Instantiate (Resources.Load ("Prefabs/Mobs/Death/Parts/" + deathType.ToString())) as GameObject;
+			corpse.transform.position = position;
+			corpse.transform.rotation = rotation;
+			corpse.rigidbody.velocity = rigidbody.velocity;
+			corpse.name = deathType.ToString();
+			for(int i = 0; i < partNames.Length; i++) {
+				parts[i] = Instantiate (Resources.Load ("Prefabs/Mobs/Death/Parts/" + partNames[i])) as GameObject;
+				parts[i].transform.position = position;
+				parts[i].transform.rotation = rotation;
+				parts[i].name = partNames[i];
 				// Each part is pushed back against the enemy's x velocity and up by 10, scaled by
 				// 100 and a random 1.2 to 1.9.
-				armTemp[i].rigidbody.AddForceAtPosition(new Vector3(-rigidbody.velocity.x, rigidbody.velocity.y + 10, rigidbody.velocity.z) * 100.0f * Random.Range(1.2f, 1.9f), armTemp[i].transform.position - new Vector3(1, 0, 0));
+				parts[i].rigidbody.AddForceAtPosition(new Vector3(-rigidbody.velocity.x, rigidbody.velocity.y + 10, rigidbody.velocity.z) * 100.0f * Random.Range(1.2f, 1.9f), parts[i].transform.position - new Vector3(1, 0, 0));
 			}
 		} else {
-			newTemp = SpawnController.runtime._cache[deathType.ToString()][0];
+			corpse = SpawnController.runtime._cache[deathType.ToString()][0];
 			SpawnController.runtime._cache[deathType.ToString()].RemoveAt(0);
-			newTemp.transform.position = position;
-			newTemp.transform.rotation = rotation;
-			newTemp.rigidbody.velocity = rigidbody.velocity;
-			newTemp.SetActive(true);
-			for(int i = 0; i < armDeaths.Length; i++) {
+			corpse.transform.position = position;
+			corpse.transform.rotation = rotation;
+			corpse.rigidbody.velocity = rigidbody.velocity;
+			corpse.SetActive(true);
+			for(int i = 0; i < partNames.Length; i++) {
 				// The pooled branch expects each part name to already have a cached instance.
-				armTemp[i] = SpawnController.runtime._cache[armDeaths[i]][0];
-				SpawnController.runtime._cache[armDeaths[i]].RemoveAt(0);
-				armTemp[i].transform.position = position;
-				armTemp[i].transform.rotation = rotation;
-				armTemp[i].SetActive(true);
-				armTemp[i].rigidbody.AddForceAtPosition(new Vector3(-rigidbody.velocity.x, rigidbody.velocity.y + 10, rigidbody.velocity.z) * 100.0f * Random.Range(1.2f, 1.9f), armTemp[i].transform.position - new Vector3(1, 0, 0));
+				parts[i] = SpawnController.runtime._cache[partNames[i]][0];
+				SpawnController.runtime._cache[partNames[i]].RemoveAt(0);
+				parts[i].transform.position = position;
+				parts[i].transform.rotation = rotation;
+				parts[i].SetActive(true);
+				parts[i].rigidbody.AddForceAtPosition(new Vector3(-rigidbody.velocity.x, rigidbody.velocity.y + 10, rigidbody.velocity.z) * 100.0f * Random.Range(1.2f, 1.9f), parts[i].transform.position - new Vector3(1, 0, 0));
 			}
 		}
 	}

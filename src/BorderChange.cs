@@ -50,9 +50,9 @@ public class BorderChange : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 			_defaultSize = _defaultSizeAndroid;
 		} else {
-			float	biggerRation = ((float)(Screen.width) / (float)(Screen.height));
+			float	aspectRatio = (float)Screen.width / Screen.height;
 			// Wide screens count as iPhone, so 4:3 (1.33) picks the iPad size.
-			if (biggerRation > 1.4f) {
+			if (aspectRatio > 1.4f) {
 				_defaultSize = _defaultSizeIPhone;
 			} else {
 				_defaultSize = _defaultSizeIPad;

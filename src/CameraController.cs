@@ -72,7 +72,7 @@ public class CameraController : BaseObject
 		}
 		if(!isTouching)
 		{
-			var oldPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+			var oldPosition = transform.position;
 			if((int)_direction < cameraPosition.Length)
 			{
 				// Arrival is flagged once within 4 units on x, before the glide fully settles.

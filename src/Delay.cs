@@ -44,7 +44,7 @@ public class Delay : MonoBehaviour {
     }
 
     //Задержка завершает действия - для молнии
-    public void Dell()
+    public void Cancel()
     {
         _time += 100f;
         // Dropping the action before Destroy means the timer ends without calling it.

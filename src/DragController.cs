@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Tracks up to 5 simultaneous touches; every per-touch array is indexed by the touch id, which
@@ -61,11 +60,11 @@ public class DragController : MonoBehaviour
     {
         if (touchPhase == TouchPhase.Began && objs != null && objs.Length != 0)
         {
-            foreach(var i in objs)
+            foreach(var obj in objs)
 			{
-				if(i == null)
+				if(obj == null)
 		            continue;
-				_target[id] = (i as TouchableObject).target;
+				_target[id] = (obj as TouchableObject).target;
 				if(_target[id] == null)
 		            continue;
 				if (_target[id].tag == "Star")
@@ -89,7 +88,7 @@ public class DragController : MonoBehaviour
                         _target[id] = null;
                         break;
 	                }
-			        _target[id].GetComponent<BasePet>().aim.gameObject.SetActive(true);
+			        pet.aim.gameObject.SetActive(true);
 			        pet.isTouched = true;
                     SetPoints(sender, id);
                     break;
@@ -101,41 +100,41 @@ public class DragController : MonoBehaviour
 					_target[id] = null;
 					break;
 				}
-		        var Enemy = _target[id].GetComponent<BaseEnemy>();
-		        if(Enemy == null || Enemy.isDraging)
+		        var enemy = _target[id].GetComponent<BaseEnemy>();
+		        if(enemy == null || enemy.isDraging)
 		        {
 		            _target[id] = null;
 		            continue;
 		        }
-                if (Enemy.isDeath)
+                if (enemy.isDeath)
                 {
                     _target[id] = null;
 					continue;
                 }
                 // A digging enemy is made solid again and its tower trigger re-enabled so it can
                 // be dragged and targeted.
-                if (Enemy.collider.isTrigger)
+                if (enemy.collider.isTrigger)
                 {
-                    Enemy.collider.isTrigger = false;
-                    Enemy.transform.FindChild("towerTrigger").collider.enabled = true;
-                    Enemy.isDiggering = false;
+                    enemy.collider.isTrigger = false;
+                    enemy.transform.FindChild("towerTrigger").collider.enabled = true;
+                    enemy.isDiggering = false;
                 }
 				// A dummied enemy's effect is destroyed and both parallel Dummy lists are kept
 				// index-aligned by removing together.
-				if(Enemy.isDummied)
+				if(enemy.isDummied)
 				{
-					Enemy.isDummied = false;
-                    var effects = Dummy.runtime.effects[Dummy.runtime.enemies.IndexOf(Enemy)];
-                    Destroy(effects.gameObject);
-                    Dummy.runtime.effects.Remove(effects);
-                    Dummy.runtime.enemies.Remove(Enemy);
+					enemy.isDummied = false;
+                    var effect = Dummy.runtime.effects[Dummy.runtime.enemies.IndexOf(enemy)];
+                    Destroy(effect.gameObject);
+                    Dummy.runtime.effects.Remove(effect);
+                    Dummy.runtime.enemies.Remove(enemy);
 				}
-		        Enemy.isDraging = true;
-		        Enemy.rigidbody.isKinematic = false;
+		        enemy.isDraging = true;
+		        enemy.rigidbody.isKinematic = false;
 		        _rigidbody[id] = _target[id].rigidbody; 
 		        // The body is kinematic while held so the touch, not physics, places it.
 		        _rigidbody[id].isKinematic = true;
-		        Enemy.RagDoll();
+		        enemy.RagDoll();
 				
 				curentPosition[id].x = oldPosition[id].x = sender.curTouchPos[id].x;
 				curentPosition[id].y = oldPosition[id].y = sender.curTouchPos[id].y;
@@ -165,10 +164,8 @@ public class DragController : MonoBehaviour
 		// The aim end is pushed 50% further along x from the pet, e.g. target x 10, tap x 30 gives
 		// 40.
 		tap.x += (tap.x - _target[id].position.x) * 0.5f;
-		List<Vector3> points = new List<Vector3>();
-        points.Add(_target[id].GetComponent<BasePet>().bulletStartPos.position);
-        points.Add(tap);
-		_target[id].GetComponent<BasePet>().aim.SetPoints(points[0], points[1]);
+		BasePet pet = _target[id].GetComponent<BasePet>();
+		pet.aim.SetPoints(pet.bulletStartPos.position, tap);
 	}
 	
     private void handleMoved(SingleTouchController sender, SingleTouchEventArgs e)
@@ -216,11 +213,11 @@ public class DragController : MonoBehaviour
 					      _target[e.id].position + new Vector3((checkRay.x > 0 ? 1 : -1)* (_target[e.id].collider as BoxCollider).size.x / 2, 0,0),
 					      checkRay, 
 					      checkRayMagnitude);
-		foreach(var hi in hitInfo)
+		foreach(var hit in hitInfo)
 		{
 			// Layers 8 and 9 and tower triggers are ignored; anything else ends the drag as a
 			// horizontal drop with no fling.
-			if(hi.collider.gameObject.layer != 9 && hi.collider.gameObject.layer != 8 && hi.collider.name != "towerTrigger")
+			if(hit.collider.gameObject.layer != 9 && hit.collider.gameObject.layer != 8 && hit.collider.name != "towerTrigger")
 			{
 				curDelta[e.id].z = 0;
 				isHorizontal[e.id] = true;
@@ -267,9 +264,9 @@ public class DragController : MonoBehaviour
     }
 
     /// <summary>
-    /// Releases touch id; isCan false cancels any fling force.
+    /// Releases touch id; canFling false cancels any fling force.
     /// </summary>
-    private void handleEnded(int id, bool isCan = true)
+    private void handleEnded(int id, bool canFling = true)
     {
         if (_target[id] == null || _target[id].tag == "Star")
         {
@@ -291,25 +288,25 @@ public class DragController : MonoBehaviour
         {
             LevelDataKeeper.isThrowed = true;
         }
-        bool check = true;
+        bool canAddForce = true;
 		if(!isHorizontal[id])
 		{
 		    _target[id].position += curDelta[id];
 		}
-	    _target[id].position = _target[id].GetComponent<BaseEnemy>().CoordsToScreenView(_target[id].position, out check);
-        if (!isCan)
-            check = false;
+	    _target[id].position = _target[id].GetComponent<BaseEnemy>().CoordsToScreenView(_target[id].position, out canAddForce);
+        if (!canFling)
+            canAddForce = false;
 
-        bool check2 = false;
+        bool isDropCounted = false;
         // A last-frame move with squared length over 10 counts as a drop and adds to dropCount.
         if (curDelta[id].sqrMagnitude > minSqrSpeedForDropCount)
         {
             SoundController.SoundPlay("Flip", false);
             _rigidbody[id].GetComponent<BaseEnemy>().dropCount++;
-            check2 = true;
+            isDropCounted = true;
         }
 
-        if(check && !isHorizontal[id])
+        if(canAddForce && !isHorizontal[id])
 		{
 			targetNulling(id);
 			// Fling force is finger speed in screen units times the configured force, with upward
@@ -322,7 +319,7 @@ public class DragController : MonoBehaviour
 			_rigidbody[id].AddForce(curForce, ForceMode.Force);
 
 			// Achievements fire only on the exact counts 5, 10 and 30.
-			if (_rigidbody[id].GetComponent<BaseEnemy>().dropCount > 1 && check2)
+			if (_rigidbody[id].GetComponent<BaseEnemy>().dropCount > 1 && isDropCounted)
 			{
 				if(_rigidbody[id].GetComponent<BaseEnemy>().dropCount == 5)
 					AchivmentsController.runtime.RiseAchievmentProgress(AchivmentsController.AchievmentNames.Drop_one_5);
@@ -336,7 +333,7 @@ public class DragController : MonoBehaviour
 		{
 			var enemy = _target[id].GetComponent<BaseEnemy>();
 			targetNulling(id);
-			if(check)
+			if(canAddForce)
 			{
 			    curForce = (curentPosition[id] - oldPosition[id]) / (Time.time - _time[id]) * _force;
 			    if (curForce.y > maxYForce)
@@ -384,11 +381,11 @@ public class DragController : MonoBehaviour
 		TargetNull();
 	}
 	
-	public void TargetNull(bool iscan = true)
+	public void TargetNull(bool canFling = true)
 	{
 		for(int i = 0; i < 5; i++)
 		{
-			handleEnded(i, iscan);
+			handleEnded(i, canFling);
 		}
 	}
 	private void OnGUI()

@@ -21,10 +21,10 @@ public class Hit: BaseObject
             if (ctrl.rigidbody.collisionDetectionMode == CollisionDetectionMode.Discrete && name != "Down")
                 return;
             //Используется значение полета брошенного кубика
-            float s = collision.rigidbody.velocity.sqrMagnitude;
+            float sqrSpeed = collision.rigidbody.velocity.sqrMagnitude;
             // Slow contacts are ignored unless the mob just came out of an explosion, which is
             // then cleared for one hit.
-            if (s < 2f)
+            if (sqrSpeed < 2f)
             {
                 //Нужно обнулить после взрыва
                 if (ctrl.isAfterExplode)
@@ -64,7 +64,7 @@ public class Hit: BaseObject
             }
 
             //Устранение последствий падения
-            if (s > 70f && ctrl.isTakeDamageFromFalling)
+            if (sqrSpeed > 70f && ctrl.isTakeDamageFromFalling)
             {
                 if (!ctrl.isJumping || ctrl.GetAnimationState() != ZombieAnimations.None)
                 {
@@ -72,7 +72,7 @@ public class Hit: BaseObject
                     // Damage grows with drops: with dropCount 3 and dropModifier 2 it deals 1 +
                     // 2*2 = 5.
                     ctrl.Damage(1 + (ctrl.dropCount - 1) * ctrl.dropModifier,
-                        MobDeath.None, name == "UP" ? false : true);
+                        MobDeath.None, name != "UP");
                     // Reset so the next fall counts from zero.
                     ctrl.dropCount = 0;
                 }

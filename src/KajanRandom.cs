@@ -19,7 +19,7 @@ public class KajanRandom : MonoBehaviour {
             Direction *= -1;
         }
             time -= Time.deltaTime;
-            transform.localPosition += new Vector3(0, 1 * Direction, 0);
+            transform.localPosition += new Vector3(0, Direction, 0);
 	}
 
     int GetRandomTime()

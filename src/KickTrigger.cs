@@ -22,7 +22,7 @@ public class KickTrigger : BaseObject
         }
 
         // Stops the enemy only if Dummy is tracking it.
-        if (collider.name == "StopCollider" && Dummy.runtime.enemies.Contains(parent as BaseEnemy))
+        if (collider.name == "StopCollider" && Dummy.runtime.enemies.Contains(parent))
         {
             parent.IsCanMove = false;
             parent.StopAnimation();

@@ -74,11 +74,11 @@ public class Life : BaseObject
                 hpLabel.gameObject.SetActive(true);
 
                 //Расчет баров монстров с учетом их численного хп
-                var v = hpLabel.foreground.transform.localScale;
+                var scale = hpLabel.foreground.transform.localScale;
                 // Bar width scales with the remaining fraction; 30 of 60 HP gives half of
                 // baseLength. _maxHitPoint must be set to avoid dividing by zero.
-                v.x = (_hitPoint / _maxHitPoint) * hpLabel.baseLength;
-                hpLabel.foreground.transform.localScale = v;
+                scale.x = (_hitPoint / _maxHitPoint) * hpLabel.baseLength;
+                hpLabel.foreground.transform.localScale = scale;
             }
         }
     }

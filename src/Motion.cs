@@ -95,9 +95,9 @@ public class Motion : BaseObject {
 			// Within 35 units of the tower on x, a hole is left and the final surfacing starts
 			// instead of another dig cycle.
 			if(Mathf.Abs(transform.position.x - BaseTower.tower.position.x) < 35f) {
-				Transform go = Instantiate(enemy.holePrefab) as Transform;
-				go.position = new Vector3(transform.position.x, -6.5f, transform.position.z);
-				Destroy(go.gameObject, 3f);
+				Transform hole = Instantiate(enemy.holePrefab) as Transform;
+				hole.position = new Vector3(transform.position.x, -6.5f, transform.position.z);
+				Destroy(hole.gameObject, 3f);
 				isShow = true;
 			} else {
 				curDistance += _speed * Time.deltaTime;
@@ -106,15 +106,15 @@ public class Motion : BaseObject {
 				// a surfacing cycle, so five ditches come before each hole.
 				if(curDistance >= 6f) {
 					curDistance = 0;
-					Transform go = Instantiate(enemy.ditchPrefab) as Transform;
-					go.position = new Vector3(transform.position.x, -6.5f, transform.position.z);
-					Destroy(go.gameObject, 3f);
+					Transform ditch = Instantiate(enemy.ditchPrefab) as Transform;
+					ditch.position = new Vector3(transform.position.x, -6.5f, transform.position.z);
+					Destroy(ditch.gameObject, 3f);
 				}
 				if(distance >= 30f) {
 					distance = 0;
-					Transform go = Instantiate(enemy.holePrefab) as Transform;
-					go.position = new Vector3(transform.position.x, -6.5f, transform.position.z);
-					Destroy(go.gameObject, 3f);
+					Transform hole = Instantiate(enemy.holePrefab) as Transform;
+					hole.position = new Vector3(transform.position.x, -6.5f, transform.position.z);
+					Destroy(hole.gameObject, 3f);
 					isUndigging = true;
 					collider.isTrigger = true;
 					collider.enabled = true;

@@ -375,12 +375,12 @@ public class SpawnController : MonoBehaviour
             if ( isSpawnMob )
             {
                 if ( positions.Count == 0 ) for ( int j = 0; j < 5; j++ ) positions.Add( j );
-                int rnd = positions[ UnityEngine.Random.Range( 0, positions.Count ) ];
+                int slot = positions[ UnityEngine.Random.Range( 0, positions.Count ) ];
 
 
-                Add( type, start, rnd, waves[ _waveIndex ].packs[ _packIndex ].direction );
+                Add( type, start, slot, waves[ _waveIndex ].packs[ _packIndex ].direction );
 
-                positions.Remove( rnd );
+                positions.Remove( slot );
             }
 
         } // for
@@ -411,13 +411,13 @@ public class SpawnController : MonoBehaviour
         // are created.
         position.y = -10;
 
-        float random = UnityEngine.Random.Range( 20f, 23f );
+        float depthOffset = UnityEngine.Random.Range( 20f, 23f );
 
         if ( !isResurrect )
         {
-            // Direction value 0 pushes the spawn 20 to 29 units toward -x, and any other value
-            // toward +x. Resurrected mobs keep the given x.
-            if ( ( int ) direction == 0 )
+            // Left pushes the spawn 20 to 29 units toward -x, and Right toward +x. Resurrected
+            // mobs keep the given x.
+            if ( direction == MobDirection.Left )
             {
                 position.x -= UnityEngine.Random.Range( 20, 30 );
             }
@@ -428,7 +428,7 @@ public class SpawnController : MonoBehaviour
         }
 
         // z spreads mobs by slot. Slot 0 sits at -20..-23 and slot 4 at roughly -3.8..+2.2.
-        position.z = mobNumber * UnityEngine.Random.Range( 4.30f, 4.80f ) - random;
+        position.z = mobNumber * UnityEngine.Random.Range( 4.30f, 4.80f ) - depthOffset;
 
         if ( !_cache.ContainsKey( mobName ) || _cache[ mobName ].Count == 0 )
         {
@@ -505,10 +505,10 @@ public class SpawnController : MonoBehaviour
         // This finds the world point at the screen's left edge at the label's depth, shifts it 4
         // units right, and turns that into a half-width in pixels. The x value is then clamped so
         // the label stays fully on screen.
-        Vector3 tempPos = CameraController.runtime.camera.ScreenToWorldPoint( new Vector3( 0, 0, pos.z ) );
-        tempPos = tempPos + new Vector3( 4, 0, -2 );
-        Vector3 tempV3 = CameraController.runtime.camera.WorldToScreenPoint( tempPos );
-        float width = tempV3.x + Screen.width / 2;
+        Vector3 edgeWorldPos = CameraController.runtime.camera.ScreenToWorldPoint( new Vector3( 0, 0, pos.z ) );
+        edgeWorldPos = edgeWorldPos + new Vector3( 4, 0, -2 );
+        Vector3 edgeScreenPos = CameraController.runtime.camera.WorldToScreenPoint( edgeWorldPos );
+        float width = edgeScreenPos.x + Screen.width / 2;
 
         if ( screenPos.x < ( width ) / 2 )
         {
@@ -524,7 +524,7 @@ public class SpawnController : MonoBehaviour
 
         if ( !_cache.ContainsKey( "Damage" ) || _cache[ "Damage" ].Count == 0 )
         {
-            dmg = Instantiate( Resources.Load( "Prefabs/Items/" + "Damage" ) ) as GameObject;
+            dmg = Instantiate( Resources.Load( "Prefabs/Items/Damage" ) ) as GameObject;
             dmg.transform.position = pos;
             dmg.name = "Damage";
 
@@ -567,27 +567,27 @@ public class SpawnController : MonoBehaviour
         GameObject star;
 
 
-        Vector3 SsW = CameraController.runtime.camera.WorldToScreenPoint( pos );
+        Vector3 screenPos = CameraController.runtime.camera.WorldToScreenPoint( pos );
 
-        Vector3 tempV3 = CameraController.runtime.camera.ScreenToWorldPoint( new Vector3( 0, 0, pos.z ) );
+        Vector3 edgeWorldPos = CameraController.runtime.camera.ScreenToWorldPoint( new Vector3( 0, 0, pos.z ) );
         // A super-weapon pickup uses a depth offset of -1 in its width estimate, and a coin uses
         // 0.
-        tempV3 = tempV3 + new Vector3( 4, 0, starType == "Star" ? 0 : -1 );
+        edgeWorldPos = edgeWorldPos + new Vector3( 4, 0, starType == "Star" ? 0 : -1 );
 
-        Vector3 tempSW = CameraController.runtime.camera.WorldToScreenPoint( tempV3 );
-        float width = tempSW.x + Screen.width / 2;
+        Vector3 edgeScreenPos = CameraController.runtime.camera.WorldToScreenPoint( edgeWorldPos );
+        float width = edgeScreenPos.x + Screen.width / 2;
 
 
-        if ( SsW.x < ( width ) / 2 )
+        if ( screenPos.x < ( width ) / 2 )
         {
-            SsW.x = ( width ) / 2;
+            screenPos.x = ( width ) / 2;
         }
-        if ( SsW.x + ( width ) / 2 > Screen.width )
+        if ( screenPos.x + ( width ) / 2 > Screen.width )
         {
-            SsW.x = Screen.width - ( width ) / 2;
+            screenPos.x = Screen.width - ( width ) / 2;
         }
 
-        pos = CameraController.runtime.camera.ScreenToWorldPoint( SsW );
+        pos = CameraController.runtime.camera.ScreenToWorldPoint( screenPos );
 
 
         if ( !_cache.ContainsKey( starType ) || _cache[ starType ].Count == 0 )
@@ -774,8 +774,7 @@ public class SpawnController : MonoBehaviour
                 }
             }
 
-            var mobCnt = mobs.Count;
-            for ( int i = mobCnt - 1; i >= 0; i-- )
+            for ( int i = mobs.Count - 1; i >= 0; i-- )
             {
                 mobs[i].Damage( 1000, true );
             }
@@ -809,7 +808,7 @@ public class SpawnController : MonoBehaviour
             ClearList( damages );
 
             Time.timeScale = 1f;
-            MenuController.runtime.OpenMenu( WindowType.Popup, 3 ); // 3 = WIN WINDOW
+            MenuController.runtime.OpenMenu( WindowType.Popup, ( int ) GameWindows.Win );
         }
     }
 

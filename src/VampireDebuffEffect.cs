@@ -34,18 +34,18 @@ public class VampireDebuffEffect : BaseObject
 		{
 			if(forward)
 			{
-				Transform n = Instantiate(baseCircle) as Transform;
-				n.parent = this.transform;
+				Transform circle = Instantiate(baseCircle) as Transform;
+				circle.parent = this.transform;
 				// Each ring steps deltaX further along the line and is 10% larger than the one
 				// before it.
-				n.position = circles[circles.Count-1].position + direction * deltaX;
-				n.localScale = 1.1f * circles[circles.Count-1].localScale;
-				circles.Add(n);
+				circle.position = circles[circles.Count-1].position + direction * deltaX;
+				circle.localScale = 1.1f * circles[circles.Count-1].localScale;
+				circles.Add(circle);
 
 				curDeltaTime = 0;
 				// Stops growing within about 4.5 units of the end point (squared 20) and starts
 				// removing at once.
-				if((n.position - endPoint).sqrMagnitude<=20f)
+				if((circle.position - endPoint).sqrMagnitude<=20f)
 				{
 					forward = false;
 					curDeltaTime = deltaTime;

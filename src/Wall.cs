@@ -15,7 +15,7 @@ public class Wall : MonoBehaviour {
     {
         SoundController.SoundPlay("WallPlant");
         // Wall hit points come from the upgrade table indexed by the current Wall level.
-        GetComponent<BaseTower>().hitPoint = (int)UpgradeController.SWItem[6].damage[UpgradeController.UpgradeStatus["Wall"]];
+        GetComponent<BaseTower>().hitPoint = (int)UpgradeController.SWItem[(int)SuperWeapons.Wall].damage[UpgradeController.UpgradeStatus["Wall"]];
         enemies = new List<BaseEnemy>();
         isAwoke = false;
         count = 0;
@@ -32,7 +32,7 @@ public class Wall : MonoBehaviour {
         {
             Vector3 pos = other.transform.position;
             // Pushes the mob 10 units back to the side it came from, judged by its facing.
-            pos.x =(int)other.GetComponent<BaseEnemy>().direction == 0 ? transform.position.x + 10f : transform.position.x - 10f;
+            pos.x = other.GetComponent<BaseEnemy>().direction == MobDirection.Left ? transform.position.x + 10f : transform.position.x - 10f;
             other.transform.position = pos;
             if (other.GetComponent<BaseEnemy>().GetAnimationState() == ZombieAnimations.Kick)
             {

@@ -20,12 +20,12 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void DelayDellEndsWithoutTheOperation()
+	public void DelayCancelEndsWithoutTheOperation()
 	{
 		int calls = 0;
 		Delay delay = new GameObject("holder").AddComponent<Delay>();
 		delay.addOperation(0.1f, () => calls++);
-		delay.Dell();
+		delay.Cancel();
 
 		Engine.Run(1f);
 		Assert.Equal(0, calls);
