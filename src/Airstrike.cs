@@ -16,8 +16,8 @@ public class Airstrike : BaseSW
         // curTime starts equal to shootTime, so the first bomb drops on the first Update.
         curTime = shootTime;
         SoundController.SoundPlay("Airstrike1", true);
-        // Damage is read from upgrade slot 3 at the current Airstrike level.
-        damage = UpgradeController.SWItem[3].damage[UpgradeController.UpgradeStatus["Airstrike"]];
+        // Damage is read from the upgrade table at the current Airstrike level.
+        damage = UpgradeController.SWItem[(int)SuperWeapons.Airstrike].damage[UpgradeController.UpgradeStatus["Airstrike"]];
     }
 
     // Update is called once per frame

@@ -12,7 +12,7 @@ public class AirstrikeBullet : BaseObject
     {
         // Start runs after Airstrike sets damage, so this reload from upgrades replaces it with
         // the same value.
-        damage = UpgradeController.SWItem[3].damage[UpgradeController.UpgradeStatus["Airstrike"]];
+        damage = UpgradeController.SWItem[(int)SuperWeapons.Airstrike].damage[UpgradeController.UpgradeStatus["Airstrike"]];
     }
 
     void FixedUpdate()

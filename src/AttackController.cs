@@ -35,7 +35,7 @@ public class AttackController : BaseObject
 
 	/// <summary>
 	/// Seconds left per gun, indexed by (int)GunType; zero means ready. All per-gun arrays are
-	/// sized 9, so GunType values used as indices must stay below 9.
+	/// sized GunType.Last, so GunType values used as indices must stay below it.
 	/// </summary>
 	public float[] reloadTime;
 	/// <summary>
@@ -57,11 +57,11 @@ public class AttackController : BaseObject
 	{
 		distance = "Away";
 		hideAnimDelta = 9;
-		gunButtons = new BaseButton[9];
-		filledSprite = new UIFilledSprite[9];
+		gunButtons = new BaseButton[(int)GunType.Last];
+		filledSprite = new UIFilledSprite[(int)GunType.Last];
 		animVar = 0;
-		reloadTime = new float[9];
-		baseReloadTime = new float[9];
+		reloadTime = new float[(int)GunType.Last];
+		baseReloadTime = new float[(int)GunType.Last];
 		
 		for(int i = 0; i < reloadTime.Length; i++)
 			reloadTime[i] = 0;
@@ -134,15 +134,15 @@ public class AttackController : BaseObject
 	
 	public void PlaySound()
 	{
-		string name;
+		string clipName;
 		if(curGunType == GunType.Bazooka)
-			name = "Bazooka";
+			clipName = "Bazooka";
 		else
 			if(curGunType == GunType.M60)
-				name = "Uzi";
+				clipName = "Uzi";
 			else
-				name = curGunType.ToString();
-		SoundController.SoundPlay(name,false);
+				clipName = curGunType.ToString();
+		SoundController.SoundPlay(clipName,false);
 	}
 	public void DoShot()
 	{
@@ -165,10 +165,10 @@ public class AttackController : BaseObject
 	   
 		// A stored upgrade level below zero is treated as level 0 when indexing the damage and
 		// reload tables.
-		foreach(var i in UpgradeController.GunItem.Where(upgrade => upgrade.nameUp == curGunType.ToString()))
+		foreach(var gun in UpgradeController.GunItem.Where(upgrade => upgrade.nameUp == curGunType.ToString()))
 		{
-	        curWeapon.damage = i.damage[UpgradeController.UpgradeStatus[curGunType.ToString()] < 0 ? 0 :UpgradeController.UpgradeStatus[curGunType.ToString()]];
-			curWeapon.reloadTime = i.reloadTime[UpgradeController.UpgradeStatus[curGunType.ToString()] < 0 ? 0 :UpgradeController.UpgradeStatus[curGunType.ToString()]];
+	        curWeapon.damage = gun.damage[UpgradeController.UpgradeStatus[curGunType.ToString()] < 0 ? 0 :UpgradeController.UpgradeStatus[curGunType.ToString()]];
+			curWeapon.reloadTime = gun.reloadTime[UpgradeController.UpgradeStatus[curGunType.ToString()] < 0 ? 0 :UpgradeController.UpgradeStatus[curGunType.ToString()]];
 	    }
 	    if(curWeapon is BowstringGun)
         {
@@ -196,7 +196,7 @@ public class AttackController : BaseObject
 		isShooting = false;
 		
 		// Only guns whose reload is finished get their button back.
-		for(int i = 0; i < 9; i++)
+		for(int i = 0; i < (int)GunType.Last; i++)
 			if(reloadTime[i] == 0 && gunButtons[i] != null)
 				gunButtons[i].enabled = true;
 		
@@ -303,8 +303,8 @@ public class AttackController : BaseObject
 	private static int CompareByPosX(GameObject x, GameObject y) 
     {
 		// The difference is cast to int, so enemies less than one unit apart compare as equal.
-		float ret = Mathf.Abs(x.transform.position.x) - Mathf.Abs(y.transform.position.x);
-		return (int)ret;
+		float difference = Mathf.Abs(x.transform.position.x) - Mathf.Abs(y.transform.position.x);
+		return (int)difference;
     }
 
 	public void SortTargetList()

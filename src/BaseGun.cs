@@ -36,16 +36,13 @@ public class BaseGun : BaseObject
 		// empty shot and resets the direction to Last.
 		if(AttackController.runtime.curDirection == MobDirection.Left)
 		{
-			//Left
-			MobDirection dir = MobDirection.Left;
-			hadShot = GetTarget(dir);
+			hadShot = GetTarget(MobDirection.Left);
 
 			if(hadShot) return;
 
 
 			AttackController.runtime.curDirection = MobDirection.Right;
-			dir = MobDirection.Right;
-			hadShot = GetTarget(dir);
+			hadShot = GetTarget(MobDirection.Right);
 			if(hadShot) return;
 
 			Shot();
@@ -54,15 +51,13 @@ public class BaseGun : BaseObject
 		}
 		else if (AttackController.runtime.curDirection == MobDirection.Right)
 		{
-			MobDirection dir = MobDirection.Right;
-			hadShot = GetTarget(dir);
+			hadShot = GetTarget(MobDirection.Right);
 
 			if(hadShot) return;
 			
 			
 			AttackController.runtime.curDirection = MobDirection.Left;
-			dir = MobDirection.Left;
-			hadShot = GetTarget(dir);
+			hadShot = GetTarget(MobDirection.Left);
 			if(hadShot) return;
 			
 			Shot();
@@ -90,35 +85,35 @@ public class BaseGun : BaseObject
 	/// Returns true only when it shot someone. Along the way, it moves mobs whose direction no
 	/// longer matches into the opposite list.
 	/// </summary>
-	private bool GetTarget(MobDirection val)
+	private bool GetTarget(MobDirection direction)
 	{
 		AttackController.runtime.SortTargetList();
-		if(AttackController.runtime.targetList[val].Count != 0)
+		if(AttackController.runtime.targetList[direction].Count != 0)
 		{
-			for(int i = 0; i < AttackController.runtime.targetList[val].Count; i++)
+			for(int i = 0; i < AttackController.runtime.targetList[direction].Count; i++)
 			{
-				if(AttackController.runtime.targetList[val][i].GetComponent<BaseEnemy>().isDiggering) continue;
-				if(AttackController.runtime.targetList[val][i].GetComponent<BaseEnemy>().direction != val)
+				if(AttackController.runtime.targetList[direction][i].GetComponent<BaseEnemy>().isDiggering) continue;
+				if(AttackController.runtime.targetList[direction][i].GetComponent<BaseEnemy>().direction != direction)
 				{
-					var curMob = AttackController.runtime.targetList[val][i];
+					var curMob = AttackController.runtime.targetList[direction][i];
 					// Removing from the list being walked shifts the later items down one place,
 					// so index i is looked at again, now holding the next mob.
-					AttackController.runtime.targetList[val].Remove(curMob);
-					if(val == MobDirection.Left) AttackController.runtime.targetList[MobDirection.Right].Add(curMob);
-					if(val == MobDirection.Right) AttackController.runtime.targetList[MobDirection.Left].Add(curMob);
+					AttackController.runtime.targetList[direction].Remove(curMob);
+					if(direction == MobDirection.Left) AttackController.runtime.targetList[MobDirection.Right].Add(curMob);
+					if(direction == MobDirection.Right) AttackController.runtime.targetList[MobDirection.Left].Add(curMob);
 					i--;
 					continue;
 				}
 
-				if(i == AttackController.runtime.targetList[val].Count) return false;
+				if(i == AttackController.runtime.targetList[direction].Count) return false;
 				
-				if(AttackController.runtime.targetList[val][i].GetComponent<BaseEnemy>() != null && !AttackController.runtime.targetList[val][i].GetComponent<BaseEnemy>().isDeath && AttackController.runtime.targetList[val][i].GetComponent<BaseEnemy>().direction == val)
+				if(AttackController.runtime.targetList[direction][i].GetComponent<BaseEnemy>() != null && !AttackController.runtime.targetList[direction][i].GetComponent<BaseEnemy>().isDeath && AttackController.runtime.targetList[direction][i].GetComponent<BaseEnemy>().direction == direction)
 				{
 					// These fixed yaw angles turn the shooter to face the chosen side.
-					if(val == MobDirection.Right) AttackController.runtime.transform.rotation = Quaternion.Euler(0, -121, 0);
+					if(direction == MobDirection.Right) AttackController.runtime.transform.rotation = Quaternion.Euler(0, -121, 0);
 					else AttackController.runtime.transform.rotation = Quaternion.Euler(0, -242, 0);
 					
-					Shot(AttackController.runtime.targetList[val][i].GetComponent<BaseEnemy>());
+					Shot(AttackController.runtime.targetList[direction][i].GetComponent<BaseEnemy>());
 					return true;
 				}
 			}

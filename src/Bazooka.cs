@@ -54,8 +54,7 @@ public class Bazooka : BaseGun
 
     public virtual void CreateBullet(BaseEnemy enemy)
     {
-        // The conditional adds zero either way, so the target is always the enemy's own position.
-        CreateBullet(new Vector3(enemy.transform.position.x + (enemy.IsCanMove ? 0 : 0), enemy.transform.position.y, enemy.transform.position.z));
+        CreateBullet(enemy.transform.position);
     }
 
     /// <summary>

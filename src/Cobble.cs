@@ -8,7 +8,7 @@ public class Cobble : BaseSW
     bool isAnimStarted;
     void Start()
     {
-        damage = UpgradeController.SWItem[0].damage[UpgradeController.UpgradeStatus["Cobble"]];
+        damage = UpgradeController.SWItem[(int)SuperWeapons.Cobble].damage[UpgradeController.UpgradeStatus["Cobble"]];
     }
 
     void OnTriggerEnter(Collider collision)

@@ -26,7 +26,7 @@ public class Dummy : BaseSW
     private bool isFinished;
     private float countTime;
     private bool animWasPlayed;
-    private Vector3 tmp;
+    private Vector3 dropPosition;
 
     private void Awake()
     {
@@ -40,10 +40,10 @@ public class Dummy : BaseSW
         enemies = new List<BaseEnemy>();
         effects = new List<Transform>();
         startTime = Time.timeSinceLevelLoad;
-        tmp = transform.localPosition;
+        dropPosition = transform.localPosition;
         // The decoy starts 60 units up and Update lowers it 6 per frame, so it lands after about
         // 11 frames.
-        tmp.y = 60.0f;
+        dropPosition.y = 60.0f;
     }
 
     private void OnTriggerEnter(Collider collision)
@@ -64,16 +64,15 @@ public class Dummy : BaseSW
                     enemy.isDummied == false)
                 {
                     enemy.isDummied = true;
-                    Transform temp;
-                    temp = (Instantiate(effect) as Transform);
-                    temp.position = enemy.transform.position + new Vector3(0, 7, 0);
-                    temp.GetChild(0).GetComponent<TweenPosition>().from = new Vector3(0, 7, 0);
-                    temp.GetChild(0).GetComponent<TweenPosition>().to = new Vector3(0, 12, 0);
-                    effects.Add(temp);
+                    Transform marker = Instantiate(effect) as Transform;
+                    marker.position = enemy.transform.position + new Vector3(0, 7, 0);
+                    marker.GetChild(0).GetComponent<TweenPosition>().from = new Vector3(0, 7, 0);
+                    marker.GetChild(0).GetComponent<TweenPosition>().to = new Vector3(0, 12, 0);
+                    effects.Add(marker);
                     enemies.Add(enemy);
                     // Also registered with SpawnController so the marker can be tracked outside
                     // this decoy; every removal path takes it out of that list too.
-                    SpawnController.runtime.effects.Add(temp.gameObject);
+                    SpawnController.runtime.effects.Add(marker.gameObject);
                 }
             }
         }
@@ -97,13 +96,13 @@ public class Dummy : BaseSW
                     enemy.isDummied == false)
                 {
                     enemy.isDummied = true;
-                    Transform temp = (Instantiate(effect) as Transform);
-                    temp.position = enemy.transform.position + new Vector3(0, 7, 0);
-                    temp.GetChild(0).GetComponent<TweenPosition>().from = new Vector3(0, 7, 0);
-                    temp.GetChild(0).GetComponent<TweenPosition>().to = new Vector3(0, 12, 0);
-                    effects.Add(temp);
+                    Transform marker = Instantiate(effect) as Transform;
+                    marker.position = enemy.transform.position + new Vector3(0, 7, 0);
+                    marker.GetChild(0).GetComponent<TweenPosition>().from = new Vector3(0, 7, 0);
+                    marker.GetChild(0).GetComponent<TweenPosition>().to = new Vector3(0, 12, 0);
+                    effects.Add(marker);
                     enemies.Add(enemy);
-                    SpawnController.runtime.effects.Add(temp.gameObject);
+                    SpawnController.runtime.effects.Add(marker.gameObject);
                 }
             }
         }
@@ -127,11 +126,11 @@ public class Dummy : BaseSW
                 if ((enemy._curType == ZombieAnimations.Walk) || (enemy._curType == ZombieAnimations.Kick))
                 {
                     enemy.isDummied = false;
-                    Transform effect = effects[enemies.IndexOf(enemy)];
-                    Destroy(effect.gameObject);
-                    effects.Remove(effect);
+                    Transform marker = effects[enemies.IndexOf(enemy)];
+                    Destroy(marker.gameObject);
+                    effects.Remove(marker);
                     enemies.Remove(enemy);
-                    SpawnController.runtime.effects.Remove(effect.gameObject);
+                    SpawnController.runtime.effects.Remove(marker.gameObject);
                 }
             }
         }
@@ -140,10 +139,10 @@ public class Dummy : BaseSW
     private void Update()
     {
         // Once the drop ends at -6, the landing animation plays exactly one time.
-        if (tmp.y > -6.0f)
+        if (dropPosition.y > -6.0f)
         {
-            tmp.y -= 6.0f;
-            transform.localPosition = tmp;
+            dropPosition.y -= 6.0f;
+            transform.localPosition = dropPosition;
         }
         else if (!animWasPlayed)
         {

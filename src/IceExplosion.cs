@@ -27,11 +27,11 @@ public class IceExplosion : BaseExplosion
                 return;
             }
 
-            GameObject suw = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/Freeze")) as GameObject;
-            suw.transform.position = enemy.transform.position;
-            suw.name = "Freeze";
-            suw.GetComponent<BaseSW>().target = enemy;
-            SpawnController.runtime.superWeapons.Add(suw);
+            GameObject freeze = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/Freeze")) as GameObject;
+            freeze.transform.position = enemy.transform.position;
+            freeze.name = "Freeze";
+            freeze.GetComponent<BaseSW>().target = enemy;
+            SpawnController.runtime.superWeapons.Add(freeze);
         }
     }
 }

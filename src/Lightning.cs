@@ -32,7 +32,7 @@ public class Lightning : BaseObject
         isAnimPlaying = false;
         isDamage = false;
         cloudSprite.alpha = 0.4f;
-        damage = UpgradeController.SWItem[2].damage[UpgradeController.UpgradeStatus["Lightning"]];
+        damage = UpgradeController.SWItem[(int)SuperWeapons.Lightning].damage[UpgradeController.UpgradeStatus["Lightning"]];
     }
 
     private void OnTriggerEnter(Collider other)

@@ -16,7 +16,7 @@ public class Mine : BaseSW
         anim = GetComponent<UISpriteAnimation>();
         // A negative upgrade level falls back to the level-0 damage entry instead of indexing with
         // -1.
-        damage = UpgradeController.UpgradeStatus["Mine"] >= 0 ? UpgradeController.SWItem[1].damage[UpgradeController.UpgradeStatus["Mine"]] : UpgradeController.SWItem[1].damage[0];
+        damage = UpgradeController.UpgradeStatus["Mine"] >= 0 ? UpgradeController.SWItem[(int)SuperWeapons.Mine].damage[UpgradeController.UpgradeStatus["Mine"]] : UpgradeController.SWItem[(int)SuperWeapons.Mine].damage[0];
         SoundController.SoundPlay("dinamitplant", false);
     }
 

@@ -21,11 +21,11 @@ public class PoisonExplosion : BaseExplosion
                 return;
             }
 
-            GameObject suw = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/Poison")) as GameObject;
-            suw.transform.position = enemy.transform.position;
-            suw.name = "Poison";
-            suw.GetComponent<BaseSW>().target = enemy;
-            SpawnController.runtime.superWeapons.Add(suw);
+            GameObject poison = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/Poison")) as GameObject;
+            poison.transform.position = enemy.transform.position;
+            poison.name = "Poison";
+            poison.GetComponent<BaseSW>().target = enemy;
+            SpawnController.runtime.superWeapons.Add(poison);
         }
     }
 }

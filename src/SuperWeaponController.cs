@@ -21,10 +21,9 @@ public class SuperWeaponController : MonoBehaviour {
     //Расстановка значений позиционирования выброса скиллов
     private float swY;
     /// <summary>
-    /// swXMin and swXMax feed the z argument of targetCoords, not x; wall and mine z is drawn from
-    /// this range.
+    /// The depth range that wall and mine z is drawn from.
     /// </summary>
-    private float swXMin, swXMax;
+    private float swZMin, swZMax;
     //Облако замедления
     private GameObject slow;
     //Направление сил
@@ -42,17 +41,17 @@ public class SuperWeaponController : MonoBehaviour {
     private float cobbleY = 60f;
     private float lightningY = 50f; 
     private float dummyY = 60f;
-    private float dummyXMin = -18f, dummyXMax = -8f;
+    private float dummyZMin = -18f, dummyZMax = -8f;
     private float mineY = -4f;
-    private float mineXMin = -18f, mineXMax = -8f;
+    private float mineZMin = -18f, mineZMax = -8f;
     private float wallY = -4f;
-    private float wallXMin = -15f, wallXMax = -15f;
+    private float wallZMin = -15f, wallZMax = -15f;
     private float airY = -6f;
     /// <summary>
     /// Marker for an unset coordinate slot; any slot still holding it is only read when the camera
     /// direction matches none of the branches.
     /// </summary>
-    private float NULL = -1000f;
+    private float unsetCoord = -1000f;
 
     //Оперделение критических точек смещения высылаемых скиллов 
     public enum SWPositioning {
@@ -71,7 +70,7 @@ public class SuperWeaponController : MonoBehaviour {
     void Start()
     {
         //Установка кулдаунов способностей
-        swDelays = new float[8];
+        swDelays = new float[(int)SuperWeapons.Last];
         for (int i = 0; i < swDelays.Length; i++)
             swDelays[i] = 0f;
         isUpdatePassed = false;
@@ -117,7 +116,7 @@ public class SuperWeaponController : MonoBehaviour {
                     Shoot();
                 }
                 //Высылка облака - замедление врагов
-                float slowTime = UpgradeController.SWItem[4].duration[UpgradeController.UpgradeStatus["Slow"] >= 0 ? UpgradeController.UpgradeStatus["Slow"] : 0];
+                float slowTime = UpgradeController.SWItem[(int)SuperWeapons.Slow].duration[UpgradeController.UpgradeStatus["Slow"] >= 0 ? UpgradeController.UpgradeStatus["Slow"] : 0];
                 //При отсутствии задержки, высылать 
                 if (slowDelay == null)
                 {
@@ -143,8 +142,8 @@ public class SuperWeaponController : MonoBehaviour {
             case SuperWeapons.Mine:
                 //Установка координат
                 swY = mineY;
-                swXMax = mineXMax;
-                swXMin = mineXMin;
+                swZMax = mineZMax;
+                swZMin = mineZMin;
                 //Расчет мин за уровень прокачки
                 int minesCount = 1;
                 // Levels 1 and 2 give 2 mines and level 3 gives 3; level 0 keeps 1.
@@ -157,19 +156,19 @@ public class SuperWeaponController : MonoBehaviour {
                 return true;
             //В случае стим-пакета
             case SuperWeapons.Repair:
-                float defValue = 0;
+                float xOffset = 0;
                 //Расставить координаты по направлениям
                 if (CameraController.runtime.Direction == CameraDirection.Left)
                 {
-                    defValue -= 3;
+                    xOffset -= 3;
                 }
                 if (CameraController.runtime.Direction == CameraDirection.Right)
                 {
-                    defValue += 5;
+                    xOffset += 5;
                 }
                 // The heal drops a few units beside the princess, shifted toward the side the
                 // camera is facing.
-                targetCoords = new Vector3(BasePrincess.runtime.transform.position.x + defValue, 25, -20);
+                targetCoords = new Vector3(BasePrincess.runtime.transform.position.x + xOffset, 25, -20);
                 //Высылка
                 Shoot();
                 //Звук
@@ -179,8 +178,8 @@ public class SuperWeaponController : MonoBehaviour {
             case SuperWeapons.Wall:
                 //Установка координат
                 swY = wallY;
-                swXMax = wallXMax;
-                swXMin = wallXMin;
+                swZMax = wallZMax;
+                swZMin = wallZMin;
                 //Установка стен
                 SetWall();
                 return true;
@@ -295,7 +294,7 @@ public class SuperWeaponController : MonoBehaviour {
     private bool TargetAll()
     {
         //Флажок успеха
-        bool flag = false;
+        bool hasTarget = false;
         foreach (BaseEnemy enemy in SpawnController.runtime.mobs)
         {
             //При наличии заморозки:
@@ -305,7 +304,7 @@ public class SuperWeaponController : MonoBehaviour {
             else
             {
                 //Флажок успеха
-                flag = true;
+                hasTarget = true;
                 //Установка цели
                 targetCoords = enemy.transform.position;
                 // One freeze object is spawned per mob, each tied to its own target.
@@ -313,45 +312,44 @@ public class SuperWeaponController : MonoBehaviour {
 
             }
         }
-        return flag;
+        return hasTarget;
     }
 
     //Установка стен
     public void SetWall()
     {
         //Массивы значения координат их смещения
-        float[] coordsY = new float[2] {
-            NULL, NULL
+        float[] fromX = new float[2] {
+            unsetCoord, unsetCoord
         };
-        float[] coordsX = new float[2] {
-             NULL, NULL
+        float[] toX = new float[2] {
+             unsetCoord, unsetCoord
         };
         //При левом направлении камеры:
         if (CameraController.runtime.Direction == CameraDirection.Left)
         {
             //Установка стен по х
-            coordsX[0] = BorderChange.runtime.leftWall.position.x - 70f;
-            // Despite the names, coordsY holds one x bound and coordsX the other; Random.Range
-            // takes them in either order.
-            coordsY[0] = BorderChange.runtime.rightWall.position.x + 70f;
+            toX[0] = BorderChange.runtime.leftWall.position.x - 70f;
+            // fromX and toX are the two x bounds; Random.Range takes them in either order.
+            fromX[0] = BorderChange.runtime.rightWall.position.x + 70f;
         }
             //При правом направлении камеры:
         else if (CameraController.runtime.Direction == CameraDirection.Right)
         {
             //Установка стен по х
-            coordsY[0] = BorderChange.runtime.rightWall.position.x + 70f;
-            coordsX[0] = BorderChange.runtime.leftWall.position.x - 70f;
+            fromX[0] = BorderChange.runtime.rightWall.position.x + 70f;
+            toX[0] = BorderChange.runtime.leftWall.position.x - 70f;
         }
             //При центральном направлении камеры:
         else if (CameraController.runtime.Direction == CameraDirection.Center)
         {
             //Установка координат каждой из стен
-            coordsY[0] = 15f;
+            fromX[0] = 15f;
             // A centred camera has two fixed strips, one each side of the middle; wallSide picks
             // one.
-            coordsX[0] = 20f;
-            coordsX[1] = -15f;
-            coordsY[1] = -20f;
+            toX[0] = 20f;
+            toX[1] = -15f;
+            fromX[1] = -20f;
         }
         //Случайный выбор координат для равного распределения по местности
         int wallSide = 0;
@@ -361,8 +359,8 @@ public class SuperWeaponController : MonoBehaviour {
             wallSide = Random.Range(0, 2);
         }
         // Random x between the two bounds, fixed height swY and depth drawn from the
-        // swXMin..swXMax range.
-        targetCoords = new Vector3(Random.Range(coordsY[wallSide], coordsX[wallSide]), swY, Random.Range(swXMin, swXMax));
+        // swZMin..swZMax range.
+        targetCoords = new Vector3(Random.Range(fromX[wallSide], toX[wallSide]), swY, Random.Range(swZMin, swZMax));
         //Высылка
         Shoot();
     }
@@ -371,27 +369,27 @@ public class SuperWeaponController : MonoBehaviour {
     public void SetMines(SWPositioning position, int count = 1)
     {
         //Массивы коорднат для каждой мины 
-        float[] csY = new float[2] { NULL, NULL };
-        float[] csX = new float[2] { NULL, NULL };
+        float[] fromX = new float[2] { unsetCoord, unsetCoord };
+        float[] toX = new float[2] { unsetCoord, unsetCoord };
         //При левом и правом положении камеры
         if (CameraController.runtime.Direction == CameraDirection.Left)
         {
-            csX[0] = BorderChange.runtime.leftWall.position.x - 60f;
-            csY[0] = BorderChange.runtime.rightWall.position.x + 40f;
+            toX[0] = BorderChange.runtime.leftWall.position.x - 60f;
+            fromX[0] = BorderChange.runtime.rightWall.position.x + 40f;
         }
         else if (CameraController.runtime.Direction == CameraDirection.Right)
         {
-            csY[0] = BorderChange.runtime.rightWall.position.x + 60f;
-            csX[0] = BorderChange.runtime.leftWall.position.x - 40f;
+            fromX[0] = BorderChange.runtime.rightWall.position.x + 60f;
+            toX[0] = BorderChange.runtime.leftWall.position.x - 40f;
         }
         //При центральном положении камеры
         else if (CameraController.runtime.Direction == CameraDirection.Center)
         {
             //Координаты для каждой из сторон
-            csY[0] = 40f;
-            csX[0] = BorderChange.runtime.leftWall.position.x - 40f;
-            csX[1] = -40f;
-            csY[1] = BorderChange.runtime.rightWall.position.x + 40f;
+            fromX[0] = 40f;
+            toX[0] = BorderChange.runtime.leftWall.position.x - 40f;
+            toX[1] = -40f;
+            fromX[1] = BorderChange.runtime.rightWall.position.x + 40f;
         }
         //Смещение координат в зависимости от позиционирования
         if (position == SWPositioning.Near)
@@ -400,16 +398,16 @@ public class SuperWeaponController : MonoBehaviour {
             {
                 // Near halves the bound toward the centre; for example a bound of -80 becomes -40,
                 // pulling mines closer.
-                csX[0] /= 2;
+                toX[0] /= 2;
             }
             else if (CameraController.runtime.Direction == CameraDirection.Left)
             {
-                csY[0] /= 2;
+                fromX[0] /= 2;
             }
             else if (CameraController.runtime.Direction == CameraDirection.Center)
             {
-                csY[0] /= 2;
-                csX[1] /= 2;
+                fromX[0] /= 2;
+                toX[1] /= 2;
             }
         }
         else if (position == SWPositioning.Far)
@@ -418,17 +416,17 @@ public class SuperWeaponController : MonoBehaviour {
             {
                 // Far moves the outer bound halfway toward the other one; for example bounds 100
                 // and -40 become 30 and -40.
-                csY[0] += (csX[0] - csY[0]) / 2;
+                fromX[0] += (toX[0] - fromX[0]) / 2;
             }
             else if (CameraController.runtime.Direction == CameraDirection.Left)
             {
-                csX[0] += (csY[0] - csX[0]) / 2;
+                toX[0] += (fromX[0] - toX[0]) / 2;
             }
             else if (CameraController.runtime.Direction == CameraDirection.Center)
             {
-                // Dividing by 1 moves the whole gap, so csY[0] becomes equal to csX[0].
-                csY[0] += (csX[0] - csY[0]) / 1;
-                csX[1] -= (csY[0] - csX[0]) / 1;
+                // Dividing by 1 moves the whole gap, so fromX[0] becomes equal to toX[0].
+                fromX[0] += (toX[0] - fromX[0]) / 1;
+                toX[1] -= (fromX[0] - toX[0]) / 1;
             }
         }
         //Высылка мин
@@ -441,7 +439,7 @@ public class SuperWeaponController : MonoBehaviour {
                 // mines on one side.
                 mineSide = Random.Range(0, 2);
             }
-            targetCoords = new Vector3(Random.Range(csY[mineSide], csX[mineSide]), swY, Random.Range(swXMin, swXMax));
+            targetCoords = new Vector3(Random.Range(fromX[mineSide], toX[mineSide]), swY, Random.Range(swZMin, swZMax));
             Shoot();
         }
 
@@ -493,7 +491,7 @@ public class SuperWeaponController : MonoBehaviour {
                 if (weaponType == SuperWeapons.Lightning)
                     swY = lightningY;
                 //Положение цели
-                targetCoords = target.transform.position + new Vector3(((int)target.direction == 0 ? -1 : 1) * (target.IsCanMove ? target.speed : 0), swY, -2f);
+                targetCoords = target.transform.position + new Vector3((target.direction == MobDirection.Left ? -1 : 1) * (target.IsCanMove ? target.speed : 0), swY, -2f);
                 //Спуск
                 Shoot();
             }
@@ -517,31 +515,31 @@ public class SuperWeaponController : MonoBehaviour {
             weaponName += "_" + (UpgradeController.UpgradeStatus[weaponName] >= 0 ? UpgradeController.UpgradeStatus[weaponName] : 0);
         }
         //Высылка из префаба
-        GameObject weapomItem = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/" + weaponName as string)) as GameObject;
+        GameObject weaponItem = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/" + weaponName)) as GameObject;
         // Each spawn resets the cooldown of the current weapon to the full baseDelay.
         swDelays[(int)weaponType] = baseDelay;
-        weapomItem.transform.position = targetCoords;
-        weapomItem.name = weaponType.ToString();
+        weaponItem.transform.position = targetCoords;
+        weaponItem.name = weaponType.ToString();
         //Стена справа от принцессы разворачивается
         if (targetCoords.x > BasePrincess.runtime.transform.position.x && weaponType == SuperWeapons.Wall)
         {
             // A wall right of the princess is mirrored so it faces the mobs coming from that side.
-            weapomItem.transform.localScale = new Vector3(-5, 5, 5);
+            weaponItem.transform.localScale = new Vector3(-5, 5, 5);
         }
         //Авиабомба
         if (direction != Airstrike.Direction.None)
         {
-            weapomItem.GetComponent<Airstrike>().dir = direction;
+            weaponItem.GetComponent<Airstrike>().dir = direction;
         }
         //Добавление к списку текущих скиллов
-        SpawnController.runtime.superWeapons.Add(weapomItem);
+        SpawnController.runtime.superWeapons.Add(weaponItem);
         // Clears the pending two-frame aiming so Update stops retrying.
         isLaunched = false;
         isUpdatePassed = false;
         //Кокаиновое облако
         if (weaponType == SuperWeapons.Slow)
         {
-            slow = weapomItem;
+            slow = weaponItem;
         }
     }
 
@@ -549,14 +547,14 @@ public class SuperWeaponController : MonoBehaviour {
     private void Shoot(BaseEnemy enemy)
     {
         //Высылка из префаба
-        GameObject weapomItem = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/" + weaponType.ToString() as string)) as GameObject;
+        GameObject weaponItem = Instantiate(Resources.Load("Prefabs/Items/SuperWeapons/" + weaponType.ToString())) as GameObject;
         swDelays[(int)weaponType] = baseDelay;
-        weapomItem.transform.position = targetCoords;
-        weapomItem.name = weaponType.ToString();
+        weaponItem.transform.position = targetCoords;
+        weaponItem.name = weaponType.ToString();
         //На заморозку
-        weapomItem.GetComponent<BaseSW>().target = enemy;
+        weaponItem.GetComponent<BaseSW>().target = enemy;
         //Добавление к списку текущих скиллов
-        SpawnController.runtime.superWeapons.Add(weapomItem);
+        SpawnController.runtime.superWeapons.Add(weaponItem);
 
         isLaunched = false;
         isUpdatePassed = false;
