@@ -267,13 +267,13 @@ public class MenuController : MonoBehaviour {
 		// the key is down and again only after it has been released.
 		if(Input.GetKey(KeyCode.Escape) && !wasEscapePressed) {
 			wasEscapePressed = true;
-			// A running game (timeScale not zero) opens the pause popup at index 1 of the game
-			// window set; a paused one closes it through the same window's Back.
+			// A running game (timeScale not zero) opens the pause popup of the game window set; a
+			// paused one closes it through the same window's Back.
 			if(Time.timeScale != 0) {
 				DragController.runtime.TargetNull(true);
-				OpenMenu(WindowType.Popup,1);
+				OpenMenu(WindowType.Popup,(int)GameWindows.Pause);
 			}else {
-				windowsGame[1].Back();
+				windowsGame[(int)GameWindows.Pause].Back();
 			}
 		}else if(!Input.GetKey(KeyCode.Escape) && wasEscapePressed) {
 			wasEscapePressed = false;
@@ -463,13 +463,13 @@ public class MenuController : MonoBehaviour {
 		CloseInfo();
 		// Info windows are loaded by enum name from Resources, so each InfoWindows value needs a
 		// prefab of the same name under Prefabs/Menu/MainMenu.
-		GameObject g = Instantiate(Resources.Load("Prefabs/Menu/MainMenu/"+windowNum.ToString())) as GameObject;
-		Transform _instance = g.transform;
-		_instance.parent = transform;
-		_instance.localScale = Vector3.one;
-		_instance.localPosition = new Vector3(0.0f,0.0f,-400f);
-		_instance.name = windowNum.ToString();
-		_curInfoWindowTrans = _instance;
+		GameObject window = Instantiate(Resources.Load("Prefabs/Menu/MainMenu/"+windowNum.ToString())) as GameObject;
+		Transform instance = window.transform;
+		instance.parent = transform;
+		instance.localScale = Vector3.one;
+		instance.localPosition = new Vector3(0.0f,0.0f,-400f);
+		instance.name = windowNum.ToString();
+		_curInfoWindowTrans = instance;
 		_curInfoWindow = windowsInfo[(int)windowNum];
 		_curInfoWindow.Open();
 		foreach(UILabel label in _curInfoWindowTrans.GetComponentsInChildren<UILabel>()) {
@@ -605,7 +605,7 @@ public class MenuController : MonoBehaviour {
 		curWindowsTrans = windowMainMenuPrefabsCurrent;
 		curWindows = windowsMainMenu;
 		if(Application.loadedLevelName == "menu" && !GlobalDataKeeper.isEditorMode)
-			OpenMenu(WindowType.Main, 0);
+			OpenMenu(WindowType.Main, (int)MainMenuWindows.Main);
 	}
 	
 	public void InitMenuWindows() {
@@ -639,7 +639,7 @@ public class MenuController : MonoBehaviour {
 		curWindowsTrans = windowMenuPrefabsCurrent;
 		curWindows = windowsMenu;
 		if(Application.loadedLevelName == "menu" && !GlobalDataKeeper.isEditorMode)
-			OpenMenu(WindowType.Main, 1);
+			OpenMenu(WindowType.Main, (int)SelectMenuWindows.LevelSelect);
 	}
 	
 	public void InitInfoWindows() {
@@ -670,7 +670,7 @@ public class MenuController : MonoBehaviour {
 		curWindows = windowsGame;
 		
 		if(Application.loadedLevelName == "menu" || Application.loadedLevelName.ToLower() == "game") {
-			OpenMenu(WindowType.Main, 0);
+			OpenMenu(WindowType.Main, (int)GameWindows.Game);
 		}
 	}
 	
@@ -819,7 +819,7 @@ public class MenuController : MonoBehaviour {
 		if(pause) {
 			if(isInGame) {
 				DragController.runtime.TargetNull(true);
-				OpenMenu(WindowType.Popup,1);
+				OpenMenu(WindowType.Popup,(int)GameWindows.Pause);
 			}
 			GlobalDataKeeper.Save();
 		}

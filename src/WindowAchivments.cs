@@ -89,11 +89,11 @@ public class WindowAchivments : WindowMenu {
                 }
 
                 WindowLevelSelect.isNeedScrollToLast = true;
-                controller.OpenMenu(WindowType.Main, 1, true);
+                controller.OpenMenu(WindowType.Main, (int)SelectMenuWindows.LevelSelect, true);
 
                 break;
             case "Shop_btn":
-                controller.OpenMenu(WindowType.Popup, 0, true);
+                controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Shop, true);
                 break;
             case "GameCenter_btn":
                 break;

@@ -42,7 +42,7 @@ public class WindowBuyFull : WindowMenu
                 GoogleIABManager.purchaseFailedEvent -= Failed;
                 WindowLevelSelect.isNeedScrollToLast = true;
                 controller.currentObject.gameObject.SetActive(false);
-                controller.OpenMenu(WindowType.Main, 1, true);
+                controller.OpenMenu(WindowType.Main, (int)SelectMenuWindows.LevelSelect, true);
                 break;
             case "Buy_btn":
                 isWindowActive = false;

@@ -280,7 +280,7 @@ public class WindowGame : WindowMenu
 			{
 				case "Menu_btn":
 					DragController.runtime.TargetNull(true);
-					controller.OpenMenu(WindowType.Popup, 1,false);
+					controller.OpenMenu(WindowType.Popup, (int)GameWindows.Pause,false);
 					break;
 				// Each button takes its super-weapon name from the sprite a pickup gave it; a button
 				// is disabled only when LaunchSW reports success.
@@ -355,7 +355,7 @@ public class WindowGame : WindowMenu
 			// Time is restored to normal before the defeat popup opens, in case a tutorial had
 			// paused it.
 			Time.timeScale = 1;
-			controller.OpenMenu(WindowType.Popup, 4,false);
+			controller.OpenMenu(WindowType.Popup, (int)GameWindows.Loss,false);
 		}
 	}
 

@@ -113,7 +113,7 @@ public class WindowLevelSelect : WindowMenu
         SoundController.MusicPlay(SoundController.musicName.menuTheme);
         if(GlobalDataKeeper.TutorialProgress == Tutorial.TutorialProgress.WeaponUpgrade)
         {
-            controller.OpenMenu(WindowType.Popup, 10, false);
+            controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Info, false);
             WindowInfo.runtime.SetText("Revolver improvement unlocked");
             WindowInfo.runtime.SetWindowName("Upgrades");
             WindowInfo.runtime.func = Upgrades;
@@ -121,7 +121,7 @@ public class WindowLevelSelect : WindowMenu
 
         if (GlobalDataKeeper.TutorialProgress == Tutorial.TutorialProgress.DragonSelection && GlobalDataKeeper.isNewDragon)
         {
-            controller.OpenMenu(WindowType.Popup, 10, false);
+            controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Info, false);
             WindowInfo.runtime.SetText("Select new Dragon");
             WindowInfo.runtime.SetWindowName("Upgrades");
             WindowInfo.runtime.func = SelectDragons;
@@ -173,7 +173,7 @@ public class WindowLevelSelect : WindowMenu
 						newUpgrade.SetActive(false);
 						UpgradeController.isViewed = true;
 					}
-                    controller.OpenMenu(WindowType.Main, 4, true);
+                    controller.OpenMenu(WindowType.Main, (int)SelectMenuWindows.Upgrades, true);
                     break;
                 case "Achivments_btn":
                     InitTweenPosition();
@@ -182,10 +182,10 @@ public class WindowLevelSelect : WindowMenu
 						newAch.SetActive(false);
 						AchivmentsController.isViewed = true;
 					}
-					controller.OpenMenu(WindowType.Main, 5, true);
+					controller.OpenMenu(WindowType.Main, (int)SelectMenuWindows.Achivments, true);
 					break;
 				case "Shop_btn":
-					controller.OpenMenu(WindowType.Popup, 0, true);
+					controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Shop, true);
 					break;
 				case "Pet_btn":
 					InitTweenPosition();
@@ -194,7 +194,7 @@ public class WindowLevelSelect : WindowMenu
 						newPet.SetActive(false);
 						UpgradeController.dragonsIsViewed = true;
 					}
-					controller.OpenMenu(WindowType.Main, 8, true);
+					controller.OpenMenu(WindowType.Main, (int)SelectMenuWindows.UpgradesDragons, true);
 					break;
                 default:
                     if (GlobalDataKeeper.isWeaponSelectionHide)
@@ -214,7 +214,7 @@ public class WindowLevelSelect : WindowMenu
                     {
                         GlobalDataKeeper.currentLevel = int.Parse(btnName);
                         WindowComplexity.isFromGame = false;
-                        controller.OpenMenu(WindowType.Popup, 2, false);                        
+                        controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Complexity, false);                        
                     }
                     break;
             }

@@ -60,7 +60,7 @@ public class WindowLoss : WindowMenu
                 WindowPause.DeleteGameObjects();
                 controller.CloseAllWindows();
                 WindowComplexity.isFromGame = true;
-                controller.OpenMenu(WindowType.Popup, 2, false);
+                controller.OpenMenu(WindowType.Popup, (int)GameWindows.Complexity, false);
 				}
                 break;
 		}

@@ -57,7 +57,7 @@ public class WindowMain : WindowMenu
 		switch (btnName)
 		{
 			case "Options_btn":
-				controller.OpenMenu(WindowType.Popup, 1, true);
+				controller.OpenMenu(WindowType.Popup, (int)MainMenuWindows.Options, true);
 				break;
 			case "Company_btn":
 				// On first launch the campaign button plays the comic. Otherwise the menu windows

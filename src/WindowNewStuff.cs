@@ -209,7 +209,7 @@ public class WindowNewStuff : WindowMenu
                 GlobalDataKeeper.Save();
 				WindowComplexity.isFromGame = true;
 				controller.CloseInfo(false);
-				controller.OpenMenu(WindowType.Popup, 2, false);
+				controller.OpenMenu(WindowType.Popup, (int)GameWindows.Complexity, false);
 				break;
             
 			case "LevelSelect_btn": //When player going back to level select window
@@ -234,7 +234,7 @@ public class WindowNewStuff : WindowMenu
 				GlobalDataKeeper.Save();
 				WindowComplexity.isFromGame = true;
 				controller.CloseInfo(false);
-				controller.OpenMenu(WindowType.Popup, 2, false);
+				controller.OpenMenu(WindowType.Popup, (int)GameWindows.Complexity, false);
 				break;
 
 			// Reopens this window to show the next queued item.

@@ -166,7 +166,7 @@ public class WindowOptions : WindowMenu
                 break;
             case "Credits_btn":
                 controller.ClosePopup(false);
-                controller.OpenMenu(WindowType.Popup, 2, true);
+                controller.OpenMenu(WindowType.Popup, (int)MainMenuWindows.Credits, true);
                 break;
 
             case "Sound_Chbox":
@@ -181,7 +181,7 @@ public class WindowOptions : WindowMenu
 
             case "Reset_btn":
 
-                controller.OpenMenu(WindowType.Popup, 4, false);
+                controller.OpenMenu(WindowType.Popup, (int)MainMenuWindows.Confirm, false);
                 WindowConfirm.runtime.func = Reset;
                 WindowConfirm.runtime.SetText("Are you sure you want to erase the save? The current progress will be removed.");
                 WindowConfirm.runtime.SetWindowName("Info");
@@ -274,6 +274,6 @@ public class WindowOptions : WindowMenu
         GlobalDataKeeper.Load();
 
         // Reopens the options popup.
-        controller.OpenMenu(WindowType.Popup, 1, true);
+        controller.OpenMenu(WindowType.Popup, (int)MainMenuWindows.Options, true);
     }
 }

@@ -67,7 +67,7 @@ public class WindowPack : WindowScroll
                 WindowEditorGame.previous = EditorMenuWindow.Pack;
                 WindowComplexity.isFromGame = false;
                 controller.OpenEditorWindow(EditorMenuWindow.Off);
-                controller.OpenMenu(WindowType.Popup, 3, false);
+                controller.OpenMenu(WindowType.Popup, (int)MainMenuWindows.Complexity, false);
                 Debug.Log("Pack");
                 break;
 

@@ -150,7 +150,7 @@ public class WindowPause : WindowMenu
             case "Restart_btn":
 				DeleteGameObjects();
 				controller.CloseAllWindows();
-				controller.OpenMenu (WindowType.Main, 0, false);
+				controller.OpenMenu (WindowType.Main, (int)GameWindows.Game, false);
                 Dictionary<string, string> rLevel = new Dictionary<string, string>();
                 rLevel.Add("Level num", GlobalDataKeeper.currentLevel.ToString());
                 FlurryAndroid.logEvent("Restart from game", rLevel);

@@ -112,10 +112,10 @@ public class WindowUpgrades : WindowMenu {
 				
 				if (controller.currentObject.FindChild("Background") != null) controller.currentObject.FindChild("Background").collider.enabled = true;
 				WindowLevelSelect.isNeedScrollToLast = true;
-				controller.OpenMenu(WindowType.Main, 1, true);		break;
+				controller.OpenMenu(WindowType.Main, (int)SelectMenuWindows.LevelSelect, true);		break;
 			case "Buy_btn":									Buy(button);	break;
 			case "FreeStars_btn":											break;
-			case "BuyStars_btn":							controller.OpenMenu(WindowType.Popup, 0, true);		break;
+			case "BuyStars_btn":							controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Shop, true);		break;
 			
 			
 			case "Gun_btn":
@@ -148,7 +148,7 @@ public class WindowUpgrades : WindowMenu {
 			
 			
 			case "max":															break;
-			case "Shop_btn":			controller.OpenMenu(WindowType.Popup, 0, true);		break;
+			case "Shop_btn":			controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Shop, true);		break;
 			
 			case "Close_btn":													WindowTutorial.runtime.CloseWindow();		break;
 			
@@ -360,7 +360,7 @@ public class WindowUpgrades : WindowMenu {
 			// Reached when the item is at level 5 or gold is short; only the gold shortage opens
 			// the confirm popup, whose accept action is Shop.
 			if (GlobalDataKeeper.goldAmount < + int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text)) {
-				controller.OpenMenu(WindowType.Popup, 7, false);
+				controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Confirm, false);
 				WindowConfirm.runtime.SetText("Too little gold to upgrade. Get some gold");
 				WindowConfirm.runtime.SetWindowName("Short of gold");
 				WindowConfirm.runtime.func = Shop;
@@ -387,6 +387,6 @@ public class WindowUpgrades : WindowMenu {
 	}
 	
 	public void Shop () {
-		controller.OpenMenu(WindowType.Popup, 0, true);
+		controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Shop, true);
 	}
 }

@@ -87,7 +87,7 @@ public class WindowUpgradesDragons : WindowMenu
 				controller.currentObject.FindChild("Background").collider.enabled = true;
 				// Tells the level select to scroll to the last level when the main menu opens.
 				WindowLevelSelect.isNeedScrollToLast = true;
-				controller.OpenMenu(WindowType.Main, 1, true);
+				controller.OpenMenu(WindowType.Main, (int)SelectMenuWindows.LevelSelect, true);
 				break;
 
 			case "Buy_btn":
@@ -99,7 +99,7 @@ public class WindowUpgradesDragons : WindowMenu
 				break;
 
 			case "Shop_btn":
-				controller.OpenMenu(WindowType.Popup, 0, true);
+				controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Shop, true);
     				break;
 
 			// A fully upgraded item's buy button is renamed "max" in FillLable, so its clicks land
@@ -325,7 +325,7 @@ public class WindowUpgradesDragons : WindowMenu
 		else if (GlobalDataKeeper.goldAmount < 
 				int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text))
 		{
-			controller.OpenMenu(WindowType.Popup, 7, false);
+			controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Confirm, false);
 			WindowConfirm.runtime.SetText("Too little gold to upgrade. Get some gold");
 			WindowConfirm.runtime.SetWindowName("Short of gold");
 			WindowConfirm.runtime.func = Shop;
@@ -362,6 +362,6 @@ public class WindowUpgradesDragons : WindowMenu
 		btn.transform.parent.GetComponent<ItemUpgrade>().glow.SetActive(true);
 	}
 	
-	public void Shop() { controller.OpenMenu(WindowType.Popup, 0, true); }
+	public void Shop() { controller.OpenMenu(WindowType.Popup, (int)SelectMenuWindows.Shop, true); }
 	#endregion
 }

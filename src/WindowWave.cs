@@ -50,7 +50,7 @@ public class WindowWave : WindowScroll
                 WindowComplexity.isFromGame = false;
 
                 controller.OpenEditorWindow(EditorMenuWindow.Off);
-                controller.OpenMenu(WindowType.Popup, 3, false);
+                controller.OpenMenu(WindowType.Popup, (int)MainMenuWindows.Complexity, false);
                 Debug.Log("Wave");
 
                 break;

@@ -247,7 +247,7 @@ public class WindowWin : WindowMenu
                 	Application.LoadLevel("between");
 				}
 				else
-					controller.OpenMenu(WindowType.Popup, 2, false);
+					controller.OpenMenu(WindowType.Popup, (int)GameWindows.Complexity, false);
 				
 				break;
 			
@@ -323,7 +323,7 @@ public class WindowWin : WindowMenu
 				SpawnController.runtime.ClearLists();
 				WindowPause.DeleteGameObjects();
 		    	WindowComplexity.isFromGame = true;
-				controller.OpenMenu(WindowType.Popup, 2, false);
+				controller.OpenMenu(WindowType.Popup, (int)GameWindows.Complexity, false);
 				break;
 		}
 	}
