@@ -84,16 +84,16 @@ public class AchivmentsController : BaseObject
     public void RiseAchievmentProgress(AchievmentNames achName)
     {
         // Throws KeyNotFoundException if no list entry has this achID.
-        Achievment tempAchRef = achByName[achName.ToString()];
+        Achievment ach = achByName[achName.ToString()];
 
         // Progress stops at totalCount, so the notice fires once: with totalCount 3, the third
         // call completes it. A totalCount of zero never completes.
-        if (tempAchRef.currentCount < tempAchRef.totalCount)
+        if (ach.currentCount < ach.totalCount)
         {
-            tempAchRef.currentCount++;
-            if (tempAchRef.currentCount == tempAchRef.totalCount)
+            ach.currentCount++;
+            if (ach.currentCount == ach.totalCount)
             {
-                tempAchRef.achComplete = true;
+                ach.achComplete = true;
                 ShowAch(achName.ToString());
             }
         }
@@ -103,7 +103,7 @@ public class AchivmentsController : BaseObject
     {
         // This class only clears the flag and never sets it back to true.
         isViewed = false;
-        Achievment tempAch = achByName[achName];
+        Achievment ach = achByName[achName];
 
         Dictionary<string, string> achParams = new Dictionary<string, string>();
         achParams.Add("Achievment name", achName);
@@ -138,13 +138,13 @@ public class AchivmentsController : BaseObject
             }
 
             // This path must exist in the achWin prefab, or a null reference is thrown.
-            UILabel tempText = curAchWin.FindChild("Root").FindChild("TweenObject").FindChild("AchName").GetComponent<UILabel>();
-            tempText.text = tempAch.nameAch;
+            UILabel nameLabel = curAchWin.FindChild("Root").FindChild("TweenObject").FindChild("AchName").GetComponent<UILabel>();
+            nameLabel.text = ach.nameAch;
 
             // nameAch also serves as the localization key, so Localize can replace the text set
             // above.
-            tempText.GetComponent<UILocalize>().key = tempAch.nameAch;
-            tempText.GetComponent<UILocalize>().Localize();
+            nameLabel.GetComponent<UILocalize>().key = ach.nameAch;
+            nameLabel.GetComponent<UILocalize>().Localize();
 
             curAchWin.localScale = new Vector3(1f, 1f, 1f);
             curAchWin.localPosition = new Vector3(0,150 * MenuController.ScaleY, -300);

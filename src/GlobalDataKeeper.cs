@@ -73,12 +73,12 @@ public class GlobalDataKeeper
 	public static List<string> newMob = new List<string>();
 	public static List<string> newPet = new List<string>();
 
-	public static Tutorial.TutorialProgress tutorialProgress = Tutorial.TutorialProgress.TowerDamage;
+	static Tutorial.TutorialProgress _tutorialProgress = Tutorial.TutorialProgress.TowerDamage;
 
 	public static Tutorial.TutorialProgress TutorialProgress
 	{
-		get { return tutorialProgress; }
-		set { tutorialProgress = value; }
+		get { return _tutorialProgress; }
+		set { _tutorialProgress = value; }
 	}
 
 	static string _language;
@@ -116,7 +116,7 @@ public class GlobalDataKeeper
 		goldAmount = PlayerPrefs.GetInt("gold", 0);
 		kills = PlayerPrefs.GetInt("kills", 0);
 		levelPet = PlayerPrefs.GetString("levelPet", "None");
-		tutorialProgress = (Tutorial.TutorialProgress)PlayerPrefs.GetInt("tutorial", 0);
+		_tutorialProgress = (Tutorial.TutorialProgress)PlayerPrefs.GetInt("tutorial", 0);
 
 		string lang = PlayerPrefs.GetString("lang", "");
 		_language = lang == "" ? null : lang;
@@ -174,7 +174,7 @@ public class GlobalDataKeeper
 		PlayerPrefs.SetInt("gold", goldAmount);
 		PlayerPrefs.SetInt("kills", kills);
 		PlayerPrefs.SetString("levelPet", levelPet);
-		PlayerPrefs.SetInt("tutorial", (int)tutorialProgress);
+		PlayerPrefs.SetInt("tutorial", (int)_tutorialProgress);
 		PlayerPrefs.SetString("lang", language ?? "");
 
 		PlayerPrefsX.SetBool("sound", sound);

@@ -82,9 +82,9 @@ public class SaveToXML
 	/// </summary>
 	static SpawnController ToSpawnController(Level level)
 	{
-		GameObject temp = new GameObject("temp");
-		SpawnController controller = temp.AddComponent<SpawnController>();
-		Object.Destroy(temp);
+		GameObject host = new GameObject("temp");
+		SpawnController controller = host.AddComponent<SpawnController>();
+		Object.Destroy(host);
 		foreach (Wave wave in level.waves ?? new Wave[0])
 		{
 			SpawnController.Wave w = new SpawnController.Wave();

@@ -60,7 +60,7 @@ public class SpawnMenuMobs : BaseObject {
                 move.isLooping = false;
 
                 // The mob prefab must carry a SpawnHeartMenu; if it lacks one this line throws.
-                SpawnHeartMenu heartSpawner = (mob.GetComponent("SpawnHeartMenu") as SpawnHeartMenu);
+                SpawnHeartMenu heartSpawner = mob.GetComponent<SpawnHeartMenu>();
                 heartSpawner.enabled = true;
 
                 curTimeBeforeMobInPack = 0f;

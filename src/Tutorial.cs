@@ -30,7 +30,7 @@ public class Tutorial : BaseObject
 
 			// Only the child named for the current tutorial step and the "DontHide" child stay
 			// visible.
-			if ( child.name != "DontHide" && child.name != GlobalDataKeeper.tutorialProgress.ToString() )
+			if ( child.name != "DontHide" && child.name != GlobalDataKeeper.TutorialProgress.ToString() )
 				child.gameObject.SetActive( false );
 		}
 

@@ -5,8 +5,8 @@ using UnityEngine;
 /// else on each child.
 /// </summary>
 public class UIRootScale : MonoBehaviour {
-    Transform item;
-    Transform item2;
+    Transform child;
+    Transform grandchild;
 	// Use this for initialization
 	void Start () {
         if (transform.childCount == 0)
@@ -17,22 +17,22 @@ public class UIRootScale : MonoBehaviour {
         {
             for (int i = 0; i < transform.childCount; i++)
             {
-                item = transform.GetChild(i);
+                child = transform.GetChild(i);
                 // Draggable panels are not scaled as a whole; their direct children are scaled
                 // instead so clipping stays in panel space.
-                if (item.GetComponent<UIDraggablePanel>() == null)
+                if (child.GetComponent<UIDraggablePanel>() == null)
                 {
-                    item.transform.localScale = new Vector3(item.transform.localScale.x * MenuController.ScaleX, item.transform.localScale.y * MenuController.ScaleY, item.transform.localScale.z);
-                    item.transform.localPosition = new Vector3(item.transform.localPosition.x * MenuController.ScaleX, item.transform.localPosition.y * MenuController.ScaleY, item.transform.localPosition.z);
+                    child.localScale = new Vector3(child.localScale.x * MenuController.ScaleX, child.localScale.y * MenuController.ScaleY, child.localScale.z);
+                    child.localPosition = new Vector3(child.localPosition.x * MenuController.ScaleX, child.localPosition.y * MenuController.ScaleY, child.localPosition.z);
                 }
                 else
                 {
-                    UIPanel panel = item.GetComponent<UIPanel>();
-                    for (int yy = 0; yy < item.childCount; yy++)
+                    UIPanel panel = child.GetComponent<UIPanel>();
+                    for (int j = 0; j < child.childCount; j++)
                     {
-                        item2 = item.GetChild(yy);
-                        item2.transform.localScale = new Vector3(item2.transform.localScale.x * MenuController.ScaleX, item2.transform.localScale.y * MenuController.ScaleY, item2.transform.localScale.z);
-                        item2.transform.localPosition = new Vector3(item2.transform.localPosition.x * MenuController.ScaleX, item2.transform.localPosition.y * MenuController.ScaleY, item2.transform.localPosition.z);
+                        grandchild = child.GetChild(j);
+                        grandchild.localScale = new Vector3(grandchild.localScale.x * MenuController.ScaleX, grandchild.localScale.y * MenuController.ScaleY, grandchild.localScale.z);
+                        grandchild.localPosition = new Vector3(grandchild.localPosition.x * MenuController.ScaleX, grandchild.localPosition.y * MenuController.ScaleY, grandchild.localPosition.z);
                     }
                 }
             }

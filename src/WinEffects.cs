@@ -135,10 +135,10 @@ public class WinEffects : BaseObject {
             }
         }
 
-        var Params = new System.Collections.Generic.Dictionary<string,string>();
-        Params.Add("Star count", maxStar.ToString());
-        Params.Add("Level", GlobalDataKeeper.currentLevel.ToString());
-        FlurryAndroid.logEvent("Level win", Params);
+        var eventParams = new System.Collections.Generic.Dictionary<string,string>();
+        eventParams.Add("Star count", maxStar.ToString());
+        eventParams.Add("Level", GlobalDataKeeper.currentLevel.ToString());
+        FlurryAndroid.logEvent("Level win", eventParams);
 
         stars[0].gameObject.SetActive(true);
         stars[0].animation.Stop();

@@ -21,7 +21,7 @@ public class WindowAchivments : WindowMenu {
         }
         else {
             for (int i = 0; i < AchivmentsController.runtime.AchStatus.Count; i++) {
-                var curAch = (controller.currentObject.Find("Tween1").FindChild("GunItems").FindChild("Grid").FindChild(AchivmentsController.runtime.AchStatus[i].achID).gameObject);
+                var curAch = controller.currentObject.Find("Tween1").FindChild("GunItems").FindChild("Grid").FindChild(AchivmentsController.runtime.AchStatus[i].achID).gameObject;
                 FillLable(curAch, AchivmentsController.runtime.AchStatus[i]);
             }
         }
@@ -42,27 +42,27 @@ public class WindowAchivments : WindowMenu {
             tweenPos.tweenGroup = 0;
             tweenPos.Reset();
 
-            foreach (var tweenS in tweenScale) {
+            foreach (var tween in tweenScale) {
                 // Each scale tween waits one duration before starting, so it begins after the
                 // slide.
-                tweenS.delay = tweenS.duration;
-                tweenS.from = new Vector3(0f, 0f, 0f);
-                tweenS.to = new Vector3(1f, 1f, 1f);
-                tweenS.enabled = true;
-                tweenS.Reset();
+                tween.delay = tween.duration;
+                tween.from = new Vector3(0f, 0f, 0f);
+                tween.to = new Vector3(1f, 1f, 1f);
+                tween.enabled = true;
+                tween.Reset();
             }
         }
 
-        UILabel lable = GameObject.Find("Achivments").transform.FindChild("Tween1").FindChild("LabelCompleted").GetComponent<UILabel>();
-        int i1 = 0;
-        int i2 = 0;
+        UILabel completedLabel = GameObject.Find("Achivments").transform.FindChild("Tween1").FindChild("LabelCompleted").GetComponent<UILabel>();
+        int completedCount = 0;
+        int totalCount = 0;
         foreach (Achievment curAch in AchivmentsController.runtime.achByName.Values) {
-            i2++;
+            totalCount++;
             if (curAch.achComplete) {
-                i1++;
+                completedCount++;
             }
         }
-        lable.text = i1.ToString() + "/" + i2.ToString();
+        completedLabel.text = completedCount.ToString() + "/" + totalCount.ToString();
     }
 
 
@@ -77,12 +77,12 @@ public class WindowAchivments : WindowMenu {
                 tweenPos.tweenGroup = 1;
                 tweenPos.Reset();
 
-                foreach (var tweenS in tweenScale) {
-                    tweenS.delay = 0f;
-                    tweenS.from = new Vector3(1f, 1f, 1f);
-                    tweenS.to = new Vector3(0f, 0f, 0f);
-                    tweenS.enabled = true;
-                    tweenS.Reset();
+                foreach (var tween in tweenScale) {
+                    tween.delay = 0f;
+                    tween.from = new Vector3(1f, 1f, 1f);
+                    tween.to = new Vector3(0f, 0f, 0f);
+                    tween.enabled = true;
+                    tween.Reset();
                 }
                 if (controller.currentObject.FindChild("Background") != null) {
                     controller.currentObject.FindChild("Background").collider.enabled = true;
@@ -116,17 +116,17 @@ public class WindowAchivments : WindowMenu {
     }
 
     public void FillGrid() {
-        UnityEngine.Object ach = Resources.Load("Prefabs/Menu/itemAch");
-        Transform scroll = controller.currentObject.Find("Tween1").FindChild("GunItems").FindChild("Grid");
-        int childCount = scroll.childCount;
+        UnityEngine.Object itemPrefab = Resources.Load("Prefabs/Menu/itemAch");
+        Transform grid = controller.currentObject.Find("Tween1").FindChild("GunItems").FindChild("Grid");
+        int childCount = grid.childCount;
         // Children are destroyed in reverse with DestroyImmediate so the count is correct before
         // refilling.
         for (int i = childCount - 1; i >= 0; i--) {
-            UnityEngine.Object.DestroyImmediate(scroll.GetChild(i).gameObject);
+            UnityEngine.Object.DestroyImmediate(grid.GetChild(i).gameObject);
         }
         for (int i = 0; i < AchivmentsController.runtime.AchStatus.Count; i++) {
-            GameObject curAch = UnityEngine.Object.Instantiate(ach) as GameObject;
-            curAch.transform.parent = scroll;
+            GameObject curAch = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
+            curAch.transform.parent = grid;
             curAch.transform.localScale = new Vector3(1, 1, 1);
             // Items are placed 130 units apart going down.
             curAch.transform.localPosition = new Vector3(0, -130 * i, -200f);
@@ -135,7 +135,7 @@ public class WindowAchivments : WindowMenu {
             FillLable(curAch, AchivmentsController.runtime.AchStatus[i]);
         }
 
-        var labels = scroll.parent.GetComponentsInChildren<UILabel>();
+        var labels = grid.parent.GetComponentsInChildren<UILabel>();
         foreach (UILabel label in labels)
         {
             if (label.font == FontContainer.runtime.numbers)

@@ -59,11 +59,11 @@ public class WindowComplexity : WindowMenu
         //Check Availablel weapons
         foreach (Transform curWeap in dragPanel)
         {
-            var tmp = from upgrade in UpgradeController.GunItem
-                      where upgrade.nameUp == curWeap.name
-                      select upgrade;
+            var upgrades = from upgrade in UpgradeController.GunItem
+                           where upgrade.nameUp == curWeap.name
+                           select upgrade;
 
-            foreach (var upgrade in tmp)
+            foreach (var upgrade in upgrades)
             {
                 if (GlobalDataKeeper.isEditorMode)
                 {
@@ -96,7 +96,7 @@ public class WindowComplexity : WindowMenu
     private void CheckGrid()
     {
         lastWeaponPosition = 0;
-        int arrCnt = 0;
+        int slot = 0;
 
         for (int j = 0; j < dragPanel.childCount; j++)
         {
@@ -111,39 +111,39 @@ public class WindowComplexity : WindowMenu
                 }
             }
 
-            List<BaseButton> tmp = new List<BaseButton>();
+            List<BaseButton> chosen = new List<BaseButton>();
 
             for (int i = 0; i < weaponAmount; i++)
             {
-                if (GlobalDataKeeper.levelWeapons.Contains((dragPanel.GetChild(j).name)) && !tmp.Contains(curButton))
+                if (GlobalDataKeeper.levelWeapons.Contains(dragPanel.GetChild(j).name) && !chosen.Contains(curButton))
                 {
                     for (int q = 0; q < GlobalDataKeeper.levelWeapons.Length; q++)
                     {
                         if (GlobalDataKeeper.levelWeapons[q] == dragPanel.GetChild(j).name)
                         {
-                            arrCnt = q;
+                            slot = q;
                             break;
                         }
                     }
 
-                    chosenWeapons[arrCnt++] = curButton;
-                    tmp.Add(curButton);
+                    chosenWeapons[slot++] = curButton;
+                    chosen.Add(curButton);
 
                     curButton.enabled = false;
 
-                    var script = curButton.GetComponent<ItemWeapon>();
-                    script.lvlLbl.gameObject.SetActive(false);
-                    script.lvlLbl_lvl.gameObject.SetActive(false);
-                    script.spritelock.SetActive(false);
+                    var item = curButton.GetComponent<ItemWeapon>();
+                    item.lvlLbl.gameObject.SetActive(false);
+                    item.lvlLbl_lvl.gameObject.SetActive(false);
+                    item.spritelock.SetActive(false);
                     curButton.pictureSprite.spriteName.Replace("_grayscale", string.Empty);
                 }
                 else
                 {
-                    var tmpNew = from upgrade in UpgradeController.GunItem
-                                 where upgrade.nameUp == dragPanel.GetChild(j).name
-                                 select upgrade;
+                    var upgrades = from upgrade in UpgradeController.GunItem
+                                   where upgrade.nameUp == dragPanel.GetChild(j).name
+                                   select upgrade;
 
-                    foreach (var upgrade in tmpNew)
+                    foreach (var upgrade in upgrades)
                     {
                         if (GlobalDataKeeper.isEditorMode)
                         {
@@ -154,32 +154,32 @@ public class WindowComplexity : WindowMenu
                         }
                         else
                         {
-                            if (GlobalDataKeeper.newStuff.Contains(upgrade.nameUp) && !tmp.Contains(curButton))
+                            if (GlobalDataKeeper.newStuff.Contains(upgrade.nameUp) && !chosen.Contains(curButton))
                             {
                                 curButton.enabled = true;
 
-                                var script = curButton.GetComponent<ItemWeapon>();
-                                script.spritelock.SetActive(false);
-                                script.lvlLbl.gameObject.SetActive(false);
-                                script.lvlLbl_lvl.gameObject.SetActive(false);
+                                var item = curButton.GetComponent<ItemWeapon>();
+                                item.spritelock.SetActive(false);
+                                item.lvlLbl.gameObject.SetActive(false);
+                                item.lvlLbl_lvl.gameObject.SetActive(false);
 
                                 curButton.pictureSprite.spriteName.Replace("_grayscale", string.Empty);
                             }
-                            else if (!tmp.Contains(curButton))
+                            else if (!chosen.Contains(curButton))
                             {
-                                var script = curButton.GetComponent<ItemWeapon>();
+                                var item = curButton.GetComponent<ItemWeapon>();
 
-                                script.spritelock.SetActive(true);
-                                script.lvlLbl.gameObject.SetActive(true);
-                                script.lvlLbl_lvl.gameObject.SetActive(true);
+                                item.spritelock.SetActive(true);
+                                item.lvlLbl.gameObject.SetActive(true);
+                                item.lvlLbl_lvl.gameObject.SetActive(true);
 
-                                script.lvlLbl.text = "" + upgrade.availableLevel;
+                                item.lvlLbl.text = upgrade.availableLevel.ToString();
 
                                 if (upgrade.availableLevel == 100)
                                 {
-                                    script.lvlLbl.gameObject.SetActive(false);
-                                    script.lvlLbl_lvl.gameObject.SetActive(false);
-                                    script.spritelock.transform.localPosition = new Vector3(0, 3, 0);
+                                    item.lvlLbl.gameObject.SetActive(false);
+                                    item.lvlLbl_lvl.gameObject.SetActive(false);
+                                    item.spritelock.transform.localPosition = new Vector3(0, 3, 0);
                                 }
                                 if (!curButton.pictureSprite.spriteName.Contains("_grayscale"))
                                 {
@@ -196,11 +196,11 @@ public class WindowComplexity : WindowMenu
     //Get all available in this gantry weapons
     private void FillGrid()
     {
-        var curButton = Resources.Load("Prefabs/Menu/ItemWeapon");
+        var itemPrefab = Resources.Load("Prefabs/Menu/ItemWeapon");
         int i = 0;
         foreach (var upgrade in UpgradeController.GunItem)
         {
-            GameObject curWeap = UnityEngine.Object.Instantiate(curButton) as GameObject;
+            GameObject curWeap = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
             curWeap.transform.parent = dragPanel;
             curWeap.name = upgrade.nameUp;
             curWeap.transform.localScale = new Vector3(1, 1, 1);
@@ -259,7 +259,7 @@ public class WindowComplexity : WindowMenu
             case "Start_btn":
                 controller.splashScreen.SetActive(true);
                 controller.ChangeCameraClearFlags(true);
-                GlobalDataKeeper.complexity = (ComplexityLevel)(hard.isChecked ? 1 : 0);
+                GlobalDataKeeper.complexity = hard.isChecked ? ComplexityLevel.Hard : ComplexityLevel.Normal;
                 GlobalDataKeeper.Save();
                 controller.CloseAllWindows();
                 Between.levelNameToLoad = "game";

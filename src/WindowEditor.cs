@@ -122,17 +122,17 @@ public class WindowEditorGame : WindowGame
     {
         // The counter is read back from the label text, so the label must hold a plain integer.
         // The score is stars × 100, e.g. 3 stars give 300.
-        int tempCount = int.Parse(_starsCount.text);
-        tempCount += 1;
-        _score.text = (tempCount * 100).ToString();
-        _starsCount.text = tempCount.ToString();
+        int count = int.Parse(_starsCount.text);
+        count += 1;
+        _score.text = (count * 100).ToString();
+        _starsCount.text = count.ToString();
 
         return true;
     }
 
     protected override void ChangeMob(bool isSuicide)
     {
-        int tempCount = int.Parse(_mobsCount.text);
-        _mobsCount.text = (tempCount += 1).ToString();
+        int count = int.Parse(_mobsCount.text);
+        _mobsCount.text = (count += 1).ToString();
     }
 }

@@ -27,27 +27,27 @@ public class WindowGame : WindowMenu
 		base.Open();
 		runtime = this;
 		_prefabObjects = new GameObject[_prefabNames.Length];
-		LevelInfo levelInfoTemp = (Object.Instantiate(Resources.Load("Prefabs/Items/Levels/LevelInfo/LevelInfo " + GlobalDataKeeper.currentLevel.ToString())) as GameObject).GetComponent<LevelInfo>();
+		LevelInfo levelInfo = (Object.Instantiate(Resources.Load("Prefabs/Items/Levels/LevelInfo/LevelInfo " + GlobalDataKeeper.currentLevel.ToString())) as GameObject).GetComponent<LevelInfo>();
 		for (int i = 0; i < _prefabNames.Length; i++)
 		{
-			bool isChecked = false;
+			bool isWaveController = false;
 			// Only the wave controller is level-specific; its name is extended with the current
 			// level, loaded, and then restored so the next Open() starts from the bare name again.
 			if (_prefabNames[i] == "Levels/WaveController ")
 			{
 				_prefabNames[i] += GlobalDataKeeper.currentLevel.ToString();
-				isChecked = true;
+				isWaveController = true;
 			}
-			var tempObject = Resources.Load("Prefabs/Items/" + _prefabNames[i]);
+			var prefab = Resources.Load("Prefabs/Items/" + _prefabNames[i]);
 			// If a level has no wave controller of its own, the generic one without a level number
 			// is used instead.
-			if (isChecked && tempObject == null)
+			if (isWaveController && prefab == null)
 			{
-				tempObject = Resources.Load("Prefabs/Items/Levels/WaveController");
+				prefab = Resources.Load("Prefabs/Items/Levels/WaveController");
 			}
-			_prefabObjects[i] = Object.Instantiate(tempObject) as GameObject;
+			_prefabObjects[i] = Object.Instantiate(prefab) as GameObject;
 			_prefabObjects[i].name = _prefabNames[i];
-			if (isChecked)
+			if (isWaveController)
 			{
 				// This restore has to happen after the object name is assigned, so the instance
 				// keeps the full per-level name while the array gets its template back.
@@ -97,7 +97,7 @@ public class WindowGame : WindowMenu
 		_towerBar = controller.currentObject.FindChild("Menu").FindChild("Labels").FindChild("TowerHP").FindChild("HPBar").GetComponent<UISlider>();
 		_towerBar.sliderValue = 1.0f;
 
-		SpawnController.runtime.info = levelInfoTemp;
+		SpawnController.runtime.info = levelInfo;
 		if (GlobalDataKeeper.isEditorMode)
 		{
 			SpawnController.runtime.LevelStart(WindowEditorGame.wave);
@@ -155,7 +155,6 @@ public class WindowGame : WindowMenu
 			button.pictureSprite.gameObject.SetActive(true);
 			button.pictureSprite.spriteName = GlobalDataKeeper.levelWeapons[i];
 			button.transform.parent.localScale = new Vector3(1, 1, 1);
-			int localLevelNum = GlobalDataKeeper.isEditorMode ? GlobalDataKeeper.currentLevel : GlobalDataKeeper.openLevel;
 
 			// A "blank" slot hides the button entirely; any other name has to match a GunType
 			// member, because Enum.Parse throws otherwise.
@@ -194,8 +193,8 @@ public class WindowGame : WindowMenu
 		swButtons = new BaseButton[GlobalDataKeeper.swCount];
 		for (int i = 0; i < GlobalDataKeeper.swCount; i++)
 		{
-			GameObject tempObject = GameObject.Find("WeaponBtn_" + (i + 1).ToString());
-			if (tempObject == null)
+			GameObject buttonObject = GameObject.Find("WeaponBtn_" + (i + 1).ToString());
+			if (buttonObject == null)
 			{
 				return;
 			}

@@ -25,9 +25,9 @@ public class WindowLevel : WindowScroll
 
                 // The SpawnController needs a host GameObject to be created. The host is destroyed
                 // afterwards, and the reference is kept in the level list.
-                GameObject temp = new GameObject("temp");
-                GlobalDataKeeper.levels.Add(temp.AddComponent<SpawnController>());
-                Object.Destroy(temp);
+                GameObject host = new GameObject("temp");
+                GlobalDataKeeper.levels.Add(host.AddComponent<SpawnController>());
+                Object.Destroy(host);
                 Add("ItemLevel");
                 break;
             case "Back_btn":
@@ -39,7 +39,7 @@ public class WindowLevel : WindowScroll
                 controller.OpenEditorWindow(EditorMenuWindow.Wave);
                 break;
             case "Delete_btn":
-                button.transform.parent.gameObject.transform.parent = null;
+                button.transform.parent.parent = null;
                 int index = int.Parse(button.transform.parent.name) - 1;
                 GlobalDataKeeper.levels.RemoveAt(index);
                 ReSorted(index);

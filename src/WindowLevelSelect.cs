@@ -17,7 +17,7 @@ public class WindowLevelSelect : WindowMenu
 	private GameObject newUpgrade;
 	private GameObject newShop;
 	private GameObject newPet;
-	private LevelSelectContains goContainer;
+	private LevelSelectContains container;
     public static bool isNeedUnload;
 
     public static bool isNeedScrollToLast = false;
@@ -25,14 +25,14 @@ public class WindowLevelSelect : WindowMenu
     public override void Open()
     {
         base.Open();
-		goContainer = controller.currentObject.GetComponent<LevelSelectContains>();
-        tweenPos = goContainer.tweenPos;
-        tweens = goContainer.tweens;
-		newAch = goContainer.newAch;
-		newUpgrade = goContainer.newUpgrade;
-        newPet = goContainer.newPet;
-		newShop = goContainer.newShop;
-		goContainer.starCount.text = GlobalDataKeeper.goldAmount.ToString();
+		container = controller.currentObject.GetComponent<LevelSelectContains>();
+        tweenPos = container.tweenPos;
+        tweens = container.tweens;
+		newAch = container.newAch;
+		newUpgrade = container.newUpgrade;
+        newPet = container.newPet;
+		newShop = container.newShop;
+		container.starCount.text = GlobalDataKeeper.goldAmount.ToString();
 		// The slide-in animation plays only when the panel is not already at rest, that is, after
 		// it has slid away to open another screen.
 		if (tweenPos.transform.localPosition.y != 0)
@@ -43,21 +43,21 @@ public class WindowLevelSelect : WindowMenu
 			tweenPos.enabled = true;
 			tweenPos.tweenGroup = 0;
 			tweenPos.Reset();
-            foreach (var st in tweens)
+            foreach (var tween in tweens)
             {
 				// Each scale tween waits for its own duration before starting, so the icons pop in
 				// after the panel has arrived.
-				st.delay = st.duration;
-				st.from = new Vector3(0, 0, 0);
-				st.to = new Vector3(1, 1, 1);
-				st.enabled = true;
-				st.Reset();
+				tween.delay = tween.duration;
+				tween.from = new Vector3(0, 0, 0);
+				tween.to = new Vector3(1, 1, 1);
+				tween.enabled = true;
+				tween.Reset();
             }
 		}
 
-		_dragBox = goContainer.dragBox;
-		_pointsBox = goContainer.pointsCont;
-		_grid = goContainer.grid;
+		_dragBox = container.dragBox;
+		_pointsBox = container.pointsCont;
+		_grid = container.grid;
         _dPanel = _dragBox.GetComponent<UIDraggablePanel>();
 		_dPanel.Press(false);
         if (isNeedScrollToLast)
@@ -78,7 +78,7 @@ public class WindowLevelSelect : WindowMenu
 	    _dPanel.SpringToCurrentIndex();
         _dPanel.onDragFinished = NextPage;
         InitLevelStatus();
-		_curPage = goContainer.curPage;
+		_curPage = container.curPage;
         NextPage();
 		if (!AchivmentsController.isViewed)
 		{
@@ -227,13 +227,13 @@ public class WindowLevelSelect : WindowMenu
         tweenPos.enabled = true;
         tweenPos.tweenGroup = 1;
         tweenPos.Reset();
-        foreach (var st in tweens)
+        foreach (var tween in tweens)
         {
-            st.delay = 0;
-            st.from = new Vector3(1, 1, 1);
-            st.to = new Vector3(0, 0, 0);
-            st.enabled = true;
-            st.Reset();
+            tween.delay = 0;
+            tween.from = new Vector3(1, 1, 1);
+            tween.to = new Vector3(0, 0, 0);
+            tween.enabled = true;
+            tween.Reset();
         }
     }
 
@@ -244,19 +244,19 @@ public class WindowLevelSelect : WindowMenu
         for (int i = 1; i <= 36; i++)
         {
             BaseButton levelButton = _grid.findChildRecursive(i.ToString(), false, true).gameObject.GetComponent<BaseButton>();
-            LevelItem starsOn = _grid.findChildRecursive(i.ToString(), false, true).gameObject.GetComponent<LevelItem>();
+            LevelItem levelItem = _grid.findChildRecursive(i.ToString(), false, true).gameObject.GetComponent<LevelItem>();
             if (GlobalDataKeeper.levelProgress[i-1] < 0)
             {
-                starsOn.starBack.SetActive(false);
+                levelItem.starBack.SetActive(false);
             }
             int j = 0;
             for (; j < GlobalDataKeeper.levelProgress[i-1]; j++)
             {
-                starsOn.stars[j].SetActive(true);
+                levelItem.stars[j].SetActive(true);
             }
             for (; j < 3; j++)
             {
-                starsOn.stars[j].SetActive(false);
+                levelItem.stars[j].SetActive(false);
             }
             // Levels before openLevel are marked as completed, openLevel itself is highlighted as
             // the next level, and later levels are locked.
@@ -287,13 +287,13 @@ public class WindowLevelSelect : WindowMenu
         {
             return;
         }
-        goContainer.points[_oldIndex].GetComponent<UISprite>().color = Color.white;
+        container.points[_oldIndex].GetComponent<UISprite>().color = Color.white;
 		// Any page index above 3 is clamped to 4, so points needs at least five entries.
 		if (_dPanel.index > 3)
 		{
 			_dPanel.index = 4;
 		}
-        Transform curPoint = goContainer.points[_dPanel.index];
+        Transform curPoint = container.points[_dPanel.index];
         curPoint.GetComponent<UISprite>().color = Color.green;
 		_curPage.localPosition = new Vector3(curPoint.localPosition.x,curPoint.localPosition.y,_curPage.localPosition.z);
         _oldIndex = _dPanel.index;

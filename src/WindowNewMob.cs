@@ -71,10 +71,10 @@ public class WindowNewMob : WindowMenu
     /// </summary>
     public override void Open()
     {
-		Transform t = GameObject.Find("NewMob").transform.FindChild("TweenObject");
-		mobRoot = t.FindChild("Mob").transform;
-		mobName = t.FindChild("LabelMobName").GetComponent<UILabel>();
-		mobDesc = t.FindChild("LabelMobDescription").GetComponent<UILabel>();
+		Transform tweenObject = GameObject.Find("NewMob").transform.FindChild("TweenObject");
+		mobRoot = tweenObject.FindChild("Mob");
+		mobName = tweenObject.FindChild("LabelMobName").GetComponent<UILabel>();
+		mobDesc = tweenObject.FindChild("LabelMobDescription").GetComponent<UILabel>();
         BaseButton.event_buttonClick += Click;
 
 		mobName.text = mobStuff[LevelDataKeeper.newMobName][0];
@@ -85,13 +85,13 @@ public class WindowNewMob : WindowMenu
 		mobDesc.GetComponent<UILocalize>().key = mobDesc.text;
 		mobDesc.GetComponent<UILocalize>().Localize();
 		// A fresh instance is created each time the window opens.
-		GameObject m = (Object.Instantiate(Resources.Load("Prefabs/Mobs/" + LevelDataKeeper.newMobName)) as GameObject);
+		GameObject mobObject = Object.Instantiate(Resources.Load("Prefabs/Mobs/" + LevelDataKeeper.newMobName)) as GameObject;
 		
-		Transform mob = m.transform;
+		Transform mob = mobObject.transform;
 		
 		// Turns off the health bar, AI, touch input, collision and gravity so the preview stays a
 		// static model.
-		mob.transform.FindChild("Healthbar").gameObject.SetActive(false);
+		mob.FindChild("Healthbar").gameObject.SetActive(false);
 		mob.GetComponent<BaseEnemy>().enabled = false;
 		mob.GetComponent<TouchableObject>().enabled = false;
 		mob.collider.enabled = false;
@@ -106,7 +106,7 @@ public class WindowNewMob : WindowMenu
 		mob.localScale = new Vector3(mobScale, mobScale, mobScale);
 		
 		// Sets the z scale equal to x so the tween object scales evenly with the model.
-		t.localScale = new Vector3(t.localScale.x, t.localScale.y, t.localScale.x);
+		tweenObject.localScale = new Vector3(tweenObject.localScale.x, tweenObject.localScale.y, tweenObject.localScale.x);
     }
 
 

@@ -13,7 +13,7 @@ public class WindowNewStuff : WindowMenu
     UILabel _stufDesc;
     UISprite _picture;
     Dictionary<string, string[]> stuffDict;
-	GameObject btn;
+	GameObject okButton;
 
     /// <summary>
     /// Maps the sprite and key name to {display name, description}. Both strings are also
@@ -128,7 +128,7 @@ public class WindowNewStuff : WindowMenu
         // The sprite name is read before RemoveAt, because the entry is gone by the end of the
         // method.
         string spriteName = GlobalDataKeeper.tempStuff[0];
-        btn = controller.infoObject.FindChild("TweenObject").Find("btn_Ok").gameObject;
+        okButton = controller.infoObject.FindChild("TweenObject").Find("btn_Ok").gameObject;
         // When more items are queued, the OK button is renamed "btn_ok" so clicking it reopens
         // this window for the next item.
         if (GlobalDataKeeper.tempStuff.Count > 1)
@@ -153,7 +153,7 @@ public class WindowNewStuff : WindowMenu
             _stufDesc.GetComponent<UILocalize>().Localize();
             GlobalDataKeeper.newStuff.Add(GlobalDataKeeper.tempStuff[0]);
             GlobalDataKeeper.tempStuff.RemoveAt(0);
-			btn.name = "btn_ok";
+			okButton.name = "btn_ok";
         }
         else
         {
@@ -178,7 +178,7 @@ public class WindowNewStuff : WindowMenu
 			// With the last item shown, the OK button takes the name stored in
 			// LevelDataKeeper.btnClicked. Its click then runs that button's case, such as
 			// "Next_btn", "Restart_btn" or "LevelSelect_btn".
-			btn.name = LevelDataKeeper.btnClicked;
+			okButton.name = LevelDataKeeper.btnClicked;
 
         }
         _picture.spriteName = spriteName;

@@ -30,20 +30,20 @@ public class WindowNotEnoughStars : WindowMenu
         window = controller.popupObject.gameObject;
 
 
-        Vector3 temp = window.transform.localPosition;
-        temp.z = -600;
-        window.transform.localPosition = temp;
+        Vector3 position = window.transform.localPosition;
+        position.z = -600;
+        window.transform.localPosition = position;
 
-        TweenScale[] tw = window.transform.FindChild("par").FindChild("panel").GetComponents<TweenScale>();
-        for (int i = 0; i < tw.Length; i++)
+        TweenScale[] tweens = window.transform.FindChild("par").FindChild("panel").GetComponents<TweenScale>();
+        for (int i = 0; i < tweens.Length; i++)
         {
-            if (tw[i].tweenGroup == 0)
+            if (tweens[i].tweenGroup == 0)
             {
-                forward = tw[i];
+                forward = tweens[i];
             }
             else
             {
-                backward = tw[i];
+                backward = tweens[i];
             }
         }
         // Reset rewinds the tween so it replays each time the window opens.

@@ -56,9 +56,9 @@ public class WindowOptions : WindowMenu
 				soundlbl.text = "Off";
 				soundPic.alpha = 0.4f;
             }
-            Dictionary<string, string> r = new Dictionary<string, string>();
-            r.Add("Is sound on", value.ToString());
-            FlurryAndroid.logEvent("Sound in options", r);
+            Dictionary<string, string> eventParams = new Dictionary<string, string>();
+            eventParams.Add("Is sound on", value.ToString());
+            FlurryAndroid.logEvent("Sound in options", eventParams);
 
 			soundlbl.GetComponent<UILocalize>().key = soundlbl.text;
 			soundlbl.GetComponent<UILocalize>().Localize();
@@ -85,9 +85,9 @@ public class WindowOptions : WindowMenu
 				musicPic.alpha = 0.4f;
             }
 
-            Dictionary<string, string> r = new Dictionary<string, string>();
-            r.Add("Is music on", value.ToString());
-            FlurryAndroid.logEvent("Music in options", r);
+            Dictionary<string, string> eventParams = new Dictionary<string, string>();
+            eventParams.Add("Is music on", value.ToString());
+            FlurryAndroid.logEvent("Music in options", eventParams);
 			
 			musiclbl.GetComponent<UILocalize>().key = musiclbl.text;
 			musiclbl.GetComponent<UILocalize>().Localize();
@@ -246,29 +246,29 @@ public class WindowOptions : WindowMenu
     /// </summary>
     public void Reset()
     {
-        bool m = SoundController.MusicSwitch;
-        bool s = SoundController.SoundSwitch;
+        bool isMusic = SoundController.MusicSwitch;
+        bool isSound = SoundController.SoundSwitch;
 
         bool twitted = GlobalDataKeeper.isTwitted;
-        bool fb = GlobalDataKeeper.isFacebooked;
-        bool uw = GlobalDataKeeper.isUltimateWeaponBought;
-        bool all = GlobalDataKeeper.isAllWeaponBought;
+        bool facebooked = GlobalDataKeeper.isFacebooked;
+        bool ultimateWeaponBought = GlobalDataKeeper.isUltimateWeaponBought;
+        bool allWeaponBought = GlobalDataKeeper.isAllWeaponBought;
 
-        string l = GlobalDataKeeper.language;
+        string language = GlobalDataKeeper.language;
 
         PlayerPrefs.DeleteAll();
 
-        PlayerPrefsX.SetBool("sound", s);
-        PlayerPrefsX.SetBool("music", m);
+        PlayerPrefsX.SetBool("sound", isSound);
+        PlayerPrefsX.SetBool("music", isMusic);
 
-        PlayerPrefsX.SetBool("Fb", fb);
+        PlayerPrefsX.SetBool("Fb", facebooked);
         PlayerPrefsX.SetBool("Tw", twitted);
-        PlayerPrefsX.SetBool("isAllWeaponBought", all);
-        PlayerPrefsX.SetBool("isUltimateWeaponBought", uw);
-        PlayerPrefs.SetString("lang", l);
+        PlayerPrefsX.SetBool("isAllWeaponBought", allWeaponBought);
+        PlayerPrefsX.SetBool("isUltimateWeaponBought", ultimateWeaponBought);
+        PlayerPrefs.SetString("lang", language);
 
-        SoundController.SoundSwitch = s;
-        SoundController.MusicSwitch = m;
+        SoundController.SoundSwitch = isSound;
+        SoundController.MusicSwitch = isMusic;
 
         // Load runs after the kept keys are written, so it reads them back instead of defaults.
         GlobalDataKeeper.Load();

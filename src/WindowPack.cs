@@ -73,7 +73,7 @@ public class WindowPack : WindowScroll
 
             case "Delete_btn":
                 // Detached before renumbering, as in WindowWave.
-                button.transform.parent.gameObject.transform.parent = null;
+                button.transform.parent.parent = null;
                 int index = int.Parse(button.transform.parent.name) - 1;
 
                 Debug.Log(index);

@@ -105,22 +105,21 @@ public class WindowPause : WindowMenu
         {
             case "Sound_Chbox":
                 SoundOn = !GlobalDataKeeper.sound;
-                Dictionary<string, string> sound = new Dictionary<string, string>();
-                sound.Add("Is sound on", SoundOn.ToString());
-                FlurryAndroid.logEvent("Sound in game", sound);
+                Dictionary<string, string> soundParams = new Dictionary<string, string>();
+                soundParams.Add("Is sound on", SoundOn.ToString());
+                FlurryAndroid.logEvent("Sound in game", soundParams);
                 break;
             case "Music_Chbox":
                 MusicOn = !GlobalDataKeeper.music;
-                Dictionary<string, string> music = new Dictionary<string, string>();
-                music.Add("Is music on", MusicOn.ToString());
-                FlurryAndroid.logEvent("Music in game", music);           
+                Dictionary<string, string> musicParams = new Dictionary<string, string>();
+                musicParams.Add("Is music on", MusicOn.ToString());
+                FlurryAndroid.logEvent("Music in game", musicParams);           
                 break;
             case "Continue_btn":
             case "Back_btn":
                 if (isBack)
                     return;
                 isBack = true;
-                float t = Time.time;
 				TweenPosition tPos = controller.secondObject.FindChild ("Pause").GetComponent<TweenPosition> ();
 				tPos.from = new Vector3 (0, 210 * MenuController.ScaleY, 0);
 				tPos.to = new Vector3 (0, 340 * MenuController.ScaleY, 0);
@@ -151,9 +150,9 @@ public class WindowPause : WindowMenu
 				DeleteGameObjects();
 				controller.CloseAllWindows();
 				controller.OpenMenu (WindowType.Main, (int)GameWindows.Game, false);
-                Dictionary<string, string> rLevel = new Dictionary<string, string>();
-                rLevel.Add("Level num", GlobalDataKeeper.currentLevel.ToString());
-                FlurryAndroid.logEvent("Restart from game", rLevel);
+                Dictionary<string, string> eventParams = new Dictionary<string, string>();
+                eventParams.Add("Level num", GlobalDataKeeper.currentLevel.ToString());
+                FlurryAndroid.logEvent("Restart from game", eventParams);
                 break;
 			case "Social_btn":
 				controller.OpenGameWindow (GameMenuWindows.SocialWindow);

@@ -38,17 +38,17 @@ public class WindowScroll : WindowMenu
     protected void ReSorted(int index)
     {
         _grid.repositionNow = true;
-        Transform item = _grid.transform;
+        Transform grid = _grid.transform;
         int newIndex = 0;
-        for (int i = 0; i < item.childCount; i++)
+        for (int i = 0; i < grid.childCount; i++)
         {
-            Transform transf = item.GetChild(i);
+            Transform row = grid.GetChild(i);
             newIndex++;
-            transf.name = newIndex.ToString();
-            transf.Find("Number").GetComponent<UILabel>().text = transf.name;
+            row.name = newIndex.ToString();
+            row.Find("Number").GetComponent<UILabel>().text = row.name;
             // Порядковый номер + "кол-во цифр"
-            if (transf.name.Length == 1) transf.name = "00" + transf.name;
-            if (transf.name.Length == 2) transf.name = "0" + transf.name;
+            if (row.name.Length == 1) row.name = "00" + row.name;
+            if (row.name.Length == 2) row.name = "0" + row.name;
         }
     }
 

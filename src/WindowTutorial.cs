@@ -17,7 +17,7 @@ public class WindowTutorial : WindowMenu
     {
         if (isClosed)
             return;
-        GlobalDataKeeper.tutorialProgress++;
+        GlobalDataKeeper.TutorialProgress++;
 		controller.CloseInfo(false);
         Time.timeScale = 1.0f;
         isClosed = true;

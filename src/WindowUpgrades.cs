@@ -186,25 +186,25 @@ public class WindowUpgrades : WindowMenu {
 		// Rows are created from the last item down and placed 130 units apart, so item i ends up
 		// at y = -130 * i regardless of creation order.
 		for (int i = UpgradeController.GunItem.Count - 1; i >= 0; i--) {
-			GameObject temp = (GameObject)UnityEngine.Object.Instantiate(prefabObj); 
-			temp.transform.parent = gunsItems;
-			temp.transform.localScale = new Vector3(1, 1, 1);
-			temp.transform.localPosition = new Vector3(0, -130 * i, -200);
-			temp.name = UpgradeController.GunItem[i].nameUp;
-			FillLable(temp, UpgradeController.GunItem);
+			GameObject row = (GameObject)UnityEngine.Object.Instantiate(prefabObj); 
+			row.transform.parent = gunsItems;
+			row.transform.localScale = new Vector3(1, 1, 1);
+			row.transform.localPosition = new Vector3(0, -130 * i, -200);
+			row.name = UpgradeController.GunItem[i].nameUp;
+			FillLable(row, UpgradeController.GunItem);
 		}
 
 		var allLabels = gunsItems.parent.GetComponentsInChildren<UILabel>();
-		foreach (UILabel temp in allLabels)	{
+		foreach (UILabel label in allLabels)	{
 			// Number-font labels keep their font; the rest get vogue for En and Ru and arial for
 			// any other language.
-			if (temp.font == FontContainer.runtime.numbers) continue;
+			if (label.font == FontContainer.runtime.numbers) continue;
 			if (GlobalDataKeeper.language == "En" || GlobalDataKeeper.language == "Ru")
-			if (temp.font != FontContainer.runtime.numbers) {
-				temp.font = FontContainer.runtime.vogue;
+			if (label.font != FontContainer.runtime.numbers) {
+				label.font = FontContainer.runtime.vogue;
 				continue;
 			}
-			temp.font = FontContainer.runtime.arial;
+			label.font = FontContainer.runtime.arial;
 		}
 	}
 	
@@ -215,113 +215,113 @@ public class WindowUpgrades : WindowMenu {
 		int index = UpgradeController.UpgradeStatus[curUp.name];
 		int listIndex = 0;
 
-		ItemUpgrade up = curUp.GetComponent<ItemUpgrade>();
+		ItemUpgrade item = curUp.GetComponent<ItemUpgrade>();
 		// Finds the list entry whose nameUp equals the row name; with no match the first entry
 		// (index 0) is used.
 		for (int j = 0; j < curList.Count; j++) if (curUp.name == curList[j].nameUp) listIndex = j;
-		UIDragPanelContents dragContent = up.btnBuy.gameObject.GetComponent<UIDragPanelContents>();
+		UIDragPanelContents dragContent = item.btnBuy.gameObject.GetComponent<UIDragPanelContents>();
 		if (dragContent == null) {
-			dragContent = up.btnBuy.gameObject.AddComponent<UIDragPanelContents>();
+			dragContent = item.btnBuy.gameObject.AddComponent<UIDragPanelContents>();
 			dragContent.draggablePanel = curUp.transform.parent.parent.GetComponent<UIDraggablePanel>();
 		}
 		
-		BaseUpgrade temp = curList[listIndex];
-		up.damage.text = "";
-		up.description.text = temp.description[(index > -1)?index:0].ToString();
-		up.description.GetComponent<UILocalize>().key = up.description.text;
-		up.description.GetComponent<UILocalize>().Localize();
+		BaseUpgrade upgrade = curList[listIndex];
+		item.damage.text = "";
+		item.description.text = upgrade.description[(index > -1)?index:0].ToString();
+		item.description.GetComponent<UILocalize>().key = item.description.text;
+		item.description.GetComponent<UILocalize>().Localize();
 		
-		up.nameUpgrade.text = temp.nameLabel;
-		up.nameUpgrade.GetComponent<UILocalize>().key = up.nameUpgrade.text;
-		up.nameUpgrade.GetComponent<UILocalize>().Localize();
+		item.nameUpgrade.text = upgrade.nameLabel;
+		item.nameUpgrade.GetComponent<UILocalize>().key = item.nameUpgrade.text;
+		item.nameUpgrade.GetComponent<UILocalize>().Localize();
 
-		up.picture.transform.localScale = new Vector3(105, 105, 1);
+		item.picture.transform.localScale = new Vector3(105, 105, 1);
 		// The row gets its UIDragPanelContents on the first draw and keeps it on every redraw.
 		if (curUp.GetComponent<UIDragPanelContents>() == null) curUp.AddComponent<UIDragPanelContents>();
 		curUp.GetComponent<UIDragPanelContents>().draggablePanel = curUp.transform.parent.parent.GetComponent<UIDraggablePanel>();
 
-		if (!GlobalDataKeeper.newStuff.Contains(temp.nameUp)) {
-			up.lockLocked.SetActive(true);
-			up.lockedLabel.gameObject.SetActive(true);
-			up.lockedLabel_lvl.gameObject.SetActive(true);
-			up.lockedLabel.text = temp.availableLevel.ToString();
+		if (!GlobalDataKeeper.newStuff.Contains(upgrade.nameUp)) {
+			item.lockLocked.SetActive(true);
+			item.lockedLabel.gameObject.SetActive(true);
+			item.lockedLabel_lvl.gameObject.SetActive(true);
+			item.lockedLabel.text = upgrade.availableLevel.ToString();
 
 			// availableLevel 100 hides the level labels; wasMoved lets the lock shift down by 10
 			// only once per window instance, not once per row.
-			if (temp.availableLevel == 100) {
-				up.lockedLabel_lvl.gameObject.SetActive(false);
-				up.lockedLabel.gameObject.SetActive(false);
+			if (upgrade.availableLevel == 100) {
+				item.lockedLabel_lvl.gameObject.SetActive(false);
+				item.lockedLabel.gameObject.SetActive(false);
 				if (!wasMoved) {
-						up.lockLocked.transform.localPosition += new Vector3(0f, -10f, 0f);
+						item.lockLocked.transform.localPosition += new Vector3(0f, -10f, 0f);
 					wasMoved = true;
 				}
 
 				
 			}
 	
-			up.background.spriteName = "bck_upgr_grayscale";
-			up.pictureBack.spriteName = "btn_upgrade_graysclale";
-			if (temp.spriteName == "lock") {
-				up.picture.gameObject.SetActive(false);
+			item.background.spriteName = "bck_upgr_grayscale";
+			item.pictureBack.spriteName = "btn_upgrade_graysclale";
+			if (upgrade.spriteName == "lock") {
+				item.picture.gameObject.SetActive(false);
 			}
 			else {
-				up.picture.spriteName = temp.spriteName + "_grayscale";
+				item.picture.spriteName = upgrade.spriteName + "_grayscale";
 			}
 
-			if (temp.nameUp == "Grenade") up.btnBuy.enabled = false;
+			if (upgrade.nameUp == "Grenade") item.btnBuy.enabled = false;
 			else {
-				up.btnBuy.enabledSpriteName = "unlock_now";
-				up.btnBuy.pressedSpriteName = "unlock_now";
-				up.btnBuy.ApplySprite();
-				up.btnBuy.enabled = true;
+				item.btnBuy.enabledSpriteName = "unlock_now";
+				item.btnBuy.pressedSpriteName = "unlock_now";
+				item.btnBuy.ApplySprite();
+				item.btnBuy.enabled = true;
 			}
 				
-			up.price.text = temp.buyPrice.ToString();
+			item.price.text = upgrade.buyPrice.ToString();
 
 		} else {
 			int repeat;
 			// Green bars fill indices 0 through index, so level 2 lights bars 0, 1 and 2, and the
 			// next bar, 3, turns yellow as a preview.
 			for (repeat = 0; repeat <= index; repeat++) {
-				up.curPlusDamage[repeat].gameObject.SetActive(true);
-				up.curPlusDamage[repeat].spriteName = "line_green_st_achievement";
-				up.curPlusTime[repeat].gameObject.SetActive(true);
-				up.curPlusTime[repeat].spriteName = "line_green_st_achievement";
+				item.curPlusDamage[repeat].gameObject.SetActive(true);
+				item.curPlusDamage[repeat].spriteName = "line_green_st_achievement";
+				item.curPlusTime[repeat].gameObject.SetActive(true);
+				item.curPlusTime[repeat].spriteName = "line_green_st_achievement";
 			}
 			
 			// No yellow bar once all six bars are green, which keeps repeat inside the six-slot
 			// arrays.
 			if (repeat < 6) {
-				up.curPlusDamage[repeat].gameObject.SetActive(true);
-				up.curPlusDamage[repeat].spriteName = "line_yellow_st_achievement";
-				up.curPlusTime[repeat].gameObject.SetActive(true);
-				up.curPlusTime[repeat].spriteName = "line_yellow_st_achievement";
+				item.curPlusDamage[repeat].gameObject.SetActive(true);
+				item.curPlusDamage[repeat].spriteName = "line_yellow_st_achievement";
+				item.curPlusTime[repeat].gameObject.SetActive(true);
+				item.curPlusTime[repeat].spriteName = "line_yellow_st_achievement";
 			}
 				
 
-			up.lockLocked.SetActive(false);
-			up.lockedLabel.gameObject.SetActive(false);
-			up.lockedLabel_lvl.gameObject.SetActive(false);
-			up.btnBuy.enabled = true;
+			item.lockLocked.SetActive(false);
+			item.lockedLabel.gameObject.SetActive(false);
+			item.lockedLabel_lvl.gameObject.SetActive(false);
+			item.btnBuy.enabled = true;
 
-			up.background.spriteName = "bck_upgr";
-			up.pictureBack.spriteName = "btn_upgrade";
+			item.background.spriteName = "bck_upgr";
+			item.pictureBack.spriteName = "btn_upgrade";
 			
-			up.btnBuy.enabledSpriteName = "up";
-			up.btnBuy.pressedSpriteName = "up";
-			up.btnBuy.ApplySprite();
+			item.btnBuy.enabledSpriteName = "up";
+			item.btnBuy.pressedSpriteName = "up";
+			item.btnBuy.ApplySprite();
 
 			// At the top level there is no next price; the buy button is renamed "max" so Click
 			// routes it to the no-op case instead of Buy.
-			if ((index + 1) >= temp.price.Count) {
-				up.price.gameObject.SetActive(false);
-				up.btnBuy.enabledSpriteName = "max";
-				up.btnBuy.pressedSpriteName = "max";
-				up.btnBuy.gameObject.name = "max";
-				up.btnBuy.ApplySprite();
-			} else up.price.text = temp.price[((index > -1)?index:0) + 1].ToString();
+			if ((index + 1) >= upgrade.price.Count) {
+				item.price.gameObject.SetActive(false);
+				item.btnBuy.enabledSpriteName = "max";
+				item.btnBuy.pressedSpriteName = "max";
+				item.btnBuy.gameObject.name = "max";
+				item.btnBuy.ApplySprite();
+			} else item.price.text = upgrade.price[((index > -1)?index:0) + 1].ToString();
 			
-			up.picture.spriteName = temp.spriteName;
+			item.picture.spriteName = upgrade.spriteName;
 		}
 	}
 	
@@ -331,14 +331,14 @@ public class WindowUpgrades : WindowMenu {
 		// int.Parse throws.
 		if (!GlobalDataKeeper.newStuff.Contains(btn.transform.parent.name) && GlobalDataKeeper.goldAmount >= + int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text)) {
 			SoundController.SoundPlay("weaponup", false);
-			Dictionary<string, string> dctParams = new Dictionary<string, string>();
-			dctParams.Add("Level num", GlobalDataKeeper.openLevel.ToString());
-			dctParams.Add("Weapon name", btn.transform.parent.gameObject.name);
-			FlurryAndroid.logEvent("Weapon bought", dctParams);
+			Dictionary<string, string> eventParams = new Dictionary<string, string>();
+			eventParams.Add("Level num", GlobalDataKeeper.openLevel.ToString());
+			eventParams.Add("Weapon name", btn.transform.parent.gameObject.name);
+			FlurryAndroid.logEvent("Weapon bought", eventParams);
 			GlobalDataKeeper.newStuff.Add(btn.transform.parent.name);
 			GlobalDataKeeper.goldAmount -= int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text);
 			LevelSelectContains.runtime.starCount.text = (GlobalDataKeeper.goldAmount).ToString();
-			ItemUpgrade[] guns = btn.transform.parent.transform.parent.transform.GetComponentsInChildren<ItemUpgrade>();
+			ItemUpgrade[] guns = btn.transform.parent.parent.GetComponentsInChildren<ItemUpgrade>();
 			// After an unlock the sibling rows are redrawn with their own grid's list.
 			foreach (ItemUpgrade gun in guns) FillLable(gun.gameObject, btn.transform.parent.parent.parent.name == "WeaponItems" ? UpgradeController.SWItem : UpgradeController.GunItem);
 			return;
@@ -349,10 +349,10 @@ public class WindowUpgrades : WindowMenu {
 		if (UpgradeController.UpgradeStatus[btn.transform.parent.name] < 5 && GlobalDataKeeper.goldAmount >= + int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text)) {
 			SoundController.SoundPlay("weaponup", false);
 			UpgradeController.UpgradeStatus[btn.transform.parent.name]++;
-			Dictionary<string, string> dctParams = new Dictionary<string, string>();
-			dctParams.Add("Level num", GlobalDataKeeper.openLevel.ToString());
-			dctParams.Add("Weapon name", btn.transform.parent.gameObject.name);
-			FlurryAndroid.logEvent("Weapon upgrade", dctParams);
+			Dictionary<string, string> eventParams = new Dictionary<string, string>();
+			eventParams.Add("Level num", GlobalDataKeeper.openLevel.ToString());
+			eventParams.Add("Weapon name", btn.transform.parent.gameObject.name);
+			FlurryAndroid.logEvent("Weapon upgrade", eventParams);
 
 			GlobalDataKeeper.goldAmount -= int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text);
 			LevelSelectContains.runtime.starCount.text = (GlobalDataKeeper.goldAmount).ToString();
@@ -370,18 +370,18 @@ public class WindowUpgrades : WindowMenu {
 
 		// The Upgrade_All achievement is raised only when every entry in UpgradeStatus is at 5,
 		// checked after each successful level-up.
-		bool achieve = true;
-		foreach (int tempLevel in UpgradeController.UpgradeStatus.Values) if (tempLevel < 5) { achieve = false; break; }
-		if (achieve) AchivmentsController.runtime.RiseAchievmentProgress(AchivmentsController.AchievmentNames.Upgrade_All);
+		bool isAllUpgraded = true;
+		foreach (int level in UpgradeController.UpgradeStatus.Values) if (level < 5) { isAllUpgraded = false; break; }
+		if (isAllUpgraded) AchivmentsController.runtime.RiseAchievmentProgress(AchivmentsController.AchievmentNames.Upgrade_All);
 
 		// The grid to redraw is chosen by the name of the row's great-grandparent, so each row
 		// must sit under Grid under GunItems or WeaponItems.
 		if (btn.transform.parent.parent.parent.name == "GunItems") {
-			ItemUpgrade[] guns = btn.transform.parent.transform.parent.transform.GetComponentsInChildren<ItemUpgrade>();
+			ItemUpgrade[] guns = btn.transform.parent.parent.GetComponentsInChildren<ItemUpgrade>();
 			foreach (ItemUpgrade gun in guns) FillLable(gun.gameObject, UpgradeController.GunItem);
 		}
 		if (btn.transform.parent.parent.parent.name == "WeaponItems") {
-			ItemUpgrade[] guns = btn.transform.parent.transform.parent.transform.GetComponentsInChildren<ItemUpgrade>();
+			ItemUpgrade[] guns = btn.transform.parent.parent.GetComponentsInChildren<ItemUpgrade>();
 			foreach (ItemUpgrade gun in guns) FillLable(gun.gameObject, UpgradeController.SWItem);
 		}
 	}

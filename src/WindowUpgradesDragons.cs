@@ -57,7 +57,7 @@ public class WindowUpgradesDragons : WindowMenu
 		// The tutorial popup is shown once per new dragon; clearing the flag keeps it from
 		// reappearing on the next open.
 		if (GlobalDataKeeper.TutorialProgress == Tutorial.TutorialProgress.DragonSelection 
-		                              && GlobalDataKeeper.isNewDragon==true)
+		                              && GlobalDataKeeper.isNewDragon)
 		    {
 				MenuController.runtime.OpenInfo(InfoWindows.TutorialMenu, false);
 				GlobalDataKeeper.isNewDragon = false;
@@ -115,23 +115,23 @@ public class WindowUpgradesDragons : WindowMenu
 	
 	private void FillGrid()
 	{
-		Object item = Resources.Load("Prefabs/Menu/ItemUpgradePet");
+		Object itemPrefab = Resources.Load("Prefabs/Menu/ItemUpgradePet");
 		
-		Transform g = controller.currentObject.Find("Tween1").FindChild("GunItems").FindChild("Grid");
+		Transform grid = controller.currentObject.Find("Tween1").FindChild("GunItems").FindChild("Grid");
 		
 		// Rows are made from last to first, but each is placed at -130 * i, so item 0 sits at the
 		// top whatever the creation order.
 		for (int i = UpgradeController.DragonItem.Count - 1; i >= 0; i--)
 		{
-			GameObject curr = Object.Instantiate(item) as GameObject;
-			curr.transform.parent = g;
-			curr.transform.localScale = new Vector3(1f, 1f, 1f);
-			curr.transform.localPosition = new Vector3(0, -130 * i, -200);
-			curr.name = UpgradeController.DragonItem[i].nameUp;
-			FillLable(curr, UpgradeController.DragonItem);
+			GameObject row = Object.Instantiate(itemPrefab) as GameObject;
+			row.transform.parent = grid;
+			row.transform.localScale = new Vector3(1f, 1f, 1f);
+			row.transform.localPosition = new Vector3(0, -130 * i, -200);
+			row.name = UpgradeController.DragonItem[i].nameUp;
+			FillLable(row, UpgradeController.DragonItem);
 		}
 
-        foreach (UILabel label in g.parent.GetComponentsInChildren<UILabel>())
+        foreach (UILabel label in grid.parent.GetComponentsInChildren<UILabel>())
         {
             // Number labels keep their font; other labels get vogue for En and Ru and arial for
             // any other language.
@@ -156,7 +156,7 @@ public class WindowUpgradesDragons : WindowMenu
 	private void FillLable(GameObject curUp, List<BaseUpgrade> curList)
 	{
 		// The level can be -1; the description and price lookups clamp it to 0.
-		int l = UpgradeController.UpgradeStatus[curUp.name];
+		int level = UpgradeController.UpgradeStatus[curUp.name];
 		int listPos = 0;
 		
 		ItemUpgrade item = curUp.GetComponent<ItemUpgrade>();
@@ -174,12 +174,12 @@ public class WindowUpgradesDragons : WindowMenu
 			dragContent.draggablePanel = curUp.transform.parent.parent.GetComponent<UIDraggablePanel>();
 		}
 		
-		BaseUpgrade up = curList[listPos];
+		BaseUpgrade upgrade = curList[listPos];
 		item.damage.text = string.Empty;
-		item.description.text = up.description[l > -1 ? l : 0].ToString();
+		item.description.text = upgrade.description[level > -1 ? level : 0].ToString();
 		item.description.GetComponent<UILocalize>().key = item.description.text;
 		item.description.GetComponent<UILocalize>().Localize();
-		item.nameUpgrade.text = up.nameLabel;
+		item.nameUpgrade.text = upgrade.nameLabel;
 		item.nameUpgrade.GetComponent<UILocalize>().key = item.nameUpgrade.text;
 		item.nameUpgrade.GetComponent<UILocalize>().Localize();
 		item.picture.transform.localScale = new Vector3(133, 133, 1);
@@ -189,24 +189,24 @@ public class WindowUpgradesDragons : WindowMenu
 		
 		// Dragons absent from newStuff are shown as locked, in grayscale, with the unlock price
 		// and their unlock level.
-		if (!GlobalDataKeeper.newStuff.Contains(up.nameUp))
+		if (!GlobalDataKeeper.newStuff.Contains(upgrade.nameUp))
 		{
 			item.lockLocked.SetActive(true);
 			item.glow.SetActive(false);
 			item.select_btn.SetActive(false);
 			item.lockedLabel.gameObject.SetActive(true);
 			item.lockedLabel_lvl.gameObject.SetActive(true);
-			item.lockedLabel.text = up.availableLevel.ToString();
+			item.lockedLabel.text = upgrade.availableLevel.ToString();
 			item.background.spriteName = "bck_upgr_grayscale";
 			item.pictureBack.spriteName = "btn_upgrade_graysclale";
 			
-			if (up.spriteName == "lock")
+			if (upgrade.spriteName == "lock")
 				item.picture.gameObject.SetActive(false);
 			else
-				item.picture.spriteName = up.spriteName + "_grayscale";
+				item.picture.spriteName = upgrade.spriteName + "_grayscale";
 			// The "Fire" dragon can never be bought from this screen; its button stays disabled
 			// while it is locked.
-			if (up.nameUp == "Fire")
+			if (upgrade.nameUp == "Fire")
 				item.btnBuy.enabled = false;
 			else
 			{
@@ -215,11 +215,11 @@ public class WindowUpgradesDragons : WindowMenu
 				item.btnBuy.pressedSpriteName = "unlock_now";
 				item.btnBuy.ApplySprite();
 			}
-			item.price.text = up.buyPrice.ToString();
+			item.price.text = upgrade.buyPrice.ToString();
 			return;
 		}
 		
-		if (GlobalDataKeeper.levelPet == up.nameUp)
+		if (GlobalDataKeeper.levelPet == upgrade.nameUp)
 		{
 			item.glow.SetActive(true);
 			item.select_btn.SetActive(false);
@@ -239,9 +239,9 @@ public class WindowUpgradesDragons : WindowMenu
 		item.pictureBack.spriteName = "btn_upgrade";
 		
 		int n = 0;
-		// One green segment per owned level, from 0 to l; at level 2, segments 0 to 2 are green
-		// and segment 3 is yellow.
-		for(; n < l + 1; n++)
+		// One green segment per owned level, from 0 to level; at level 2, segments 0 to 2 are
+		// green and segment 3 is yellow.
+		for(; n < level + 1; n++)
 		{
 			item.curPlusDamage[n].gameObject.SetActive(true);
 			item.curPlusDamage[n].spriteName = "line_green_st_achievement";
@@ -263,7 +263,7 @@ public class WindowUpgradesDragons : WindowMenu
 			
 		// With price.Count of 6, level 5 reaches the cap, hides the price and turns the button
 		// into "max".
-		if (l + 1 >= up.price.Count)
+		if (level + 1 >= upgrade.price.Count)
 		{
 			item.price.gameObject.SetActive(false);
 			item.btnBuy.enabledSpriteName = "max";
@@ -271,9 +271,9 @@ public class WindowUpgradesDragons : WindowMenu
 			item.btnBuy.gameObject.name = "max";
 			item.btnBuy.ApplySprite();
 		}
-		else item.price.text = up.price[(l > -1 ? l : 0) + 1].ToString();
+		else item.price.text = upgrade.price[(level > -1 ? level : 0) + 1].ToString();
 		
-		item.picture.spriteName = up.spriteName;
+		item.picture.spriteName = upgrade.spriteName;
 	}
 	
 	private void Buy(BaseButton btn)
@@ -286,10 +286,10 @@ public class WindowUpgradesDragons : WindowMenu
 		{
 			SoundController.SoundPlay("weaponup", false);
 				
-			Dictionary<string, string> dict = new Dictionary<string, string>();
-			dict.Add("Level num", GlobalDataKeeper.openLevel.ToString());
-			dict.Add("Dragon name", btn.transform.parent.name);
-			FlurryAndroid.logEvent("Dragon bought", dict);
+			Dictionary<string, string> eventParams = new Dictionary<string, string>();
+			eventParams.Add("Level num", GlobalDataKeeper.openLevel.ToString());
+			eventParams.Add("Dragon name", btn.transform.parent.name);
+			FlurryAndroid.logEvent("Dragon bought", eventParams);
 				
 			// Unlocking only adds the dragon to newStuff; UpgradeStatus is left as it was, since
 			// the win screen sets it to 0 when the dragon becomes available.
@@ -299,7 +299,7 @@ public class WindowUpgradesDragons : WindowMenu
 			LevelSelectContains.runtime.starCount.text = GlobalDataKeeper.goldAmount.ToString();
 			
 			foreach (ItemUpgrade item in 
-				btn.transform.parent.parent.transform.GetComponentsInChildren<ItemUpgrade>())
+				btn.transform.parent.parent.GetComponentsInChildren<ItemUpgrade>())
 				FillLable(item.gameObject, UpgradeController.DragonItem);
 			// Return here skips the GunItems refresh below, because the rows were just refreshed
 			// above.
@@ -313,10 +313,10 @@ public class WindowUpgradesDragons : WindowMenu
 			
 			UpgradeController.UpgradeStatus[btn.transform.parent.name]++;
 			
-			Dictionary<string, string> dict = new Dictionary<string, string>();
-			dict.Add("Level num", GlobalDataKeeper.openLevel.ToString());
-			dict.Add("Dragon name", btn.transform.parent.name);
-			FlurryAndroid.logEvent("Dragon upgrade", dict);
+			Dictionary<string, string> eventParams = new Dictionary<string, string>();
+			eventParams.Add("Level num", GlobalDataKeeper.openLevel.ToString());
+			eventParams.Add("Dragon name", btn.transform.parent.name);
+			FlurryAndroid.logEvent("Dragon upgrade", eventParams);
 			
 			GlobalDataKeeper.goldAmount -= 
 				int.Parse(btn.transform.parent.Find("price").GetComponent<UILabel>().text);
@@ -333,10 +333,10 @@ public class WindowUpgradesDragons : WindowMenu
 		}
 		else return;
 		// A refresh happens only when the row sits in the GunItems grid.
-		if (btn.transform.parent.parent.transform.parent.name == "GunItems")
+		if (btn.transform.parent.parent.parent.name == "GunItems")
 		{
 			foreach (ItemUpgrade item in 
-				btn.transform.parent.parent.transform.GetComponentsInChildren<ItemUpgrade>())
+				btn.transform.parent.parent.GetComponentsInChildren<ItemUpgrade>())
 				FillLable(item.gameObject, UpgradeController.DragonItem);
 		}
 	}

@@ -58,7 +58,7 @@ public class WindowWave : WindowScroll
             case "Delete_btn":
                 // The row is detached from the grid first, so ReSorted renumbers only the rows
                 // that remain. Its name is still readable on the next line.
-                button.transform.parent.gameObject.transform.parent = null;
+                button.transform.parent.parent = null;
                 int index = int.Parse(button.transform.parent.name) - 1;
                 GlobalDataKeeper.levels[number].waves.RemoveAt(index);
                 ReSorted(index);

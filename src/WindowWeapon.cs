@@ -28,35 +28,35 @@ public class WindowWeapon : WindowMenu
 	{
 		for(int i = 0; i < 2; i++)
 		{
-			BaseButton b = GameObject.Find("WWeapon" + (i + 1).ToString() + "_btn").GetComponent<BaseButton>();
-			b.pictureSprite.spriteName = GlobalDataKeeper.levelWeapons[i];
+			BaseButton button = GameObject.Find("WWeapon" + (i + 1).ToString() + "_btn").GetComponent<BaseButton>();
+			button.pictureSprite.spriteName = GlobalDataKeeper.levelWeapons[i];
 				
 			// In editor mode the level being played counts as the reached level, so weapons unlock
 			// while testing any level.
-			int i_openLevel = GlobalDataKeeper.isEditorMode ? GlobalDataKeeper.currentLevel 
+			int reachedLevel = GlobalDataKeeper.isEditorMode ? GlobalDataKeeper.currentLevel 
 				: GlobalDataKeeper.openLevel;
 				
 			// An empty slot, or a weapon unlocked after the reached level, is disabled and has its
 			// picture hidden.
 			if (GlobalDataKeeper.levelWeapons[i] == "blank"
 				|| Common.weaponAvailableAfter[(GunType) Enum.Parse(typeof(GunType), 
-				GlobalDataKeeper.levelWeapons[i])] > i_openLevel)
+				GlobalDataKeeper.levelWeapons[i])] > reachedLevel)
 			{
-				b.enabled = false;
-				b.transform.FindChild("Picture").gameObject.SetActive(false);
+				button.enabled = false;
+				button.transform.FindChild("Picture").gameObject.SetActive(false);
 			}
 			else 
 			{
 				// Registers the button with AttackController so reload code can switch it on and
 				// off later.
 				AttackController.runtime.gunButtons[(int) Enum.Parse(typeof(GunType), 
-					GlobalDataKeeper.levelWeapons[i])] = b;
+					GlobalDataKeeper.levelWeapons[i])] = button;
 				// A weapon still reloading, or the one already in use, starts disabled.
 				if (AttackController.runtime.reloadTime[(int) Enum.Parse(typeof(GunType), 
 					GlobalDataKeeper.levelWeapons[i])] > 0
 					|| AttackController.runtime.curGunType == (GunType) Enum.Parse(typeof(GunType), 
 					GlobalDataKeeper.levelWeapons[i]))
-					b.enabled = false;
+					button.enabled = false;
 			}
 		}
 	}

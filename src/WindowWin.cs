@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class WindowWin : WindowMenu
 {
 	#region Fields
-	private UILabel starCount, mobVount;
+	private UILabel starCount, mobCount;
 	public static Life tower;
 	#endregion
 	
@@ -14,7 +14,6 @@ public class WindowWin : WindowMenu
 	public override void Open()
 	{
 		base.Open();
-		Transform currPanel = controller.popupObject.FindChild("Panel").FindChild("TweenObject");
 		tower = GameObject.Find("Tower").GetComponent<Life>();
 
         // Stars: full tower HP gives 3, half or more gives 2, anything less gives 1; a better

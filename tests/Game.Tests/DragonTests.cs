@@ -90,13 +90,13 @@ public class DragonTests : GameTest
 	public void TheDragonTutorialPopsUpWhenItFirstChargesAndBlindingPassesAfterAWhile()
 	{
 		BasePet pet = Dragon("Fire");
-		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.DragonUsing;
+		GlobalDataKeeper.TutorialProgress = Tutorial.TutorialProgress.DragonUsing;
 		Engine.Run(11f);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.NotNull(GameObject.Find("TutorialGame/DragonUsing"));
 		Engine.Run(1.2f);
 		new Player(System.IO.TextWriter.Null).Click("Close_btn");
-		Assert.Equal(Tutorial.TutorialProgress.WeaponSelection, GlobalDataKeeper.tutorialProgress);
+		Assert.Equal(Tutorial.TutorialProgress.WeaponSelection, GlobalDataKeeper.TutorialProgress);
 
 		pet.Debuff();
 		Assert.False(pet.collider.enabled);

@@ -186,7 +186,7 @@ public class EditorTests : GameTest
 	/// </summary>
 	static Player TwoWaveLevel()
 	{
-		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.Ended;
+		GlobalDataKeeper.TutorialProgress = Tutorial.TutorialProgress.Ended;
 		GlobalDataKeeper.isFirstTimeLaunched = false;
 		GlobalDataKeeper.newMob.AddRange(System.Enum.GetNames(typeof(Mob)));
 		GlobalDataKeeper.Save();

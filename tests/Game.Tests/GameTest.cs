@@ -55,7 +55,7 @@ public abstract class GameTest : IDisposable
 		GlobalDataKeeper.isWeaponButtonsHide = false;
 		GlobalDataKeeper.isSuperWeaponButtonsHide = false;
 		GlobalDataKeeper.openLevel = Math.Max(level, GlobalDataKeeper.openLevel);
-		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.Ended;
+		GlobalDataKeeper.TutorialProgress = Tutorial.TutorialProgress.Ended;
 		GlobalDataKeeper.levelPet = pet;
 		GlobalDataKeeper.newMob.AddRange(Enum.GetNames(typeof(Mob)));
 		GlobalDataKeeper.Save();

@@ -13,7 +13,7 @@ public class LevelMapTests : GameTest
 		GlobalDataKeeper.levelProgress[1] = 1;
 		GlobalDataKeeper.goldAmount = gold;
 		GlobalDataKeeper.newStuff.AddRange(new[] { "Revolver", "Grenade", "Fire" });
-		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.Ended;
+		GlobalDataKeeper.TutorialProgress = Tutorial.TutorialProgress.Ended;
 		GlobalDataKeeper.Save();
 		Player player = StartGame();
 		player.Click("Company_btn");
@@ -94,11 +94,11 @@ public class LevelMapTests : GameTest
 	public void AfterTheWeaponTutorialIsClosedEscapeClosesTheDifficultyWindow()
 	{
 		Player player = OpenMap();
-		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.WeaponSelection;
+		GlobalDataKeeper.TutorialProgress = Tutorial.TutorialProgress.WeaponSelection;
 		player.Click("3");
 		Engine.Run(1f);
 		player.Click("Close_btn");
-		Assert.Equal(Tutorial.TutorialProgress.SuperweaponUsing, GlobalDataKeeper.tutorialProgress);
+		Assert.Equal(Tutorial.TutorialProgress.SuperweaponUsing, GlobalDataKeeper.TutorialProgress);
 		player.Key("Escape");
 		Engine.Run(1f);
 		Assert.Null(GameObject.Find("Complexity"));
@@ -283,7 +283,7 @@ public class LevelMapTests : GameTest
 	public void UpgradeTutorialGoesThroughInfoToTheUpgradesAndAdvances()
 	{
 		Player player = OpenMap();
-		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.WeaponUpgrade;
+		GlobalDataKeeper.TutorialProgress = Tutorial.TutorialProgress.WeaponUpgrade;
 		player.Click("Back_btn");
 		player.Click("Company_btn");
 		Assert.Equal("Revolver improvement unlocked", Text("Info/Root/Text"));
@@ -293,10 +293,10 @@ public class LevelMapTests : GameTest
 		Assert.NotNull(GameObject.Find("TutorialMenu/WeaponUpgrade"));
 		Assert.Null(GameObject.Find("TutorialMenu/DragonSelection"));
 		player.Click("Close_btn");
-		Assert.Equal(Tutorial.TutorialProgress.WeaponUpgrade, GlobalDataKeeper.tutorialProgress);
+		Assert.Equal(Tutorial.TutorialProgress.WeaponUpgrade, GlobalDataKeeper.TutorialProgress);
 		Engine.Run(1.5f);
 		player.Click("Close_btn");
-		Assert.Equal(Tutorial.TutorialProgress.DragonUsing, GlobalDataKeeper.tutorialProgress);
+		Assert.Equal(Tutorial.TutorialProgress.DragonUsing, GlobalDataKeeper.TutorialProgress);
 		Assert.Null(GameObject.Find("TutorialMenu"));
 	}
 }

@@ -165,7 +165,7 @@ public class MenuTests : GameTest
 		Engine.SetScreen(2048, 1536);
 		GlobalDataKeeper.isFirstTimeLaunched = false;
 		GlobalDataKeeper.openLevel = 2;
-		GlobalDataKeeper.tutorialProgress = Tutorial.TutorialProgress.Ended;
+		GlobalDataKeeper.TutorialProgress = Tutorial.TutorialProgress.Ended;
 		GlobalDataKeeper.newMob.AddRange(System.Enum.GetNames(typeof(Mob)));
 		GlobalDataKeeper.Save();
 		Player player = StartGame();
