@@ -37,8 +37,8 @@ public class BaseExplosion : BaseObject
         else
         {
             string num = string.Empty;
-            // Random.Range with ints excludes the maximum, so variant is 0, 1 or 2; 0 plays "fireball"
-            // with no suffix, and 1 or 2 add that digit.
+            // Random.Range with ints excludes the maximum, so variant is 0, 1 or 2; 0 plays
+            // "fireball" with no suffix, and 1 or 2 add that digit.
             int variant = Random.Range(0, 3);
             if(variant != 0) num = variant.ToString();
             SoundController.SoundPlay("fireball" + num);
