@@ -206,7 +206,7 @@ public class LevelMapTests : GameTest
 		player.Drag(512, 180, 512, 480);
 		player.Click("M60/Buy_btn");
 		Assert.Contains("M60", GlobalDataKeeper.newStuff);
-		// The unlock redrew the rows, which gives each a second UIDragPanelContents; a row still moves once.
+		// The unlock redrew the rows, and each row keeps its one UIDragPanelContents, so it still moves once.
 		player.Drag(512, 330, 512, 200);
 		player.Click("Uzi/Buy_btn");
 		Assert.DoesNotContain("Uzi", GlobalDataKeeper.newStuff);
