@@ -292,23 +292,27 @@ namespace UnityEngine
 			body.velocity = new Vector3(v.x * slowed / along, v.y, v.z * slowed / along);
 		}
 
-		/// <summary>The axis of least overlap between two boxes: 0, 1 or 2.</summary>
+		/// <summary>How far a box must move on one axis to leave the other the short way, as Unity does
+		/// (more than the overlap where one holds the other).</summary>
+		static float Depth(float aMin, float aMax, float bMin, float bMax) { return Math.Min(aMax - bMin, bMax - aMin); }
+
+		/// <summary>The axis of least depth between two boxes: 0, 1 or 2.</summary>
 		static int Axis(Collider moving, Collider other)
 		{
 			Bounds a = moving.bounds, b = other.bounds;
-			float dx = Math.Min(a.max.x, b.max.x) - Math.Max(a.min.x, b.min.x);
-			float dy = Math.Min(a.max.y, b.max.y) - Math.Max(a.min.y, b.min.y);
-			float dz = Math.Min(a.max.z, b.max.z) - Math.Max(a.min.z, b.min.z);
+			float dx = Depth(a.min.x, a.max.x, b.min.x, b.max.x);
+			float dy = Depth(a.min.y, a.max.y, b.min.y, b.max.y);
+			float dz = Depth(a.min.z, a.max.z, b.min.z, b.max.z);
 			return dx <= dy && dx <= dz ? 0 : dy <= dz ? 1 : 2;
 		}
 
-		/// <summary>Pushes the moving collider's body out of the other along the axis of least overlap.</summary>
+		/// <summary>Pushes the moving collider's body out of the other along the axis of least depth.</summary>
 		static void Separate(Collider moving, Collider other)
 		{
 			Bounds a = moving.bounds, b = other.bounds;
 			int axis = Axis(moving, other);
-			float overlap = axis == 0 ? Math.Min(a.max.x, b.max.x) - Math.Max(a.min.x, b.min.x)
-				: axis == 1 ? Math.Min(a.max.y, b.max.y) - Math.Max(a.min.y, b.min.y) : Math.Min(a.max.z, b.max.z) - Math.Max(a.min.z, b.min.z);
+			float overlap = axis == 0 ? Depth(a.min.x, a.max.x, b.min.x, b.max.x)
+				: axis == 1 ? Depth(a.min.y, a.max.y, b.min.y, b.max.y) : Depth(a.min.z, a.max.z, b.min.z, b.max.z);
 			if (overlap <= 0) return;
 			Vector3 away = a.center - b.center;
 			Vector3 push = Vector3.zero;

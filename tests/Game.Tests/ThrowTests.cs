@@ -74,6 +74,23 @@ public class ThrowTests : GameTest
 	}
 
 	[Fact]
+	public void AMobLetGoAtTheTopEdgeOfTheScreenFallsBackBelowTheCeiling()
+	{
+		Player player;
+		BaseEnemy mob = WalkingZombie(-40, out player);
+		// The front row, where the top edge is lowest; held by the head, the zombie's middle comes
+		// nearest the ceiling.
+		mob.transform.position = new Vector3(mob.transform.position.x, mob.transform.position.y, -22);
+		Vector3 head = Camera.main.WorldToScreenPoint(mob.transform.position + new Vector3(0, 15, 0));
+
+		player.Drag(head.x, head.y, head.x, Screen.height);
+		Engine.Run(3f);
+		Assert.True(mob.collider.bounds.max.y < BorderChange.runtime.upWall.collider.bounds.min.y);
+		Assert.Equal(-7f, mob.transform.position.y, 0);
+		Assert.Equal(-22f, mob.transform.position.z);
+	}
+
+	[Fact]
 	public void AMobDraggedIntoTheTowerIsDroppedWithoutAFling()
 	{
 		Player player;
