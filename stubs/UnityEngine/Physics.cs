@@ -311,14 +311,14 @@ namespace UnityEngine
 		{
 			Bounds a = moving.bounds, b = other.bounds;
 			int axis = Axis(moving, other);
-			float overlap = axis == 0 ? Depth(a.min.x, a.max.x, b.min.x, b.max.x)
+			float depth = axis == 0 ? Depth(a.min.x, a.max.x, b.min.x, b.max.x)
 				: axis == 1 ? Depth(a.min.y, a.max.y, b.min.y, b.max.y) : Depth(a.min.z, a.max.z, b.min.z, b.max.z);
-			if (overlap <= 0) return;
+			if (depth <= 0) return;
 			Vector3 away = a.center - b.center;
 			Vector3 push = Vector3.zero;
-			if (axis == 0) push.x = away.x >= 0 ? overlap : -overlap;
-			else if (axis == 1) push.y = away.y >= 0 ? overlap : -overlap;
-			else push.z = away.z >= 0 ? overlap : -overlap;
+			if (axis == 0) push.x = away.x >= 0 ? depth : -depth;
+			else if (axis == 1) push.y = away.y >= 0 ? depth : -depth;
+			else push.z = away.z >= 0 ? depth : -depth;
 			moving.attachedRigidbody.transform.position += push;
 		}
 
